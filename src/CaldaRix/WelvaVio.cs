@@ -1,0 +1,490 @@
+#region Using declarations
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+using NinjaTrader.Cbi;
+using NinjaTrader.Data;
+using NinjaTrader.Gui.Chart;
+#endregion
+
+namespace NinjaTrader.Indicator
+{
+
+	public partial class WelvaVioHD : Indicator
+	{
+
+		#region Variables
+
+		private partial class AccumulatorHost
+		{
+
+		private partial class TradeRecord
+		{
+
+		static TradeRecord()
+		{
+		InitializeAccumulatorStatics();
+		}
+
+		public TradeRecord(double tradePrice, long volume)
+		{
+		RunLibraryStep();
+		aLGVXbE8jskMwS2qlQe(this);
+		buyVolume = volume;
+		price = tradePrice;
+		
+		downVolume = 0L;
+		timestamp = 0L;
+		
+		total = 1L;
+		
+		ratio = 0f;
+		
+		count = 0;
+		}
+
+		public TradeRecord(double tradePrice, long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
+		{
+		RunLibraryStep();
+		aLGVXbE8jskMwS2qlQe(this);
+		price = tradePrice;
+		buyVolume = volume;
+		count = 0;
+		ratio = 0f;
+		
+		downVolume = 0L;
+		
+		timestamp = 0L;
+		
+		total = 0L;
+		
+		AccumulateVolume(direction, directionalVolume);
+		}
+
+		public double GetPrice()
+		{
+		return price;
+		}
+
+		public void AccumulateVolume(WelvaVioTickDirectionHD direction, long volume)
+		{
+		total++;
+		
+		if(direction == WelvaVioTickDirectionHD.DOWN)
+		{
+		timestamp += volume;
+		}
+		else
+		{
+		downVolume += volume;
+		}
+		}
+
+		public void AddAndAccumulate(long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
+		{
+		buyVolume += volume;
+		
+		AccumulateVolume(direction, directionalVolume);
+		}
+
+		public void SetDirectionalVolume(WelvaVioTickDirectionHD direction, long volume)
+		{
+		if(direction == WelvaVioTickDirectionHD.DOWN)
+		{
+		timestamp = volume;
+		}
+		else
+		{
+		downVolume = volume;
+		}
+		}
+
+		public void SetTotalAndDirectionalVolume(long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
+		{
+		buyVolume = volume;
+		
+		SetDirectionalVolume(direction, directionalVolume);
+		}
+
+		public void AddToTotal(long volume)
+		{
+		buyVolume += volume;
+		}
+
+		public void AddToDownVolume(long volume)
+		{
+		downVolume += volume;
+		}
+
+		public void AddToUpVolume(long volume)
+		{
+		timestamp += volume;
+		}
+
+		public void ComputeRatio(long divisor)
+		{
+		if(buyVolume == 0d || divisor == 0d)
+		{
+		ratio = 0f;
+		}
+		else
+		{
+		ratio = (float)buyVolume / (float)divisor;
+		}
+		}
+
+		public void AdvanceCounter()
+		{
+		count++;
+		
+		if(count > 2)
+		{
+		count = 0;
+		}
+		}
+
+		public void SetCounter(int value)
+		{
+		count = value;
+		}
+
+		public int GetCounter()
+		{
+		return count;
+		}
+
+		public float GetRatio()
+		{
+		return ratio;
+		}
+
+		public void ResetRatio()
+		{
+		ratio = 0f;
+		}
+
+		public long GetTotal()
+		{
+		return buyVolume;
+		}
+
+		public long GetTradeCount()
+		{
+		return total;
+		}
+
+		public long GetDownVolume()
+		{
+		return downVolume;
+		}
+
+		public long GetUpVolume()
+		{
+		return timestamp;
+		}
+
+		internal static void RunLibraryStep()
+		{
+		Startup.InitializationTrigger.Touch();
+		}
+
+		internal static bool AlwaysTrue()
+		{
+		return true;
+		}
+
+		internal static bool AlwaysFalse()
+		{
+		return false;
+		}
+
+		internal static void InitializeAccumulatorStatics()
+		{
+		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		}
+		
+		}
+		
+		}
+
+		private struct BandResult
+		{
+		public byte Red;
+
+		public byte Green;
+
+		public byte Blue;
+		}
+
+		#endregion
+		
+		}
+
+
+	public partial class LVWandHD
+	{
+		public double StartY;
+		public double EndY;
+		public int StartBarsAgo;
+		public int EndBarsAgo;
+		public DateTime StartTime;
+		public DateTime EndTime;
+		public Rectangle ColorModeRect;
+		public Rectangle OpacityModeRect;
+		public Rectangle ExpandRightRect;
+		public Rectangle ExpandDownRect;
+		public Rectangle HistRectangle;
+		public Rectangle TracerAllowedRect;
+		public Rectangle InformationToggleRect;
+		public Rectangle ControlsRect;
+		public Rectangle RemoveRect;
+		public Rectangle GrowRect;
+		public Rectangle[] MoveRects;
+		public Rectangle[] SizeRects;
+		public bool WithinWand;
+		public int ColorModeInUse;
+		public int OpacityModeInUse;
+		public int ExpandRightInUse;
+		public int ExpandDownInUse;
+		public int MouseTracerXPx;
+		public int TraceAllowedInUse;
+		public int InformationInUse;
+		public int GrowInUse;
+		public bool Sizing;
+		public bool Dragging;
+		public bool Growing;
+		public int SizingMode;
+		public bool HideAll;
+		public bool Draw;
+
+		static LVWandHD()
+		{
+		InitializeWandStatics();
+		}
+
+		public LVWandHD(double StartY, double EndY, int StartBarsAgo, int EndBarsAgo, DateTime StartTime, DateTime EndTime)
+		{
+		if(!Security.Native.NativeCryptoHelper.TryDecodePayload(168))
+		{
+		return;
+		}
+		RunWandStep();
+		P9eoMw4QSswZlbbID17(this);
+		this.StartY = StartY;
+		this.EndY = EndY;
+		this.StartBarsAgo = StartBarsAgo;
+		this.EndBarsAgo = EndBarsAgo;
+		this.StartTime = StartTime;
+		this.EndTime = EndTime;
+		
+		ColorModeRect = Rectangle.Empty;
+		OpacityModeRect = Rectangle.Empty;
+		ExpandRightRect = Rectangle.Empty;
+		ExpandDownRect = Rectangle.Empty;
+		HistRectangle = Rectangle.Empty;
+		TracerAllowedRect = Rectangle.Empty;
+		
+		InformationToggleRect = Rectangle.Empty;
+		ControlsRect = Rectangle.Empty;
+		RemoveRect = Rectangle.Empty;
+		GrowRect = Rectangle.Empty;
+		
+		SizeRects = new Rectangle[4];
+		SizeRects[0] = Rectangle.Empty;
+		SizeRects[1] = Rectangle.Empty;
+		SizeRects[2] = Rectangle.Empty;
+		SizeRects[3] = Rectangle.Empty;
+		
+		MoveRects = new Rectangle[4];
+		MoveRects[0] = Rectangle.Empty;
+		MoveRects[1] = Rectangle.Empty;
+		MoveRects[2] = Rectangle.Empty;
+		MoveRects[3] = Rectangle.Empty;
+		
+		Draw = true;
+		
+		}
+
+		public void Update()
+		{
+		int barsAgo;
+		DateTime time;
+		double y;
+		
+		if(StartY < EndY)
+		{
+		y = EndY;
+		EndY = StartY;
+		StartY = y;
+		}
+		if(StartBarsAgo < EndBarsAgo)
+		{
+		barsAgo = EndBarsAgo;
+		EndBarsAgo = StartBarsAgo;
+		StartBarsAgo = barsAgo;
+		
+		time = EndTime;
+		EndTime = StartTime;
+		StartTime = time;
+		}
+		}
+
+		internal static void RunWandStep()
+		{
+		Startup.InitializationTrigger.Touch();
+		}
+
+		internal static bool ReturnTrue()
+		{
+		return true;
+		}
+
+		internal static bool ReturnFalse()
+		{
+		return false;
+		}
+
+		internal static DateTime GetCurrentTime()
+		{
+		return DateTime.Now;
+		}
+
+		internal static void InitializeWandStatics()
+		{
+		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		}
+		
+		}
+
+	public partial class LVWandIHD
+	{
+		
+		private string instrumentName;
+
+		
+		private List<LVWandHD> wands;
+
+		static LVWandIHD()
+		{
+		InitializeWandInstrumentStatics();
+		}
+
+		public string GetInstrumentName()
+		{
+		return instrumentName;
+		}
+
+		public List<LVWandHD> GetWands()
+		{
+		return wands;
+		}
+
+		public void SetWands(List<LVWandHD> Wands)
+		{
+		if(Security.Native.NativeCryptoHelper.TryDecodePayload(176))
+		{
+		return;
+		}
+		wands.Clear();
+		if(Wands != null)
+		{
+		for (int i = 0; i < Wands.Count; i++)
+		{
+		
+		LVWandHD LVWand;
+		LVWand = new LVWandHD(Wands[i].StartY, Wands[i].EndY, Wands[i].StartBarsAgo, Wands[i].EndBarsAgo, Wands[i].StartTime, Wands[i].EndTime);
+		LVWand.ColorModeInUse = Wands[i].ColorModeInUse;
+		LVWand.ExpandDownInUse = Wands[i].ExpandDownInUse;
+		LVWand.ExpandRightInUse = Wands[i].ExpandRightInUse;
+		LVWand.InformationInUse = Wands[i].InformationInUse;
+		LVWand.OpacityModeInUse = Wands[i].OpacityModeInUse;
+		LVWand.TraceAllowedInUse = Wands[i].TraceAllowedInUse;
+		LVWand.GrowInUse = Wands[i].GrowInUse;
+		LVWand.WithinWand = false;
+		LVWand.HideAll = Wands[i].HideAll;
+		wands.Add(LVWand);
+		
+		}
+		}
+		}
+
+		internal static void InitializeWandInstrumentStatics()
+		{
+		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		}
+		
+		}
+
+	public partial class LVWandManagerHD
+	{
+		
+		private List<LVWandIHD> instruments;
+
+		static LVWandManagerHD()
+		{
+		InitializeManagerStatics();
+		}
+
+		public LVWandManagerHD()
+		{
+		RunManagerStep();
+		HKDERM4Ab4jDms2Ftux(this);
+		instruments = new List<LVWandIHD>();
+		}
+
+		
+		public List<LVWandHD> GetWands(string InstrumentName)
+		{
+		for (int i = 0; i < instruments.Count; i++)
+		{
+		if(instruments[i].GetInstrumentName() == InstrumentName)
+		{
+		return instruments[i].GetWands();
+		}
+		}
+		return null;
+		}
+
+		
+		public void SetWands(string InstrumentName, List<LVWandHD> Wands)
+		{
+		for (int i = 0; i < instruments.Count; i++)
+		{
+
+		if (instruments[i].GetInstrumentName() == InstrumentName)
+		{
+		instruments[i].SetWands(Wands);
+		return;
+		}
+		}
+		instruments.Add(new LVWandIHD(InstrumentName, Wands));
+		}
+		
+		
+		internal static void RunManagerStep()
+		{
+		Startup.InitializationTrigger.Touch();
+		}
+
+		
+		internal static bool ProvideTrue()
+		{
+		return true;
+		}
+
+		
+		internal static bool ProvideFalse()
+		{
+		return false;
+		}
+
+		
+		internal static void InitializeManagerStatics()
+		{
+		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		}
+		
+		}
+
+}

@@ -1,0 +1,229 @@
+#pragma warning disable 1591
+
+namespace NinjaTrader.Indicator
+{
+	using System.Drawing;
+	using System.ComponentModel.Design;
+	using System.Drawing.Drawing2D;
+	using System.Xml.Serialization;
+	using NinjaTrader.Cbi;
+	using NinjaTrader.Data;
+	using System.Windows.Forms;
+
+
+    public partial class WelvaVio : Indicator
+    {
+        protected override void OnTermination()
+        {
+            ForceRefresh();
+
+            if (!IsLicenseValid())
+                return;
+
+            // Allow the Wand Manager class to store the wands for this chart/instrument
+            Indicator.gLVWandManager.SetWands(this.Instrument.FullName, this.wands);
+
+            this.wands = null;
+
+            // Remove the toolbar buttons
+            if (toolStrip != null)
+            {
+                if (toolButton != null)
+                {
+                    toolStrip.Items.RemoveByKey(toolButton.Name);
+                }
+
+                if (toolSeparator != null)
+                {
+                    toolStrip.Items.RemoveByKey(toolSeparator.Name);
+                }
+
+                toolStrip = null;
+                toolButton = null;
+                toolSeparator = null;
+            }
+
+            // Now dispose of all GDI+ Objects created
+            if (this.brushBright != null)
+            {
+                this.brushBright.Dispose();
+            }
+
+            if (this.brushDim != null)
+            {
+                this.brushDim.Dispose();
+            }
+
+            if (this.alternateBrush != null)
+            {
+                this.alternateBrush.Dispose();
+            }
+
+            if (this.brushShadow != null)
+            {
+                this.brushShadow.Dispose();
+            }
+
+            if (this.outlinePen != null)
+            {
+                this.outlinePen.Dispose();
+            }
+
+            if (this.highlightPen != null)
+            {
+                this.highlightPen.Dispose();
+            }
+
+            if (this.borderPen != null)
+            {
+                this.borderPen.Dispose();
+            }
+
+            if (this.gridPen != null)
+            {
+                this.gridPen.Dispose();
+            }
+
+            // KeyDown event unsubscribe
+            if (this.ChartControl != null)
+            {
+                this.ChartControl.ChartPanel.KeyDown -= this.OnWandKeyDown;
+                this.ChartControl.ChartPanel.MouseDown -= this.OnWandMouseDown;
+                this.ChartControl.ChartPanel.MouseUp -= this.OnWandMouseUp;
+                this.ChartControl.ChartPanel.MouseMove -= this.OnWandMouseMove;
+            }
+        }
+
+
+        private void OnWandKeyDown(object sender, KeyEventArgs e)
+        {
+            TriggerCustomEvent(new CustomEvent(HandleKeyCommand), 0, e);
+        }
+
+
+        private void HandleKeyCommand(object sender)
+        {
+            KeyEventArgs e = (KeyEventArgs)sender;
+
+            if (Dcyas8IRLf && e.Control && e.KeyCode == Keys.W)
+            {
+                UpdateWandButton(null, null);
+                ChartControl.ChartPanel.Invalidate();
+            }
+
+
+            if (e.KeyCode == Keys.Escape)
+            {
+                if (activeWandIndex != -1)
+                {
+                    activeWandIndex = -1;
+                    toolButton.Image = buttonImage;
+                    toolButton.ForeColor = Color.White;
+                    ChartControl.ChartPanel.Invalidate();
+                }
+            }
+
+        }
+
+
+        void OnWandMouseDown(object sender, MouseEventArgs e)
+        {
+            TriggerCustomEvent(new CustomEvent(HandleWandMouseDown), 0, e);
+        }
+
+
+        private void OnWandMouseUp(object sender, MouseEventArgs e)
+        {
+            TriggerCustomEvent(new CustomEvent(HandleMouseEvent), 0, e);
+        }
+
+
+        void OnWandMouseMove(object sender, MouseEventArgs e)
+        {
+            TriggerCustomEvent(new CustomEvent(UpdateWandSizing), 0, e);
+        }
+
+
+        private void UpdateWandSizing(object sender)
+        {
+            MouseEventArgs e = (MouseEventArgs)sender;
+
+            if (e.Button != MouseButtons.Left)
+                return;
+
+            if (activeRect == Rectangle.Empty)
+                return;
+
+            if (wands == null)
+                return;
+
+            for (int i = 0; i < wands.Count; i++)
+            {
+                if (!wands[i].Dragging &&
+                    (activeRect == wands[i].MoveRects[0] || activeRect == wands[i].MoveRects[1] ||
+                     activeRect == wands[i].MoveRects[2] || activeRect == wands[i].MoveRects[3]))
+                {
+                    ChartControl.Cursor = Cursors.SizeAll;
+                    wands[i].Dragging = true;
+
+                    if (activeRect == wands[i].MoveRects[0])
+                    {
+                        mQulv7jkbU = 0;
+                    }
+                    else if (activeRect == wands[i].MoveRects[1])
+                    {
+                        mQulv7jkbU = 1;
+                    }
+                    else if (activeRect == wands[i].MoveRects[2])
+                    {
+                        mQulv7jkbU = 2;
+                    }
+                    else if (activeRect == wands[i].MoveRects[3])
+                    {
+                        mQulv7jkbU = 3;
+                    }
+
+                    lastMouseX = e.X;
+                    lastMouseY = e.Y;
+                    barWidth = e.X;
+                    dragStartY = e.Y;
+                }
+
+                if (!wands[i].Sizing &&
+                    (activeRect == wands[i].SizeRects[0] || activeRect == wands[i].SizeRects[1] ||
+                     activeRect == wands[i].SizeRects[2] || activeRect == wands[i].SizeRects[3]))
+                {
+                    ChartControl.Cursor = Cursors.SizeAll;
+                    wands[i].Sizing = true;
+
+                    if (activeRect == wands[i].SizeRects[0])
+                    {
+                        wands[i].SizingMode = 0;
+                    }
+                    else if (activeRect == wands[i].SizeRects[1])
+                    {
+                        wands[i].SizingMode = 1;
+                    }
+                    else if (activeRect == wands[i].SizeRects[2])
+                    {
+                        wands[i].SizingMode = 2;
+                    }
+                    else if (activeRect == wands[i].SizeRects[3])
+                    {
+                        wands[i].SizingMode = 3;
+                    }
+
+                    mQulv7jkbU = wands[i].SizingMode;
+
+                    lastMouseX = e.X;
+                    lastMouseY = e.Y;
+                    barWidth = e.X;
+                    dragStartY = e.Y;
+                }
+            }
+
+        }
+
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,140 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace NinjaTrader.Indicator
+{
+	public partial class WelvaVio
+	{
+		#region On Mouse Down
+		private void HandleMouseEvent(object o)
+		{
+			// Cast event as mouse event
+			MouseEventArgs Event = (MouseEventArgs)o;
+			if(Event.Button != MouseButtons.Left)
+			{ return; }
+
+			if(activeWandIndex == -1)
+			{
+				if(wands == null)
+				{ return; }
+
+				for(int t = 0; t < wands.Count; t++)
+				{
+					if(wands[t].Dragging)
+					{
+						wands[t].Dragging = false;
+					}
+					else if(wands[t].Sizing)
+					{
+						wands[t].Sizing = false;
+						wands[t].FinishSizing();
+					}
+
+					if(activeRect == Rectangle.Empty || !activeRect.Contains(Event.X, Event.Y))
+					{ continue; }
+
+					if(activeRect.IntersectsWith(wands[t].ExpandRightRect))
+					{
+						if(wands[t].ExpandRightInUse < 2)
+						{ wands[t].ExpandRightInUse ++; }
+						else
+						{ wands[t].ExpandRightInUse = 0; }
+					}
+					else if(activeRect.IntersectsWith(wands[t].ColorModeRect))
+					{
+						if(wands[t].ColorModeInUse < 3)
+						{ wands[t].ColorModeInUse ++; }
+						else
+						{ wands[t].ColorModeInUse = 0; }
+					}
+					else if(activeRect.IntersectsWith(wands[t].ExpandDownRect))
+					{
+						if(wands[t].ExpandDownInUse < 1)
+						{ wands[t].ExpandDownInUse ++; }
+						else
+						{ wands[t].ExpandDownInUse = 0; }
+					}
+					else if(activeRect.IntersectsWith(wands[t].TracerAllowedRect))
+					{
+						if(wands[t].TraceAllowedInUse < 1)
+						{ wands[t].TraceAllowedInUse ++; }
+						else
+						{ wands[t].TraceAllowedInUse = 0; }
+					}
+					else if(activeRect.IntersectsWith(wands[t].InformationToggleRect))
+					{
+						if(wands[t].InformationInUse < 1)
+						{ wands[t].InformationInUse ++; }
+						else
+						{ wands[t].InformationInUse = 0; }
+					}
+					else if(activeRect.IntersectsWith(wands[t].OpacityModeRect))
+					{
+						if(wands[t].OpacityModeInUse < 10)
+						{ wands[t].OpacityModeInUse += 2; }
+						else
+						{ wands[t].OpacityModeInUse = 0; }
+					}
+					else if(activeRect.IntersectsWith(wands[t].RemoveRect))
+					{
+						wands.RemoveAt(t);
+					}
+					else if(activeRect.IntersectsWith(wands[t].GrowRect))
+					{
+						if(wands[t].GrowInUse < 3)
+						{ wands[t].GrowInUse ++; }
+						else
+						{ wands[t].GrowInUse = 0; }
+					}
+
+					ChartControl.ChartPanel.Invalidate();
+				}
+				return;
+			}
+
+			if(activeWandIndex == 0)
+			{
+				// First click: remember the starting point
+				lastMouseX = Event.X;
+				lastMouseY = Event.Y;
+				activeWandIndex = 1;
+				return;
+			}
+
+			if(activeWandIndex != 1)
+			{ return; }
+
+			if(wands == null)
+			{ return; }
+
+			// Second click: build the wand from both points
+			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(lastMouseY), priceOffset) + priceOffset / 2d),
+								  Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(Event.Y), priceOffset) + priceOffset / 2d));
+			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(lastMouseY), priceOffset) - priceOffset / 2d),
+									 Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(Event.Y), priceOffset) - priceOffset / 2d));
+			int startBar = Math.Max(ComputeBarX(lastMouseX) + 1, ComputeBarX(Event.X) + 1);
+			int endBar = Math.Min(ComputeBarX(lastMouseX) + 1, ComputeBarX(Event.X) + 1);
+
+			LVWand VectorWand = new LVWand(top, bottom, startBar, endBar, Times[0][startBar], Times[0][endBar]);
+			VectorWand.ColorModeInUse = defaultColorMode;
+			VectorWand.ExpandDownInUse = defaultExpandDown;
+			VectorWand.ExpandRightInUse = colorModeIndex;
+			VectorWand.InformationInUse = defaultInformation;
+			VectorWand.OpacityModeInUse = defaultOpacityMode;
+			VectorWand.TraceAllowedInUse = defaultTraceAllowed;
+			VectorWand.GrowInUse = defaultGrow;
+			VectorWand.WithinWand = false;
+			VectorWand.HideAll = hideAll;
+
+			if(oneWandOnly)
+			{ wands.Clear(); }
+			wands.Add(VectorWand);
+
+			activeWandIndex = -1;
+			toolButton.Image = buttonImage;
+			toolButton.ForeColor = Color.White;
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,301 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+using NinjaTrader.Data;
+using NinjaTrader.Gui.Chart;
+using Security.Native;
+
+namespace NinjaTrader.Indicator
+{
+    [Description("WelvaVioHD")]
+    public partial class WelvaVioHD : Indicator
+    {
+        private WelvaVioHD.AccumulatorHost currentSample;
+        private string titleText;
+        private string subtitleText;
+        private List<LVWandHD> wandBars;
+        private Color accentColor;
+        private bool isFirstRun;
+        private SolidBrush highlightBrush2;
+        private SolidBrush fillBrush;
+        private SolidBrush sizeBrush;
+        private SolidBrush highlightBrush;
+        private int primaryAlpha;
+        private int secondaryAlpha;
+        private int highlightAlpha;
+        private Pen borderPen;
+        private Pen thickPen;
+        private Pen accentPen;
+        private Pen gridPen;
+        private bool isChartReady;
+        private WelvaVioDataSourceTypeHD dataSourceType;
+        private List<WelvaVioHD.AccumulatorHost> samples;
+        private List<DateTime> barTimes;
+        private long totalVolume;
+        private long buyVolume;
+        private long sellVolume;
+        private double priceStep;
+        private double valueAreaRatio;
+        private WelvaVioTickDirectionHD tickDirection;
+        private bool useTickDirection;
+        private DateTime lastBarTime;
+        private Image ActiveImage;
+        private Image InactiveImage;
+        private ToolStrip toolStrip;
+        private ToolStripButton toggleButton;
+        private ToolStripSeparator toolSeparator;
+        private StringFormat centerTextFormat;
+        private StringFormat nearTextFormat;
+        private List<Color> gradientColors;
+        private Font smallFont;
+        private int primaryOpacityLevel;
+        private int barSpacing;
+        private int dragStartY;
+        private int currentX;
+        private int currentY;
+        private double minPrice;
+        private double maxPrice;
+        private Rectangle panelRect;
+        private int activeRectIndex;
+        private int dragMode;
+        private bool hideAllFlag;
+        private Rectangle activeRect;
+        private int colorModeDefault;
+        private int opacityModeDefault;
+        private int chartState;
+        private int displayState;
+        private int labelModeDefault;
+        private int traceAllowedDefault;
+        private int infoDisplayState;
+        private int growDefault;
+        private double cellSize;
+        private int barWidth;
+        private double offsetRatio;
+        private WelvaVioBSDisplayModeHD bidAskDisplayMode;
+        private bool showVolumeLabels;
+        private bool showDeltaLabels;
+        private bool showGrid;
+        private bool allowAdd;
+        private bool censorCpuWarning;
+        private Color borderColor;
+        private Color accentLineColor;
+        private Color areaColor;
+        private Color buyColor;
+        private Color sellColor;
+        private Font textFont;
+        private Color gridColor;
+        private Color pocHistColor;
+        private Color backgroundColor;
+        private int gridThickness;
+        private DashStyle gridDashStyle;
+        private Color secondaryGridColor;
+        private Color tickColor;
+        private Color tickLabelColor;
+        private int tickThickness;
+        private DashStyle tickDashStyle;
+        private Color valColor;
+        private Color neutralColor;
+        private Color pivotColor;
+        private int pivotThickness;
+        private DashStyle pivotDashStyle;
+        private Color shadowColor;
+        private Color downColor;
+        private bool displayControls;
+        private bool autoHide;
+        private WelvaVioOpacityHD areaOpacity;
+        private WelvaVioVAExpToggleHD vaExpMode;
+        private WelvaVioColorModeHD colorMode;
+        private WelvaVioDisplayToggleHD infoDisplay;
+        private WelvaVioDisplayToggleHD deltaDisplayToggle;
+        private WelvaVioDisplayToggleHD totalDisplayToggle;
+        private WelvaVioHistExpToggleHD histExpandMode;
+        private bool allowShiftKey;
+        private WelvaVioRemovePlacementHD removePlacement;
+        private int askOpacityLevel;
+        private int bidOpacityLevel;
+        private int highlightOpacityLevel;
+
+        protected override void Initialize()
+        {
+            SetCalculateOnBarClose3(this, false);
+            SetOverlay(this, true);
+            SetScaleJustification(this, ScaleJustification.Left);
+            if (isChartReady)
+            {
+                AddDataSeries(this, GetInstrumentFullName(GetInstrument(this)), PeriodType.Day, 1, MarketDataType.Last);
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        protected override void OnStartUp()
+        {
+            if (NativeCryptoHelper.TryDecodePayload(104))
+                return;
+
+            if (GetChartControl(this) == null)
+                return;
+            if (GetBars(this) == null)
+                return;
+
+            InvokeLicenseCheck(GetMachineId().ToString());
+            if (!IsLicenseValid())
+                return;
+
+            this.gradientColors = new List<Color>();
+            double midpoint = 0.5;
+            double brightness = 0.5;
+            for (double level = 1; level >= 0; level -= 0.01)
+            {
+                if (level > 0.637)
+                {
+                    if (AreColorsEqual2(GetControlBackColor(GetChartControl(this)), GetBlackColor()))
+                        brightness = 1;
+                    else
+                        brightness = 0;
+                }
+                else
+                    brightness = 0.5;
+
+                WelvaVioHD.BandResult band = CalculateBand(level, midpoint, brightness);
+                gradientColors.Add(MakeColorArgb(255, band.Red, band.Green, band.Blue));
+            }
+
+            ActiveImage = CreateGradientImage(GetBlackColor(), borderColor);
+            InactiveImage = CreateGradientImage(GetBlackColor(), GetControlDarkDarkColor());
+
+            if (GetChartControl(this) != null)
+            {
+                toolStrip =
+                    (ToolStrip) FindControlByName(GetChildControls(GetChartControl(this)), NativeCryptoHelper.DecodeResourceString(250));
+                toolSeparator = new ToolStripSeparator();
+                SetToolStripItemName(toolSeparator, NativeCryptoHelper.DecodeResourceString(1414));
+                AddToolStripItem(GetToolStripItems(toolStrip), toolSeparator);
+                toggleButton = new ToolStripButton(NativeCryptoHelper.DecodeResourceString(1448));
+
+                SetToolStripItemName(toggleButton, NativeCryptoHelper.DecodeResourceString(1448));
+                SetToolStripItemEnabled(toggleButton, true);
+                SetToolStripItemAutoSize(toggleButton, false);
+                SetToolStripItemImageScaling(toggleButton, ToolStripItemImageScaling.None);
+                SetToolStripItemSize(toggleButton, new Size(150, 22));
+                SetToolStripItemImage(toggleButton, InactiveImage);
+                SetToolStripItemImageAlign(toggleButton, ContentAlignment.TopLeft);
+                SetToolStripItemText(toggleButton, NativeCryptoHelper.DecodeResourceString(1482));
+                SetToolStripItemTextImageRelation(toggleButton, System.Windows.Forms.TextImageRelation.Overlay);
+
+                AttachToolStripItemClick(toggleButton, new System.EventHandler(OnToggleClick));
+                SetToolStripItemForeColor(toggleButton, GetWhiteColor());
+                AddToolStripItem(GetToolStripItems(toolStrip), toggleButton);
+            }
+
+            samples = new List<WelvaVioHD.AccumulatorHost>();
+            barTimes = new List<DateTime>();
+            AttachPanelKeyUp(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.KeyEventHandler(this.RaiseKeyDown));
+            AttachControlMouseUp(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseDoubleClick));
+            AttachControlMouseDown(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseMove));
+            AttachControlMouseMove(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseClick));
+
+            if (areaOpacity == WelvaVioOpacityHD.NONE)
+                opacityModeDefault = 0;
+            else if (areaOpacity == WelvaVioOpacityHD.LIGHTEST)
+                opacityModeDefault = 2;
+            else if (areaOpacity == WelvaVioOpacityHD.LIGHT)
+                opacityModeDefault = 4;
+            else if (areaOpacity == WelvaVioOpacityHD.MEDIUM)
+                opacityModeDefault = 6;
+            else if (areaOpacity == WelvaVioOpacityHD.HEAVY)
+                opacityModeDefault = 8;
+            else if (areaOpacity == WelvaVioOpacityHD.HEAVIEST)
+                opacityModeDefault = 10;
+
+            primaryAlpha = Maximum(0, Minimum(255, (int) (255f*primaryOpacityLevel/10f)));
+            secondaryAlpha = Maximum(0, Minimum(255, (int) (255f*askOpacityLevel/10f)));
+            highlightAlpha = Maximum(0, Minimum(255, (int) (255f*bidOpacityLevel/10f)));
+
+            this.highlightBrush2 = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.primaryAlpha, this.areaColor));
+            this.fillBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.shadowColor));
+            this.sizeBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.downColor));
+            this.highlightBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.highlightAlpha, this.sellColor));
+            this.centerTextFormat = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.NoClip);
+            SetStringFormatAlignment(centerTextFormat, StringAlignment.Center);
+            this.nearTextFormat = new System.Drawing.StringFormat(StringFormatFlags.NoClip);
+            SetStringFormatAlignment(nearTextFormat, StringAlignment.Near);
+
+            this.borderPen = new System.Drawing.Pen(borderColor, 1);
+            this.thickPen = new System.Drawing.Pen(accentLineColor, 3);
+            this.accentPen = new System.Drawing.Pen(gridColor, 1);
+            this.gridPen = new System.Drawing.Pen(secondaryGridColor, 1);
+
+            if (colorMode == WelvaVioColorModeHD.SINGLE_COLOR)
+                colorModeDefault = 0;
+            else if (colorMode == WelvaVioColorModeHD.ALTERNATE_COLOR)
+                colorModeDefault = 1;
+            else if (colorMode == WelvaVioColorModeHD.MULTI_COLORED)
+                colorModeDefault = 2;
+            else if (colorMode == WelvaVioColorModeHD.VALUE_AREA)
+                colorModeDefault = 3;
+            else if (colorMode == WelvaVioColorModeHD.BUYERS_SELLERS)
+                colorModeDefault = 4;
+            else
+                colorModeDefault = 5;
+
+            if (totalDisplayToggle != WelvaVioDisplayToggleHD.DISPLAY)
+                traceAllowedDefault = 0;
+            else
+                traceAllowedDefault = 1;
+
+            if (infoDisplay != WelvaVioDisplayToggleHD.DISPLAY)
+                infoDisplayState = 0;
+            else
+                infoDisplayState = 1;
+
+            if (deltaDisplayToggle != WelvaVioDisplayToggleHD.HIDDEN)
+                displayState = 0;
+            else
+                displayState = 1;
+
+            if (vaExpMode == WelvaVioVAExpToggleHD.STANDARD)
+                chartState = 0;
+            else if (vaExpMode == WelvaVioVAExpToggleHD.EXTENDED)
+                chartState = 1;
+            else
+                chartState = 2;
+
+            if (autoHide)
+                hideAllFlag = true;
+
+            if (histExpandMode == WelvaVioHistExpToggleHD.SMALL)
+                growDefault = 0;
+            else if (histExpandMode == WelvaVioHistExpToggleHD.LARGE)
+                growDefault = 1;
+            else if (histExpandMode == WelvaVioHistExpToggleHD.LARGER)
+                growDefault = 2;
+            else
+                growDefault = 3;
+
+            cellSize = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barWidth*GetTickSize(this));
+            wandBars = null;
+        }
+
+        public override string ToString()
+        {
+            return "WelvaVio HD";
+        }
+
+        // Creates a bordered image to use in the toolbar
+        private System.Drawing.Image CreateGradientImage(System.Drawing.Color outlineColor, System.Drawing.Color fillColor)
+        {
+            System.Drawing.Image image = new System.Drawing.Bitmap(150, 20);
+            System.Drawing.Graphics graphics = (Graphics) GraphicsFromImage(image);
+            System.Drawing.Brush outlineBrush = new System.Drawing.SolidBrush(outlineColor), fillColorBrush = new System.Drawing.SolidBrush(fillColor);
+            System.Drawing.Pen outlinePen = new System.Drawing.Pen(outlineBrush, 2);
+            SetSmoothingMode(graphics, System.Drawing.Drawing2D.SmoothingMode.AntiAlias);
+            DrawRectangle(graphics, outlinePen, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
+            FillRectangle(graphics, fillColorBrush, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
+            return image;
+        }
+    }
+}

@@ -1,0 +1,192 @@
+#region Using declarations
+
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using NinjaTrader.Cbi;
+using NinjaTrader.Data;
+using NinjaTrader.Gui.Chart;
+using NinjaTrader.Indicator;
+
+#endregion
+
+namespace NinjaTrader.Indicator 
+{
+	public partial class WelvaVioHD : Indicator
+	{
+		/// <summary>
+		/// Releases resources held by the indicator.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		protected override void OnTermination()
+		{
+			base.OnTermination();
+			if (!IsLicenseValid())
+				return;
+
+			Indicator.gLVWandManagerHD.SetWands(Instrument.FullName, wandBars);
+
+			if (wandBars != null)
+			{
+				wandBars.Clear();
+				wandBars = null;
+			}
+
+			if (toolStrip != null)
+			{
+				if (toggleButton != null)
+					toolStrip.Items.RemoveByKey(toggleButton.Name);
+				if (toolSeparator != null)
+					toolStrip.Items.RemoveByKey(toolSeparator.Name);
+				toolStrip = null;
+				toggleButton = null;
+				toolSeparator = null;
+			}
+
+			if (highlightBrush2 != null) highlightBrush2.Dispose();
+			if (fillBrush != null) fillBrush.Dispose();
+			if (sizeBrush != null) sizeBrush.Dispose();
+			if (highlightBrush != null) highlightBrush.Dispose();
+			if (borderPen != null) borderPen.Dispose();
+			if (thickPen != null) thickPen.Dispose();
+			if (accentPen != null) accentPen.Dispose();
+			if (gridPen != null) gridPen.Dispose();
+
+			if (ChartControl == null)
+				return;
+
+			ChartControl.ChartPanel.KeyDown -= new KeyEventHandler(RaiseKeyDown);
+			ChartControl.ChartPanel.MouseDoubleClick -= new MouseEventHandler(RaiseMouseDoubleClick);
+			ChartControl.ChartPanel.MouseMove -= new MouseEventHandler(RaiseMouseMove);
+			ChartControl.ChartPanel.MouseClick -= new MouseEventHandler(RaiseMouseClick);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void RaiseKeyDown(object o, KeyEventArgs s)
+		{
+			TriggerCustomEvent(new CustomEvent(HandleDisplayModeKey), 0, s);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void RaiseMouseClick(object o, MouseEventArgs s)
+		{
+			TriggerCustomEvent(new CustomEvent(HandleWandMouseClick), 0, s);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void RaiseMouseDoubleClick(object o, MouseEventArgs s)
+		{
+			TriggerCustomEvent(new CustomEvent(HandleWandDoubleClick), 0, s);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void RaiseMouseMove(object o, MouseEventArgs s)
+		{
+			TriggerCustomEvent(new CustomEvent(HandleWandMouseDrag), 0, s);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void HandleDisplayModeKey(object o)
+		{
+			KeyEventArgs s = (KeyEventArgs)o;
+
+			if (allowShiftKey && s.Shift && s.KeyCode == Keys.W)
+			{
+				OnToggleClick(null, null);
+				ChartControl.ChartPanel.Invalidate();
+			}
+
+			if (allowShiftKey && s.Shift && s.KeyCode == Keys.B)
+			{
+				if (bidAskDisplayMode == WelvaVioBSDisplayModeHD.HORIZONTAL)
+					bidAskDisplayMode = WelvaVioBSDisplayModeHD.VERTICAL_LEFT_BRSL;
+				else if (bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_LEFT_BRSL)
+					bidAskDisplayMode = WelvaVioBSDisplayModeHD.VERTICAL_LEFT_WINR;
+				else if (bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_LEFT_WINR)
+					bidAskDisplayMode = WelvaVioBSDisplayModeHD.VERTICAL_CENTER_BRSL;
+				else if (bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_BRSL)
+					bidAskDisplayMode = WelvaVioBSDisplayModeHD.VERTICAL_CENTER_WINR;
+				else if (bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_WINR)
+					bidAskDisplayMode = WelvaVioBSDisplayModeHD.HORIZONTAL;
+				ChartControl.ChartPanel.Invalidate();
+			}
+
+			if (s.KeyCode == Keys.Escape && dragMode != -1)
+			{
+				dragMode = -1;
+				toggleButton.Image = InactiveImage;
+				toggleButton.ForeColor = Color.White;
+				ChartControl.ChartPanel.Invalidate();
+			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void HandleWandMouseDrag(object o)
+		{
+			MouseEventArgs s = (MouseEventArgs)o;
+			if (s.Button != MouseButtons.Left)
+				return;
+			if (activeRect == Rectangle.Empty)
+				return;
+			if (wandBars == null)
+				return;
+
+			for (int i = 0; i < wandBars.Count; i++)
+			{
+				if (!wandBars[i].Dragging)
+				{
+					if (activeRect == wandBars[i].MoveRects[0]
+						|| activeRect == wandBars[i].MoveRects[1]
+						|| activeRect == wandBars[i].MoveRects[2]
+						|| activeRect == wandBars[i].MoveRects[3])
+					{
+						ChartControl.Cursor = Cursors.SizeAll;
+						wandBars[i].Dragging = true;
+
+						if (activeRect == wandBars[i].MoveRects[0])
+							activeRectIndex = 0;
+						else if (activeRect == wandBars[i].MoveRects[1])
+							activeRectIndex = 1;
+						else if (activeRect == wandBars[i].MoveRects[2])
+							activeRectIndex = 2;
+						else if (activeRect == wandBars[i].MoveRects[3])
+							activeRectIndex = 3;
+
+						currentX = s.X;
+						currentY = s.Y;
+						barSpacing = s.X;
+						dragStartY = s.Y;
+					}
+				}
+
+				if (wandBars[i].Sizing)
+					continue;
+
+				if (activeRect == wandBars[i].SizeRects[0]
+					|| activeRect == wandBars[i].SizeRects[1]
+					|| activeRect == wandBars[i].SizeRects[2]
+					|| activeRect == wandBars[i].SizeRects[3])
+				{
+					ChartControl.Cursor = Cursors.SizeAll;
+					wandBars[i].Sizing = true;
+
+					if (activeRect == wandBars[i].SizeRects[0])
+						wandBars[i].SizingMode = 0;
+					else if (activeRect == wandBars[i].SizeRects[1])
+						wandBars[i].SizingMode = 1;
+					else if (activeRect == wandBars[i].SizeRects[2])
+						wandBars[i].SizingMode = 2;
+					else if (activeRect == wandBars[i].SizeRects[3])
+						wandBars[i].SizingMode = 3;
+
+					activeRectIndex = wandBars[i].SizingMode;
+					currentX = s.X;
+					currentY = s.Y;
+					barSpacing = s.X;
+					dragStartY = s.Y;
+				}
+			}
+		}
+	}
+}
