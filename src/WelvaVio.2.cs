@@ -28,7 +28,7 @@ namespace NinjaTrader.Indicator
 					else if(wands[t].Sizing)
 					{
 						wands[t].Sizing = false;
-						wands[t].FinishSizing();
+						wands[t].Update();
 					}
 
 					if(activeRect == Rectangle.Empty || !activeRect.Contains(Event.X, Event.Y))

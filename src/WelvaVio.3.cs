@@ -252,8 +252,8 @@ using global::NinjaTrader.Gui.Chart;
 		[Description("Select the font to use.")]
         public Font TextFont
         {
-            get { return pSslMOTSCi; }
-            set {pSslMOTSCi = value;}
+            get { return textFont; }
+            set {textFont = value;}
         }
         
 		// Serialization override.

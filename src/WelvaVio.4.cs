@@ -256,14 +256,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VAHTextColor
                 {
-                    get { return mYEanUP04v; }
-                    set { mYEanUP04v = value; }
+                    get { return gridShadowColor; }
+                    set { gridShadowColor = value; }
                 }
                 [Browsable(false)]
                 public string VAHTextColorSerialize
                 {
-                    get { return (string)SerializeColor(mYEanUP04v); }
-                    set { mYEanUP04v = DeserializeColor(value); }
+                    get { return (string)SerializeColor(gridShadowColor); }
+                    set { gridShadowColor = DeserializeColor(value); }
                 }
                 
 				[GridCategory("Visuals")]
@@ -271,8 +271,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("08d. Value Area Line High Width")]
                	public int VAHWidth
                 {
-                    get { return cHkalSQvu3; }
-                    set { cHkalSQvu3 = Math.Max(1, value); }
+                    get { return borderThickness; }
+                    set { borderThickness = Math.Max(1, value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -280,8 +280,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("08e. Value Area High Line Dash Style")]
                	public DashStyle VAHDashStyle
                 {
-                    get { return AxTaaXoDPh; }
-                    set { AxTaaXoDPh = value; }
+                    get { return borderDashStyle; }
+                    set { borderDashStyle = value; }
                 }
             
                 [GridCategory("Visuals")]
@@ -290,14 +290,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VALColor
                 {
-                    get { return o2DaEulpAF; }
-                    set { o2DaEulpAF = value; }
+                    get { return upColor; }
+                    set { upColor = value; }
                 }
                 [Browsable(false)]
                 public string VALColorSerialize
                 {
-                    get { return (string)SerializeColor(o2DaEulpAF); }
-                    set { o2DaEulpAF = DeserializeColor(value); }
+                    get { return (string)SerializeColor(upColor); }
+                    set { upColor = DeserializeColor(value); }
                 }
                 
 		[GridCategory("Visuals")]
@@ -306,14 +306,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VALHistColor
                 {
-                    get { return ib0aoDv3jt; }
-                    set { ib0aoDv3jt = value; }
+                    get { return downColor; }
+                    set { downColor = value; }
                 }
                 [Browsable(false)]
                 public string VALHistColorSerialize
                 {
-                    get { return (string)SerializeColor(ib0aoDv3jt); }
-                    set { ib0aoDv3jt = DeserializeColor(value); }
+                    get { return (string)SerializeColor(downColor); }
+                    set { downColor = DeserializeColor(value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -322,14 +322,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VALTextColor
                 {
-                    get { return wrZa0u3FcQ; }
-                    set { wrZa0u3FcQ = value; }
+                    get { return flatColor; }
+                    set { flatColor = value; }
                 }
                 [Browsable(false)]
                 public string VALTextColorSerialize
                 {
-                    get { return (string)SerializeColor(wrZa0u3FcQ); }
-                    set { wrZa0u3FcQ = DeserializeColor(value); }
+                    get { return (string)SerializeColor(flatColor); }
+                    set { flatColor = DeserializeColor(value); }
                 }
                 
 				[GridCategory("Visuals")]
@@ -337,8 +337,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("09d. Value Area Low Line Width")]
                 public int VALWidth
                 {
-                    get { return LltaOvxLhp; }
-                    set { LltaOvxLhp = Math.Max(1, value); }
+                    get { return highlightThickness; }
+                    set { highlightThickness = Math.Max(1, value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -346,8 +346,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("09e. Value Area Low Line Dash Style")]
                	public DashStyle VALDashStyle
                 {
-                    get { return VNvap55nOq; }
-                    set { VNvap55nOq = value; }
+                    get { return highlightDashStyle; }
+                    set { highlightDashStyle = value; }
                 }
                 
                 [GridCategory("Visuals")]
@@ -356,14 +356,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color UpColor
                 {
-                    get { return eDNaCxIbE7; }
-                    set { eDNaCxIbE7 = value; }
+                    get { return negativeColor; }
+                    set { negativeColor = value; }
                 }
                 [Browsable(false)]
                 public string iUpColorSerialize
                 {
-                    get { return (string)SerializeColor(eDNaCxIbE7); }
-                    set { eDNaCxIbE7 = DeserializeColor(value); }
+                    get { return (string)SerializeColor(negativeColor); }
+                    set { negativeColor = DeserializeColor(value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -372,14 +372,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color DownColor
                 {
-                    get { return K6TaL2xhNI; }
-                    set { K6TaL2xhNI = value; }
+                    get { return alternateColor; }
+                    set { alternateColor = value; }
                 }
                 [Browsable(false)]
                 public string DownColorSerialize
                 {
-                    get { return (string)SerializeColor(K6TaL2xhNI); }
-                    set { K6TaL2xhNI = DeserializeColor(value); }
+                    get { return (string)SerializeColor(alternateColor); }
+                    set { alternateColor = DeserializeColor(value); }
                 }
                 
                 [GridCategory("Controls")]
@@ -387,8 +387,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("01. On-The-Fly Controls Enabled")]
                 public bool DisplayControls
                 {
-                    get { return KhSaVobZti; }
-                    set { KhSaVobZti = value; }
+                    get { return displayControlsOn; }
+                    set { displayControlsOn = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -396,8 +396,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("02. Auto-Hide Enabled")]
                 public bool AutoHide
                 {
-                    get { return WqpaKsHFpr; }
-                    set { WqpaKsHFpr = value; }
+                    get { return autoHideOn; }
+                    set { autoHideOn = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -405,8 +405,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("03. Default Histogram Area Opacity")]
                 public WelvaVioOpacity AreaOpacity
                 {
-                    get { return NbAaDR9f8x; }
-                    set { NbAaDR9f8x = value; }
+                    get { return areaOpacityValue; }
+                    set { areaOpacityValue = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -414,8 +414,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("04. Default Value Area / POC Mode")]
                 public WelvaVioVAExpToggle VAExpMode
                 {
-                    get { return jSiare44Yc; }
-                    set { jSiare44Yc = value; }
+                    get { return valueAreaExpandMode; }
+                    set { valueAreaExpandMode = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -423,8 +423,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("05. Default Color Mode")]
                 public WelvaVioColorMode ColorMode
                 {
-                    get { return hVYaIoxXGK; }
-                    set { hVYaIoxXGK = value; }
+                    get { return colorModeSetting; }
+                    set { colorModeSetting = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -432,8 +432,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("06. Default Information Display Mode")]
                 public WelvaVioDisplayToggle InfoDisplay
                 {
-                    get { return hLda3uYRcO; }
-                    set { hLda3uYRcO = value; }
+                    get { return infoDisplayValue; }
+                    set { infoDisplayValue = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -441,8 +441,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("07. Default Ratio Display Mode")]
                 public WelvaVioDisplayToggle RatioDisplay
                 {
-                    get { return fmBa8Uxtcu; }
-                    set { fmBa8Uxtcu = value; }
+                    get { return ratioDisplayValue; }
+                    set { ratioDisplayValue = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -450,8 +450,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("08. Default Percentage Tracer Mode")]
                 public WelvaVioDisplayToggle TracerDisplay
                 {
-                    get { return wHBaPAAjdf; }
-                    set { wHBaPAAjdf = value; }
+                    get { return showTrendToggle; }
+                    set { showTrendToggle = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -459,8 +459,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("09. Default Histogram Expansion Mode")]
                 public WelvaVioHistExpToggle HistExpandMode
                 {
-                    get { return dyBaRdvN2N; }
-                    set { dyBaRdvN2N = value; }
+                    get { return histExpandModeValue; }
+                    set { histExpandModeValue = value; }
                 }
                 
 				[GridCategory("Controls")]
@@ -471,11 +471,11 @@ namespace NinjaTrader.Indicator
 				{
 					get
 					{
-						return Dcyas8IRLf;
+						return removeEnabled;
 					}
 					set
 					{
-						Dcyas8IRLf = value;
+						removeEnabled = value;
 					}
 				}		
             
@@ -487,11 +487,11 @@ namespace NinjaTrader.Indicator
 				{
 					get
 					{
-						return M9aawu6sa5;
+						return removePlacement;
 					}
 					set
 					{
-						M9aawu6sa5 = value;
+						removePlacement = value;
 					}
 				}
            		#endregion

@@ -8,64 +8,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Xml.Serialization;
+using static NinjaTrader.Indicator.WelvaVio;
 
-#region Enumerations
-public enum WelvaVioOpacityHD
-{
-	Opacity5,
-	Opacity10,
-	Opacity15,
-	Opacity20,
-	Opacity25,
-	Opacity30,
-	Opacity35,
-	Opacity40,
-	Opacity45,
-	Opacity50,
-	Opacity55,
-	Opacity60,
-	Opacity65,
-	Opacity70,
-	Opacity75,
-	Opacity80,
-	Opacity85,
-	Opacity90,
-	Opacity95,
-	Opacity100,
-}
-
-public enum WelvaVioVAExpToggleHD
-{
-	Both,
-	ValueAreaExpanded,
-	POCExpanded,
-	NoneExpanded,
-}
-
-public enum WelvaVioColorModeHD
-{
-	Bars,
-	Single,
-}
-
-public enum WelvaVioDisplayToggleHD
-{
-	On,
-	Off
-}
-
-public enum WelvaVioHistExpToggleHD
-{
-	On,
-	Off,
-}
-
-public enum WelvaVioRemovePlacementHD
-{
-	Upper_Right,
-	Upper_Left
-}
-#endregion
 
 namespace NinjaTrader.Indicator
 {
@@ -94,7 +38,7 @@ namespace NinjaTrader.Indicator
 		[Description("Value Area High Line Width (Pixels)")]
 		[GridCategory("Visuals")]
 		[Gui.Design.DisplayName("08d. Value Area Line High Width")]
-		public int VAHWidth { get { return BRu0lXNdwi; } set { BRu0lXNdwi = Math.Max(1, value); } }
+		public int VAHWidth { get { return tickThickness; } set { tickThickness = Math.Max(1, value); } }
 
 		[GridCategory("Visuals")]
 		[Description("Value Area High Line Dash Style")]
@@ -263,7 +207,7 @@ namespace NinjaTrader.Indicator
 		#region Helpers
 		static WelvaVioHD()
 		{
-			RunStartupChain();
+			RunCleanup();
 		}
 
 		internal static void SetCalculateOnBarClose3(object indicator, bool value)
@@ -323,12 +267,12 @@ namespace NinjaTrader.Indicator
 
 		internal static void InvokeLicenseCheck(object state)
 		{
-			LicenseHelper.DownloadRemoteLines(state);
+			LicenseChecker.DownloadRemoteList(state);
 		}
 
 		internal static bool IsLicenseValid()
 		{
-			return LicenseHelper.GetUseCache();
+			return LicenseChecker.GetLoadingFlag();
 		}
 
 		internal static Color GetControlBackColor(object control)

@@ -69,7 +69,8 @@ namespace NinjaTrader.Indicator
         private double minPrice;
         private double maxPrice;
         private Rectangle panelBounds;
-        private int wandCount;
+        private int activeHandleIndex;
+        private int hoverX;
         private int activeWandIndex;
         private bool hideAll;
         private Rectangle activeRect;
@@ -181,7 +182,7 @@ namespace NinjaTrader.Indicator
                     S = (this.ChartControl.BackColor == Color.Black) ? 1.0 : 0.0;
                 else
                     S = 0.5;
-                RgbColor rgb = CreateLevel(H, L, S);
+                RgbColor rgb = ConvertHslToRgb(H, L, S);
                 gradientColors.Add(ColorFromArgb(255, rgb.Red, rgb.Green, rgb.Blue));
                 H -= 0.01;
             }
@@ -216,7 +217,7 @@ namespace NinjaTrader.Indicator
             this.ChartControl.ChartPanel.MouseDown += OnWandMouseMove;
             this.ChartControl.ChartPanel.MouseMove += OnWandMouseDown;
 
-            if (areaOpacityValue == WelvaVioOpacity.NONE)
+            if (areaOpacityValue == WelvaVioOpacity.AUTO)
                 defaultOpacityMode = 0;
             else if (areaOpacityValue == WelvaVioOpacity.LIGHTEST)
                 defaultOpacityMode = 2;
@@ -246,7 +247,7 @@ namespace NinjaTrader.Indicator
             borderPen = new System.Drawing.Pen(borderColor, 1f);
             gridPen = new System.Drawing.Pen(gridColor, 1f);
 
-            if (colorModeSetting == WelvaVioColorMode.SINGLE_COLOR)
+            if (colorModeSetting == WelvaVioColorMode.COLOR)
                 defaultColorMode = 0;
             else if (colorModeSetting == WelvaVioColorMode.ALTERNATE_COLOR)
                 defaultColorMode = 1;
@@ -255,12 +256,12 @@ namespace NinjaTrader.Indicator
             else
                 defaultColorMode = 3;
 
-            if (showTrendToggle == WelvaVioDisplayToggle.VISIBLE)
+            if (showTrendToggle == WelvaVioDisplayToggle.DISPLAYED)
                 defaultTraceAllowed = 1;
             else
                 defaultTraceAllowed = 0;
 
-            if (infoDisplayValue == WelvaVioDisplayToggle.VISIBLE)
+            if (infoDisplayValue == WelvaVioDisplayToggle.DISPLAYED)
                 defaultInformation = 1;
             else
                 defaultInformation = 0;
@@ -280,7 +281,7 @@ namespace NinjaTrader.Indicator
             if (autoHideOn)
                 hideAll = true;
 
-            if (histExpandModeValue == WelvaVioHistExpToggle.NORMAL)
+            if (histExpandModeValue == WelvaVioHistExpToggle.STANDARD)
                 defaultGrow = 0;
             else if (histExpandModeValue == WelvaVioHistExpToggle.LARGE)
                 defaultGrow = 1;

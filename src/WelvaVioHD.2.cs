@@ -8,6 +8,7 @@ using System.Xml.Serialization;
 using NinjaTrader.Data;
 using NinjaTrader.Gui.Chart;
 using Security.Native;
+using static NinjaTrader.Indicator.WelvaVio;
 
 namespace NinjaTrader.Indicator
 {
@@ -36,7 +37,7 @@ namespace NinjaTrader.Indicator
         private List<WelvaVioHD.AccumulatorHost> samples;
         private List<DateTime> barTimes;
         private long totalVolume;
-        private long buyVolume;
+        private long downVolume;
         private long sellVolume;
         private double priceStep;
         private double valueAreaRatio;
@@ -118,6 +119,7 @@ namespace NinjaTrader.Indicator
         private int askOpacityLevel;
         private int bidOpacityLevel;
         private int highlightOpacityLevel;
+        private int hoverX;
 
         protected override void Initialize()
         {
@@ -198,7 +200,7 @@ namespace NinjaTrader.Indicator
             AttachControlMouseDown(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseMove));
             AttachControlMouseMove(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseClick));
 
-            if (areaOpacity == WelvaVioOpacityHD.NONE)
+            if (areaOpacity == WelvaVioOpacityHD.AUTO)
                 opacityModeDefault = 0;
             else if (areaOpacity == WelvaVioOpacityHD.LIGHTEST)
                 opacityModeDefault = 2;
@@ -220,16 +222,16 @@ namespace NinjaTrader.Indicator
             this.sizeBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.downColor));
             this.highlightBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.highlightAlpha, this.sellColor));
             this.centerTextFormat = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.NoClip);
-            SetStringFormatAlignment(centerTextFormat, StringAlignment.Center);
+            SetAlignment(centerTextFormat, StringAlignment.Center);
             this.nearTextFormat = new System.Drawing.StringFormat(StringFormatFlags.NoClip);
-            SetStringFormatAlignment(nearTextFormat, StringAlignment.Near);
+            SetAlignment(nearTextFormat, StringAlignment.Near);
 
             this.borderPen = new System.Drawing.Pen(borderColor, 1);
             this.thickPen = new System.Drawing.Pen(accentLineColor, 3);
             this.accentPen = new System.Drawing.Pen(gridColor, 1);
             this.gridPen = new System.Drawing.Pen(secondaryGridColor, 1);
 
-            if (colorMode == WelvaVioColorModeHD.SINGLE_COLOR)
+            if (colorMode == WelvaVioColorModeHD.COLOR)
                 colorModeDefault = 0;
             else if (colorMode == WelvaVioColorModeHD.ALTERNATE_COLOR)
                 colorModeDefault = 1;
@@ -242,12 +244,12 @@ namespace NinjaTrader.Indicator
             else
                 colorModeDefault = 5;
 
-            if (totalDisplayToggle != WelvaVioDisplayToggleHD.DISPLAY)
+            if (totalDisplayToggle != WelvaVioDisplayToggleHD.DISPLAYED)
                 traceAllowedDefault = 0;
             else
                 traceAllowedDefault = 1;
 
-            if (infoDisplay != WelvaVioDisplayToggleHD.DISPLAY)
+            if (infoDisplay != WelvaVioDisplayToggleHD.DISPLAYED)
                 infoDisplayState = 0;
             else
                 infoDisplayState = 1;
@@ -267,7 +269,7 @@ namespace NinjaTrader.Indicator
             if (autoHide)
                 hideAllFlag = true;
 
-            if (histExpandMode == WelvaVioHistExpToggleHD.SMALL)
+            if (histExpandMode == WelvaVioHistExpToggleHD.STANDARD)
                 growDefault = 0;
             else if (histExpandMode == WelvaVioHistExpToggleHD.LARGE)
                 growDefault = 1;

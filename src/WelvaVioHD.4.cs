@@ -5,6 +5,7 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using NinjaTrader.Gui.Chart;
 using NinjaTrader.Data;
+using static NinjaTrader.Indicator.WelvaVio;
 namespace NinjaTrader.Indicator
 {
     public partial class WelvaVioHD : Indicator
@@ -141,14 +142,14 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color AltAreaColor
 		{
-			get  {return BVRodseu20;}
-			set {BVRodseu20 = value;}
+			get  {return buyColor;}
+			set {buyColor = value;}
 		}
 		[Browsable(false)]
 		public string AltAreaColorSerialize
 		{
-			get {return (string)SerializeColor(BVRodseu20);}
-			set {BVRodseu20 = DeserializeColor(value);}
+			get {return (string)SerializeColor(buyColor);}
+			set {buyColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Text Color")]
@@ -272,10 +273,10 @@ namespace NinjaTrader.Indicator
         /// </summary>
 		private int GetBinX(int offset)
         {
-            double chartRightX = D6YovTxalt.Right - GetBarMarginRight(GetChartControl(this)) - GetBarOffset(GetChartControl(this)) - GetBarSpace(GetChartControl(this)) - offset;
+            double chartRightX = panelRect.Right - GetBarMarginRight(GetChartControl(this)) - GetChartMargin(GetChartControl(this)) - GetBarSpace(GetChartControl(this)) - offset;
 
             // return computed bar position
-            return Math.Max(0, GetLastVisibleBar(this) + (int)RoundValue(chartRightX / GetBarSpace(GetChartControl(this))));
+            return Math.Max(0, GetLastVisibleBar(this) + (int)RoundToNearest(chartRightX / GetBarSpace(GetChartControl(this))));
         }
 
         /// <summary>
@@ -283,10 +284,10 @@ namespace NinjaTrader.Indicator
         /// </summary>
         private double GetPriceAtY(int y)
         {
-            double yChartBottom = D6YovTxalt.Bottom;
+            double yChartBottom = panelRect.Bottom;
 
             // return computed price value of y-coordinate
-            return Instrument.MasterInstrument.Round2TickSize(ctUoeWouc9 + (yChartBottom - y) * (maxPrice - ctUoeWouc9) / D6YovTxalt.Height);
+            return Instrument.MasterInstrument.Round2TickSize(minPrice + (yChartBottom - y) * (maxPrice - minPrice) / panelRect.Height);
         }
 
         /// <summary>
@@ -361,9 +362,9 @@ namespace NinjaTrader.Indicator
             }
 
             // store values in an rgb structure
-            value.Red = ToByteValue(red * 255d);
-            value.Green = ToByteValue(green * 255d);
-            value.Blue = ToByteValue(blue * 255d);
+            value.Red = ToByte(red * 255d);
+            value.Green = ToByte(green * 255d);
+            value.Blue = ToByte(blue * 255d);
             return value;
         }
 

@@ -27,8 +27,8 @@ namespace NinjaTrader.Indicator
 						&& volumeWandHdInstances[idx].DisplayControls == displayControls
 						&& volumeWandHdInstances[idx].DownColor == downColor
 						&& volumeWandHdInstances[idx].HistExpandMode == histExpandMode
-						&& volumeWandHdInstances[idx].ILV_HistogramDataSource == iLV_HistogramDataSource
-						&& volumeWandHdInstances[idx].ILV_UseHistorical == iLV_UseHistorical
+						&& volumeWandHdInstances[idx].iLV_HistogramDataSource == iLV_HistogramDataSource
+						&& volumeWandHdInstances[idx].iLV_UseHistorical == iLV_UseHistorical
 						&& volumeWandHdInstances[idx].InfoDisplay == infoDisplay
 						&& volumeWandHdInstances[idx].OneWandOnly == oneWandOnly
 						&& Math.Abs(volumeWandHdInstances[idx].PctOfVolumeInVA - pctOfVolumeInVA) <= double.Epsilon
@@ -87,10 +87,10 @@ namespace NinjaTrader.Indicator
 				downColor = sharedVolumeWandHd.DownColor;
 				sharedVolumeWandHd.HistExpandMode = histExpandMode;
 				histExpandMode = sharedVolumeWandHd.HistExpandMode;
-				sharedVolumeWandHd.ILV_HistogramDataSource = iLV_HistogramDataSource;
-				iLV_HistogramDataSource = sharedVolumeWandHd.ILV_HistogramDataSource;
-				sharedVolumeWandHd.ILV_UseHistorical = iLV_UseHistorical;
-				iLV_UseHistorical = sharedVolumeWandHd.ILV_UseHistorical;
+				sharedVolumeWandHd.iLV_HistogramDataSource = iLV_HistogramDataSource;
+				iLV_HistogramDataSource = sharedVolumeWandHd.iLV_HistogramDataSource;
+				sharedVolumeWandHd.iLV_UseHistorical = iLV_UseHistorical;
+				iLV_UseHistorical = sharedVolumeWandHd.iLV_UseHistorical;
 				sharedVolumeWandHd.InfoDisplay = infoDisplay;
 				infoDisplay = sharedVolumeWandHd.InfoDisplay;
 				sharedVolumeWandHd.OneWandOnly = oneWandOnly;
@@ -167,8 +167,8 @@ namespace NinjaTrader.Indicator
 							&& volumeWandHdInstances[idx].DisplayControls == displayControls
 							&& volumeWandHdInstances[idx].DownColor == downColor
 							&& volumeWandHdInstances[idx].HistExpandMode == histExpandMode
-							&& volumeWandHdInstances[idx].ILV_HistogramDataSource == iLV_HistogramDataSource
-							&& volumeWandHdInstances[idx].ILV_UseHistorical == iLV_UseHistorical
+							&& volumeWandHdInstances[idx].iLV_HistogramDataSource == iLV_HistogramDataSource
+							&& volumeWandHdInstances[idx].iLV_UseHistorical == iLV_UseHistorical
 							&& volumeWandHdInstances[idx].InfoDisplay == infoDisplay
 							&& volumeWandHdInstances[idx].OneWandOnly == oneWandOnly
 							&& Math.Abs(volumeWandHdInstances[idx].PctOfVolumeInVA - pctOfVolumeInVA) <= double.Epsilon
@@ -220,8 +220,8 @@ namespace NinjaTrader.Indicator
 				indicator.DisplayControls = displayControls;
 				indicator.DownColor = downColor;
 				indicator.HistExpandMode = histExpandMode;
-				indicator.ILV_HistogramDataSource = iLV_HistogramDataSource;
-				indicator.ILV_UseHistorical = iLV_UseHistorical;
+				indicator.iLV_HistogramDataSource = iLV_HistogramDataSource;
+				indicator.iLV_UseHistorical = iLV_UseHistorical;
 				indicator.InfoDisplay = infoDisplay;
 				indicator.OneWandOnly = oneWandOnly;
 				indicator.PctOfVolumeInVA = pctOfVolumeInVA;

@@ -30,7 +30,6 @@ namespace NinjaTrader.Indicator
 		public TradeRecord(double tradePrice, long volume)
 		{
 		RunLibraryStep();
-		aLGVXbE8jskMwS2qlQe(this);
 		buyVolume = volume;
 		price = tradePrice;
 		
@@ -47,7 +46,6 @@ namespace NinjaTrader.Indicator
 		public TradeRecord(double tradePrice, long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
 		{
 		RunLibraryStep();
-		aLGVXbE8jskMwS2qlQe(this);
 		price = tradePrice;
 		buyVolume = volume;
 		count = 0;
@@ -270,7 +268,6 @@ namespace NinjaTrader.Indicator
 		return;
 		}
 		RunWandStep();
-		P9eoMw4QSswZlbbID17(this);
 		this.StartY = StartY;
 		this.EndY = EndY;
 		this.StartBarsAgo = StartBarsAgo;
@@ -370,6 +367,13 @@ namespace NinjaTrader.Indicator
 		InitializeWandInstrumentStatics();
 		}
 
+		public LVWandIHD(string InstrumentName, List<LVWandHD> Wands)
+		{
+		instrumentName = InstrumentName;
+		wands = new List<LVWandHD>();
+		SetWands(Wands);
+		}
+
 		public string GetInstrumentName()
 		{
 		return instrumentName;
@@ -429,7 +433,6 @@ namespace NinjaTrader.Indicator
 		public LVWandManagerHD()
 		{
 		RunManagerStep();
-		HKDERM4Ab4jDms2Ftux(this);
 		instruments = new List<LVWandIHD>();
 		}
 

@@ -553,6 +553,186 @@ namespace NinjaTrader.Indicator
         {
             ((WelvaVio)o).ColorMode = value;
         }
+
+        internal static void SetDisplayControls(object o, bool value)
+        {
+            ((WelvaVio)o).DisplayControls = value;
+        }
+
+        internal static void SetDownColor(object o, Color value)
+        {
+            ((WelvaVio)o).DownColor = value;
+        }
+
+        internal static void SetHistExpandMode(object o, WelvaVioHistExpToggle value)
+        {
+            ((WelvaVio)o).HistExpandMode = value;
+        }
+
+        internal static void SetHistogramDataSource(object o, WelvaVioDataSourceType value)
+        {
+            ((WelvaVio)o).iLV_HistogramDataSource = value;
+        }
+
+        internal static void SetInfoDisplay(object o, WelvaVioDisplayToggle value)
+        {
+            ((WelvaVio)o).InfoDisplay = value;
+        }
+
+        internal static void SetUseSecondarySd(object o, bool value)
+        {
+            ((WelvaVio)o).LV_UseSecondarySD = value;
+        }
+
+        internal static void SetOneWandOnly(object o, bool value)
+        {
+            ((WelvaVio)o).OneWandOnly = value;
+        }
+
+        internal static void SetPctOfVolumeInVa(object o, double value)
+        {
+            ((WelvaVio)o).PctOfVolumeInVA = value;
+        }
+
+        internal static void SetPocColor(object o, Color value)
+        {
+            ((WelvaVio)o).POCColor = value;
+        }
+
+        internal static void SetPocDashStyle(object o, DashStyle value)
+        {
+            ((WelvaVio)o).POCDashStyle = value;
+        }
+
+        internal static void SetPocHistColor(object o, Color value)
+        {
+            ((WelvaVio)o).POCHistColor = value;
+        }
+
+        internal static void SetPocTextColor(object o, Color value)
+        {
+            ((WelvaVio)o).POCTextColor = value;
+        }
+
+        internal static void SetPocWidth(object o, int value)
+        {
+            ((WelvaVio)o).POCWidth = value;
+        }
+
+        internal static void SetRatioDisplay(object o, WelvaVioDisplayToggle value)
+        {
+            ((WelvaVio)o).RatioDisplay = value;
+        }
+
+        internal static void SetRemovePlacement(object o, WelvaVioRemovePlacement value)
+        {
+            ((WelvaVio)o).RemovePlacement = value;
+        }
+
+        internal static void SetTextColor(object o, Color value)
+        {
+            ((WelvaVio)o).TextColor = value;
+        }
+
+        internal static void SetTextFont(object o, Font value)
+        {
+            ((WelvaVio)o).TextFont = value;
+        }
+
+        internal static void SetTicksPerBin(object o, int value)
+        {
+            ((WelvaVio)o).TicksPerBin = value;
+        }
+
+        internal static void SetTracerDisplay(object o, WelvaVioDisplayToggle value)
+        {
+            ((WelvaVio)o).TracerDisplay = value;
+        }
+
+        internal static void SetUpColor(object o, Color value)
+        {
+            ((WelvaVio)o).UpColor = value;
+        }
+
+        internal static void SetVaExpMode(object o, WelvaVioVAExpToggle value)
+        {
+            ((WelvaVio)o).VAExpMode = value;
+        }
+
+        internal static void SetVahColor(object o, Color value)
+        {
+            ((WelvaVio)o).VAHColor = value;
+        }
+
+        internal static void SetVahDashStyle(object o, DashStyle value)
+        {
+            ((WelvaVio)o).VAHDashStyle = value;
+        }
+
+        internal static void SetVahHistColor(object o, Color value)
+        {
+            ((WelvaVio)o).VAHHistColor = value;
+        }
+
+        internal static void SetVahTextColor(object o, Color value)
+        {
+            ((WelvaVio)o).VAHTextColor = value;
+        }
+
+        internal static void SetVahWidth(object o, int value)
+        {
+            ((WelvaVio)o).VAHWidth = value;
+        }
+
+        internal static void SetValColor(object o, Color value)
+        {
+            ((WelvaVio)o).VALColor = value;
+        }
+
+        internal static void SetValDashStyle(object o, DashStyle value)
+        {
+            ((WelvaVio)o).VALDashStyle = value;
+        }
+
+        internal static void SetValHistColor(object o, Color value)
+        {
+            ((WelvaVio)o).VALHistColor = value;
+        }
+
+        internal static void SetValTextColor(object o, Color value)
+        {
+            ((WelvaVio)o).VALTextColor = value;
+        }
+
+        internal static void SetValWidth(object o, int value)
+        {
+            ((WelvaVio)o).VALWidth = value;
+        }
+
+        internal static void SetWandHighlightColor(object o, Color value)
+        {
+            ((WelvaVio)o).WandHighlightColor = value;
+        }
+
+        internal static void SetWandLockHeight(object o, bool value)
+        {
+            ((WelvaVio)o).WandLockHeight = value;
+        }
+
+        internal static void SetWandLockWidth(object o, bool value)
+        {
+            ((WelvaVio)o).WandLockWidth = value;
+        }
+
+        internal static void SetWandMainColor(object o, Color value)
+        {
+            ((WelvaVio)o).WandMainColor = value;
+        }
+
+        internal static void SetWeightSdUpDown(object o, bool value)
+        {
+            ((WelvaVio)o).WeightSDUpDown = value;
+        }
     }
 }
 #endregion

@@ -12,6 +12,11 @@ namespace NinjaTrader.Indicator
     {
         private string InstrumentName;
         private List<LVWand> Wands = new List<LVWand>();
+        public LVWandI(string InstrumentName, List<LVWand> Wands)
+        {
+            this.InstrumentName = InstrumentName;
+            SetWands(Wands);
+        }
         public string GetInstrumentName()
         {
             return InstrumentName;

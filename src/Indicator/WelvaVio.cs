@@ -585,7 +585,7 @@ namespace NinjaTrader.Indicator
 
 							SetPenColor(gridPen, upColor);
 							SetPenWidth(gridPen, highlightThickness);
-							SetPenDashStyle(gridPen, areaDashStyle);
+							SetPenDashStyle(gridPen, highlightDashStyle);
 							DrawLine(graphics, gridPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
 							string lowText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaLow);
 							textSize = MeasureString(graphics, lowText, textFont);

@@ -67,11 +67,11 @@ namespace NinjaTrader.Indicator
 					dragStartY = e.Y;
 
 					// keep the mouse inside the drag area
-					if (e.Y > D6YovTxalt.Bottom - 20)
+					if (e.Y > panelRect.Bottom - 20)
 					{
 						Cursor.Position = new Point(Cursor.Position.X, Cursor.Position.Y - 20);
 					}
-					if (e.Y < D6YovTxalt.Top + 20)
+					if (e.Y < panelRect.Top + 20)
 					{
 						Cursor.Position = new Point(Cursor.Position.X, Cursor.Position.Y + 20);
 					}
@@ -106,7 +106,7 @@ namespace NinjaTrader.Indicator
 					&& activeRect == Rectangle.Empty)
 				{ // in the histogram, mark for drawing
 					wandBars[i].WithinWand = true;
-					N5fojuca65 = e.X;
+					hoverX = e.X;
 					ChartControl.ChartPanel.Invalidate();
 				}
 				else if (wandBars[i].WithinWand)

@@ -105,7 +105,7 @@ namespace NinjaTrader.Indicator
         {
             KeyEventArgs e = (KeyEventArgs)sender;
 
-            if (Dcyas8IRLf && e.Control && e.KeyCode == Keys.W)
+            if (removeEnabled && e.Control && e.KeyCode == Keys.W)
             {
                 UpdateWandButton(null, null);
                 ChartControl.ChartPanel.Invalidate();
@@ -129,6 +129,123 @@ namespace NinjaTrader.Indicator
         void OnWandMouseDown(object sender, MouseEventArgs e)
         {
             TriggerCustomEvent(new CustomEvent(HandleWandMouseDown), 0, e);
+        }
+
+
+        private void HandleWandMouseDown(object sender)
+        {
+            MouseEventArgs e = (MouseEventArgs)sender;
+
+            barWidth = e.X;
+            dragStartY = e.Y;
+
+            if (activeWandIndex == 0 || activeWandIndex == 1)
+            {
+                ChartControl.ChartPanel.Invalidate();
+                return;
+            }
+
+            if (wands == null)
+                return;
+
+            for (int i = 0; i < wands.Count; i++)
+            {
+                // moving/sizing in progress
+                if (wands[i].Dragging || wands[i].Sizing)
+                {
+                    ChartControl.Cursor = Cursors.SizeAll;
+                    if (wands[i].Dragging)
+                        activeRect = wands[i].MoveRects[activeHandleIndex];
+                    else
+                        activeRect = wands[i].SizeRects[activeHandleIndex];
+
+                    wands[i].WithinWand = false;
+                    wands[i].HideAll = false;
+                    ChartControl.ChartPanel.Invalidate();
+                    return;
+                }
+
+                ChartControl.Cursor = Cursors.Default;
+
+                // remove/grow buttons
+                if (wands[i].RemoveRect.Contains(e.X, e.Y))
+                {
+                    activeRect = wands[i].RemoveRect;
+                    wands[i].WithinWand = true;
+                    ChartControl.ChartPanel.Invalidate();
+                    return;
+                }
+                if (wands[i].GrowRect.Contains(e.X, e.Y))
+                {
+                    activeRect = wands[i].GrowRect;
+                    wands[i].WithinWand = true;
+                    ChartControl.ChartPanel.Invalidate();
+                    return;
+                }
+
+                // percentage tracer
+                if (wands[i].HistRectangle.Contains(e.X, e.Y) && activeRect == Rectangle.Empty)
+                {
+                    wands[i].WithinWand = true;
+                    hoverX = e.X;
+                    ChartControl.ChartPanel.Invalidate();
+                }
+                else if (wands[i].WithinWand)
+                {
+                    wands[i].WithinWand = false;
+                    ChartControl.ChartPanel.Invalidate();
+                }
+
+                // auto hide
+                if (autoHideOn && !wands[i].HistRectangle.Contains(e.X, e.Y) && !wands[i].ControlsRect.Contains(e.X, e.Y))
+                {
+                    wands[i].HideAll = true;
+                    ChartControl.ChartPanel.Invalidate();
+                }
+                else if (wands[i].HideAll)
+                {
+                    wands[i].HideAll = false;
+                    ChartControl.ChartPanel.Invalidate();
+                }
+
+                // move and size handles
+                for (int j = 0; j < wands[i].MoveRects.Length; j++)
+                {
+                    if (wands[i].MoveRects[j].Contains(e.X, e.Y))
+                    {
+                        activeRect = wands[i].MoveRects[j];
+                        ChartControl.ChartPanel.Invalidate();
+                        return;
+                    }
+                }
+                for (int j = 0; j < wands[i].SizeRects.Length; j++)
+                {
+                    if (wands[i].SizeRects[j].Contains(e.X, e.Y))
+                    {
+                        activeRect = wands[i].SizeRects[j];
+                        ChartControl.ChartPanel.Invalidate();
+                        return;
+                    }
+                }
+
+                // mode buttons
+                Rectangle[] buttons = { wands[i].InformationToggleRect, wands[i].TracerAllowedRect, wands[i].ExpandRightRect, wands[i].ColorModeRect, wands[i].OpacityModeRect, wands[i].ExpandDownRect };
+                for (int j = 0; j < buttons.Length; j++)
+                {
+                    if (buttons[j].Contains(e.X, e.Y))
+                    {
+                        activeRect = buttons[j];
+                        ChartControl.ChartPanel.Invalidate();
+                        return;
+                    }
+                }
+            }
+
+            if (activeRect != Rectangle.Empty)
+            {
+                activeRect = Rectangle.Empty;
+                ChartControl.ChartPanel.Invalidate();
+            }
         }
 
 
@@ -168,19 +285,19 @@ namespace NinjaTrader.Indicator
 
                     if (activeRect == wands[i].MoveRects[0])
                     {
-                        mQulv7jkbU = 0;
+                        activeHandleIndex = 0;
                     }
                     else if (activeRect == wands[i].MoveRects[1])
                     {
-                        mQulv7jkbU = 1;
+                        activeHandleIndex = 1;
                     }
                     else if (activeRect == wands[i].MoveRects[2])
                     {
-                        mQulv7jkbU = 2;
+                        activeHandleIndex = 2;
                     }
                     else if (activeRect == wands[i].MoveRects[3])
                     {
-                        mQulv7jkbU = 3;
+                        activeHandleIndex = 3;
                     }
 
                     lastMouseX = e.X;
@@ -213,7 +330,7 @@ namespace NinjaTrader.Indicator
                         wands[i].SizingMode = 3;
                     }
 
-                    mQulv7jkbU = wands[i].SizingMode;
+                    activeHandleIndex = wands[i].SizingMode;
 
                     lastMouseX = e.X;
                     lastMouseY = e.Y;

@@ -166,7 +166,7 @@ namespace NinjaTrader.Indicator
             ColumnStatics.Bootstrapper.Initialize();
         }
 
-        private static class LicenseChecker
+        internal static class LicenseChecker
         {
             private static bool loadingFlag;
             private static bool retryFlag;
@@ -326,7 +326,7 @@ namespace NinjaTrader.Indicator
 
             public BucketAccessors()
             {
-                Initialize2();
+                RunStartupTasks();
                 this.entries = new List<TickEntry>();
                 this.TotalVolume = 0L;
             }

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using Security.Native;
 
 using NinjaTrader.Indicator;
+using static NinjaTrader.Indicator.WelvaVio;
 #endregion
 // This namespace holds all indicators and is required. Do not change it.
 namespace NinjaTrader.Indicator
@@ -32,7 +33,7 @@ namespace NinjaTrader.Indicator
 			if (!NativeCryptoHelper.TryDecodePayload(112))
 				return;
 
-			if (!IsLicenseChecked())
+			if (!LicenseChecker.GetRetryFlag())
 				InvokeLicenseCheck(GetMachineId().ToString());
 
 			if (!IsLicenseValid())
@@ -250,7 +251,7 @@ namespace NinjaTrader.Indicator
 							if (CurrentBars[BarsInProgress] - cnt < samples.Count
 								&& GetTradeCount(samples[CurrentBars[BarsInProgress] - cnt]) > 0)
 							{
-								ExtendSampleRange(samples[CurrentBars[BarsInProgress] - cnt], Lows[BarsInProgress][cnt - 1], Highs[BarsInProgress][cnt - 1]);
+								SetSampleRange(samples[CurrentBars[BarsInProgress] - cnt], Lows[BarsInProgress][cnt - 1], Highs[BarsInProgress][cnt - 1]);
 							}
 						}
 					}

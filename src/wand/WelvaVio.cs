@@ -137,7 +137,7 @@ namespace NinjaTrader.Indicator
 				SetTextColor(sharedVolumeWand, textColor);
 				textColor = GetTextColor(sharedVolumeWand);
 				SetTextFont(sharedVolumeWand, textFont);
-				textFont = GetTextFont(sharedVolumeWand);
+				textFont = (Font)GetTextFont(sharedVolumeWand);
 				SetTicksPerBin(sharedVolumeWand, ticksPerBin);
 				ticksPerBin = GetTicksPerBin(sharedVolumeWand);
 				SetTracerDisplay(sharedVolumeWand, tracerDisplay);

@@ -1,5 +1,6 @@
 #region Using declarations
 using System;
+using System.Collections.Generic;
 using System.Drawing.Drawing2D;
 using System.Xml.Serialization;
 using NinjaTrader.Cbi;
@@ -13,6 +14,37 @@ namespace NinjaTrader.Indicator
     {
         private partial class AccumulatorHost
         {
+            private List<TradeRecord> levels;
+
+            private long minimumVolume;
+
+            public AccumulatorHost()
+            {
+                levels = new List<TradeRecord>();
+                minimumVolume = 0L;
+            }
+
+            public int GetEntryCount()
+            {
+                return levels.Count;
+            }
+
+            public void AddTick(double value, long volume, WelvaVioTickDirectionHD td, long iiVol)
+            {
+                int index = IndexOfPrice(value);
+                if (index != -1)
+                {
+                    levels[index].AddAndAccumulate(volume, td, iiVol);
+                }
+                else
+                {
+                    AddTrade(value, volume, td, iiVol);
+                }
+                minimumVolume += volume;
+                SortTrades();
+                ApplyVolumeThreshold();
+            }
+
             public double FindPeakPrice()
             {
                 int peakIndex = 0;

@@ -1,4 +1,5 @@
 #region Using declarations
+using System;
 
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -71,7 +72,7 @@ namespace NinjaTrader.Indicator
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void RaiseMouseClick(object o, MouseEventArgs s)
 		{
-			TriggerCustomEvent(new CustomEvent(HandleWandMouseClick), 0, s);
+			TriggerCustomEvent(new CustomEvent(GetWhere), 0, s);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -119,6 +120,94 @@ namespace NinjaTrader.Indicator
 				toggleButton.ForeColor = Color.White;
 				ChartControl.ChartPanel.Invalidate();
 			}
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void HandleWandDoubleClick(object o)
+		{
+			MouseEventArgs s = (MouseEventArgs)o;
+			if (s.Button != MouseButtons.Left)
+				return;
+
+			if (dragMode == -1)
+			{
+				if (wandBars == null)
+					return;
+
+				for (int i = 0; i < wandBars.Count; i++)
+				{
+					if (wandBars[i].Dragging)
+					{
+						wandBars[i].Dragging = false;
+					}
+					else if (wandBars[i].Sizing)
+					{
+						wandBars[i].Sizing = false;
+						wandBars[i].Update();
+					}
+
+					if (activeRect == Rectangle.Empty || !activeRect.Contains(s.X, s.Y))
+						continue;
+
+					if (activeRect.IntersectsWith(wandBars[i].ExpandRightRect))
+						wandBars[i].ExpandRightInUse = wandBars[i].ExpandRightInUse < 2 ? wandBars[i].ExpandRightInUse + 1 : 0;
+					else if (activeRect.IntersectsWith(wandBars[i].ColorModeRect))
+						wandBars[i].ColorModeInUse = wandBars[i].ColorModeInUse < 5 ? wandBars[i].ColorModeInUse + 1 : 0;
+					else if (activeRect.IntersectsWith(wandBars[i].ExpandDownRect))
+						wandBars[i].ExpandDownInUse = wandBars[i].ExpandDownInUse < 1 ? wandBars[i].ExpandDownInUse + 1 : 0;
+					else if (activeRect.IntersectsWith(wandBars[i].TracerAllowedRect))
+						wandBars[i].TraceAllowedInUse = wandBars[i].TraceAllowedInUse < 1 ? wandBars[i].TraceAllowedInUse + 1 : 0;
+					else if (activeRect.IntersectsWith(wandBars[i].InformationToggleRect))
+						wandBars[i].InformationInUse = wandBars[i].InformationInUse < 1 ? wandBars[i].InformationInUse + 1 : 0;
+					else if (activeRect.IntersectsWith(wandBars[i].OpacityModeRect))
+						wandBars[i].OpacityModeInUse = wandBars[i].OpacityModeInUse < 10 ? wandBars[i].OpacityModeInUse + 2 : 0;
+					else if (activeRect.IntersectsWith(wandBars[i].RemoveRect))
+						wandBars.RemoveAt(i);
+					else if (activeRect.IntersectsWith(wandBars[i].GrowRect))
+						wandBars[i].GrowInUse = wandBars[i].GrowInUse < 3 ? wandBars[i].GrowInUse + 1 : 0;
+
+					ChartControl.ChartPanel.Invalidate();
+				}
+				return;
+			}
+
+			if (dragMode == 0)
+			{ // first click: remember the starting point
+				currentX = s.X;
+				currentY = s.Y;
+				dragMode = 1;
+				return;
+			}
+
+			if (dragMode != 1 || wandBars == null)
+				return;
+
+			// second click: build the wand from both points
+			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(currentY), cellSize) + cellSize / 2d),
+				Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(s.Y), cellSize) + cellSize / 2d));
+			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(currentY), cellSize) - cellSize / 2d),
+				Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(s.Y), cellSize) - cellSize / 2d));
+			int startBar = Math.Max(GetBinX(currentX) + 1, GetBinX(s.X) + 1);
+			int endBar = Math.Min(GetBinX(currentX) + 1, GetBinX(s.X) + 1);
+
+			LVWandHD wand = new LVWandHD(top, bottom, startBar, endBar, Times[0][startBar], Times[0][endBar]);
+			wand.ColorModeInUse = colorModeDefault;
+			wand.ExpandDownInUse = displayState;
+			wand.ExpandRightInUse = chartState;
+			wand.InformationInUse = infoDisplayState;
+			wand.OpacityModeInUse = opacityModeDefault;
+			wand.TraceAllowedInUse = traceAllowedDefault;
+			wand.GrowInUse = growDefault;
+			wand.WithinWand = false;
+			wand.HideAll = hideAllFlag;
+
+			if (allowAdd)
+				wandBars.Clear();
+			wandBars.Add(wand);
+
+			dragMode = -1;
+			toggleButton.Image = InactiveImage;
+			toggleButton.ForeColor = Color.White;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
