@@ -87,10 +87,10 @@ namespace NinjaTrader.Indicator
             // KeyDown event unsubscribe
             if (this.ChartControl != null)
             {
-                this.ChartControl.ChartPanel.KeyDown -= this.OnWandKeyDown;
-                this.ChartControl.ChartPanel.MouseDown -= this.OnWandMouseDown;
+                this.ChartControl.ChartPanel.KeyUp -= this.OnWandKeyDown;
+                this.ChartControl.ChartPanel.MouseDown -= this.OnWandMouseMove;
                 this.ChartControl.ChartPanel.MouseUp -= this.OnWandMouseUp;
-                this.ChartControl.ChartPanel.MouseMove -= this.OnWandMouseMove;
+                this.ChartControl.ChartPanel.MouseMove -= this.OnWandMouseDown;
             }
         }
 

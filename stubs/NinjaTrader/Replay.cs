@@ -33,6 +33,13 @@ namespace NinjaTrader.Gui.Chart
         /// <summary>Adds an indicator to the chart and runs it over the bars so far, as historical bars.</summary>
         public void Add(IndicatorBase indicator)
         {
+            Attach(indicator);
+            RunHistory(indicator);
+        }
+
+        /// <summary>Sets the indicator up (Initialize), builds the series it asked for, and starts it on the chart.</summary>
+        public void Attach(IndicatorBase indicator)
+        {
             indicator.Instrument = chart.Instrument;
             indicator.AttachBars(chart.Bars);
             indicator.SetUp();
@@ -46,7 +53,11 @@ namespace NinjaTrader.Gui.Chart
             indicator.ChartControl = chart;
             indicator.OnStartUp();
             chart.Indicators.Add(indicator);
+        }
 
+        /// <summary>Runs the indicator over every bar of its series so far, in time order, as historical bars.</summary>
+        public void RunHistory(IndicatorBase indicator)
+        {
             var history = Enumerable.Range(0, indicator.BarsArray.Length)
                 .SelectMany(series => Enumerable.Range(0, indicator.BarsArray[series].Count).Select(index => new { series, index }))
                 .OrderBy(bar => indicator.BarsArray[bar.series].GetTime(bar.index)).ThenBy(bar => bar.series);
