@@ -59,6 +59,8 @@ namespace WelvaVio.Tests
             Grant();
             if (indicator is NinjaTrader.Indicator.WelvaVio)
                 StartUp((NinjaTrader.Indicator.WelvaVio)(object)indicator);
+            else
+                StartUp((WelvaVioHD)(object)indicator);
             Replay.RunHistory(indicator);
             return indicator;
         }
@@ -115,6 +117,49 @@ namespace WelvaVio.Tests
             Set(wand, "volumeSeries", new DataSeries(wand, MaximumBarsLookBack.Infinite));
         }
 
+        /// <summary>The fields WelvaVioHD's OnStartUp sets after its licence check, for the indicator's settings.</summary>
+        private void StartUp(WelvaVioHD wand)
+        {
+            List<Color> gradient = new List<Color>();
+            for (int i = 0; i <= 100; i++)
+                gradient.Add(Color.FromArgb(255, 2 * i, 255 - 2 * i, 128));
+            Set(wand, "gradientColors", gradient);
+            Set(wand, "ActiveImage", new Bitmap(150, 20));
+            Set(wand, "InactiveImage", new Bitmap(150, 20));
+            ToolStrip toolStrip = (ToolStrip)Chart.Controls["tsMain"];
+            ToolStripButton button = new ToolStripButton("&WandHD");
+            button.Click += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), wand, "OnToggleClick");
+            toolStrip.Items.Add(button);
+            Set(wand, "toolStrip", toolStrip);
+            Set(wand, "toggleButton", button);
+            Set(wand, "samples", Activator.CreateInstance(typeof(List<>).MakeGenericType(typeof(WelvaVioHD).GetNestedType("AccumulatorHost", Any))));
+            Attach(wand, "KeyUp", "RaiseKeyDown");
+            Attach(wand, "MouseUp", "RaiseMouseDoubleClick");
+            Attach(wand, "MouseDown", "RaiseMouseMove");
+            Attach(wand, "MouseMove", "RaiseMouseClick");
+
+            Set(wand, "opacityModeDefault", 2 * (int)wand.AreaOpacity);
+            Set(wand, "colorModeDefault", (int)wand.ColorMode);
+            Set(wand, "traceAllowedDefault", wand.TracerDisplay == WelvaVioDisplayToggleHD.DISPLAYED ? 1 : 0);
+            Set(wand, "infoDisplayState", wand.InfoDisplay == WelvaVioDisplayToggleHD.DISPLAYED ? 1 : 0);
+            Set(wand, "displayState", (int)wand.RatioDisplay);
+            Set(wand, "chartState", wand.VAExpMode == WelvaVioVAExpToggleHD.HIDDEN ? 2 : (int)wand.VAExpMode - 1);
+            Set(wand, "growDefault", (int)wand.HistExpandMode);
+            Set(wand, "hideAllFlag", wand.AutoHide);
+            Set(wand, "highlightAlpha", 255);
+            Set(wand, "highlightBrush2", new SolidBrush(wand.AreaColor));
+            Set(wand, "fillBrush", new SolidBrush(wand.UpColor));
+            Set(wand, "sizeBrush", new SolidBrush(wand.DownColor));
+            Set(wand, "highlightBrush", new SolidBrush(wand.TextColor));
+            Set(wand, "centerTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
+            Set(wand, "nearTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
+            Set(wand, "borderPen", new Pen(wand.WandMainColor, 1f));
+            Set(wand, "thickPen", new Pen(wand.WandHighlightColor, 3f));
+            Set(wand, "accentPen", new Pen(wand.POCColor, 1f));
+            Set(wand, "gridPen", new Pen(wand.VAHColor, 1f));
+            Set(wand, "cellSize", wand.Instrument.MasterInstrument.Round2TickSize(wand.TicksPerBin * wand.TickSize));
+        }
+
         private void Attach(object indicator, string panelEvent, string handler)
         {
             EventInfo info = typeof(Control).GetEvent(panelEvent);
@@ -162,6 +207,43 @@ namespace WelvaVio.Tests
         internal void Key(Keys keys)
         {
             typeof(Control).GetMethod("OnKeyUp", Any).Invoke(Chart.ChartPanel, new object[] { new KeyEventArgs(keys) });
+        }
+
+        /// <summary>Switches drawing on with the key, then clicks from the top-left to the bottom-right corner.</summary>
+        internal void Draw(Keys drawKey, int fromBarsAgo, double top, int toBarsAgo, double bottom)
+        {
+            Paint().Dispose();
+            Key(drawKey);
+            Click(new Point(X(fromBarsAgo), Chart.GetYByValue(null, top)));
+            Click(new Point(X(toBarsAgo), Chart.GetYByValue(null, bottom)));
+        }
+
+        internal int X(int barsAgo)
+        {
+            return Chart.GetXByBarIdx(Chart.Bars, Chart.Bars.Count - 1 - barsAgo);
+        }
+
+        /// <summary>The row where most pixels of the wand's width have the colour, -1 if none.</summary>
+        internal static int LineRow(Bitmap bitmap, Color color, Rectangle wand)
+        {
+            for (int y = Math.Max(0, wand.Top - 5); y < Math.Min(bitmap.Height, wand.Bottom + 5); y++)
+            {
+                int count = 0;
+                for (int x = wand.Left + 5; x < wand.Right - 5; x++)
+                    if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
+                        count++;
+                if (count > (wand.Width - 10) / 2)
+                    return y;
+            }
+            return -1;
+        }
+
+        internal static int Run(Bitmap bitmap, Color color, int y, int fromX)
+        {
+            int x = fromX;
+            while (x < bitmap.Width && bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
+                x++;
+            return x - fromX;
         }
 
         internal static Point Center(Rectangle rectangle)

@@ -29,19 +29,6 @@ namespace WelvaVio.Tests
             return (long)Host.Call(VolumeBars(wand)[bar - 1], "GetVolumeAtPrice", price);
         }
 
-        /// <summary>Two clicks from the top-left to the bottom-right corner over bars-ago and prices.</summary>
-        private static void Draw(Host host, int fromBarsAgo, double top, int toBarsAgo, double bottom)
-        {
-            host.Key(Keys.Control | Keys.W);
-            host.Click(new Point(X(host, fromBarsAgo), host.Chart.GetYByValue(null, top)));
-            host.Click(new Point(X(host, toBarsAgo), host.Chart.GetYByValue(null, bottom)));
-        }
-
-        private static int X(Host host, int barsAgo)
-        {
-            return host.Chart.GetXByBarIdx(host.Chart.Bars, host.Chart.Bars.Count - 1 - barsAgo);
-        }
-
         [Fact]
         public void ToolbarButtonAndControlWSwitchDrawingOnAndEscapeOff()
         {
@@ -73,7 +60,7 @@ namespace WelvaVio.Tests
             {
                 Wand wand = host.Add(new Wand());
                 host.Paint().Dispose();
-                Draw(host, 10, 101, 4, 100);
+                host.Draw(Keys.Control | Keys.W, 10, 101, 4, 100);
 
                 LVWand drawn = Wands(wand).Single();
                 Assert.Equal(new[] { 10, 4 }, new[] { drawn.StartBarsAgo, drawn.EndBarsAgo });
@@ -83,7 +70,7 @@ namespace WelvaVio.Tests
                 Assert.Equal(new[] { 0, 0, 0, 1, 1, 0 }, new[] { drawn.ColorModeInUse, drawn.OpacityModeInUse, drawn.ExpandRightInUse, drawn.InformationInUse, drawn.TraceAllowedInUse, drawn.ExpandDownInUse });
                 Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
 
-                Draw(host, 20, 101, 15, 100);
+                host.Draw(Keys.Control | Keys.W, 20, 101, 15, 100);
                 Assert.Equal(2, Wands(wand).Count);
             }
         }
@@ -97,34 +84,11 @@ namespace WelvaVio.Tests
                 wand.OneWandOnly = true;
                 host.Add(wand);
                 host.Paint().Dispose();
-                Draw(host, 10, 101, 4, 100);
-                Draw(host, 20, 101, 15, 100);
+                host.Draw(Keys.Control | Keys.W, 10, 101, 4, 100);
+                host.Draw(Keys.Control | Keys.W, 20, 101, 15, 100);
 
                 Assert.Equal(20, Wands(wand).Single().StartBarsAgo);
             }
-        }
-
-        /// <summary>The row where most pixels of the wand's width have the colour, -1 if none.</summary>
-        private static int LineRow(Bitmap bitmap, Color color, Rectangle wand)
-        {
-            for (int y = Math.Max(0, wand.Top - 5); y < Math.Min(bitmap.Height, wand.Bottom + 5); y++)
-            {
-                int count = 0;
-                for (int x = wand.Left + 5; x < wand.Right - 5; x++)
-                    if (bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
-                        count++;
-                if (count > (wand.Width - 10) / 2)
-                    return y;
-            }
-            return -1;
-        }
-
-        private static int Run(Bitmap bitmap, Color color, int y, int fromX)
-        {
-            int x = fromX;
-            while (x < bitmap.Width && bitmap.GetPixel(x, y).ToArgb() == color.ToArgb())
-                x++;
-            return x - fromX;
         }
 
         [Fact]
@@ -144,7 +108,7 @@ namespace WelvaVio.Tests
                 wand.DownColor = Color.Blue;
                 host.Add(wand);
                 host.Paint().Dispose();
-                Draw(host, 20, 101, 5, 100);
+                host.Draw(Keys.Control | Keys.W, 20, 101, 5, 100);
 
                 // one bar of the wand holds these volumes; the others none
                 int current = host.Chart.Bars.Count - 1;
@@ -158,16 +122,16 @@ namespace WelvaVio.Tests
                 using (Bitmap bitmap = host.Paint())
                 {
                     Rectangle rect = Wands(wand).Single().HistRectangle;
-                    Assert.InRange(LineRow(bitmap, Color.Magenta, rect), host.Chart.GetYByValue(null, 100.5) - 2, host.Chart.GetYByValue(null, 100.5) + 1);
-                    Assert.InRange(LineRow(bitmap, Color.Cyan, rect), host.Chart.GetYByValue(null, 100.75) - 2, host.Chart.GetYByValue(null, 100.75) + 1);
-                    Assert.InRange(LineRow(bitmap, Color.Orange, rect), host.Chart.GetYByValue(null, 100.25) - 2, host.Chart.GetYByValue(null, 100.25) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Magenta, rect), host.Chart.GetYByValue(null, 100.5) - 2, host.Chart.GetYByValue(null, 100.5) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Cyan, rect), host.Chart.GetYByValue(null, 100.75) - 2, host.Chart.GetYByValue(null, 100.75) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Orange, rect), host.Chart.GetYByValue(null, 100.25) - 2, host.Chart.GetYByValue(null, 100.25) + 1);
 
                     // 16 bars: the swing closes up on every even bar
                     int down = Enumerable.Range(current - 20, 16).Count(bar => host.Chart.Bars.GetClose(bar) < host.Chart.Bars.GetOpen(bar));
                     int downWidth = (int)(rect.Width * (down / 16d));
                     int fontHeight = wand.TextFont.Height;
-                    Assert.InRange(Run(bitmap, Color.Blue, rect.Bottom + 15 + fontHeight / 2, rect.Left + 1), downWidth - 2, downWidth);
-                    Assert.InRange(Run(bitmap, Color.Lime, rect.Bottom + 15 + fontHeight + fontHeight / 2, rect.Left + 1), rect.Width - downWidth - 2, rect.Width - downWidth);
+                    Assert.InRange(Host.Run(bitmap, Color.Blue, rect.Bottom + 15 + fontHeight / 2, rect.Left + 1), downWidth - 2, downWidth);
+                    Assert.InRange(Host.Run(bitmap, Color.Lime, rect.Bottom + 15 + fontHeight + fontHeight / 2, rect.Left + 1), rect.Width - downWidth - 2, rect.Width - downWidth);
                 }
             }
         }
@@ -186,7 +150,7 @@ namespace WelvaVio.Tests
                 wand.CensorCPUWarning = censor;
                 host.Add(wand);
                 host.Paint().Dispose();
-                Draw(host, 10, 106, 5, 100);
+                host.Draw(Keys.Control | Keys.W, 10, 106, 5, 100);
 
                 using (Bitmap bitmap = host.Paint())
                 {
@@ -251,7 +215,7 @@ namespace WelvaVio.Tests
             {
                 Wand wand = host.Add(new Wand());
                 host.Paint().Dispose();
-                Draw(host, 40, 101, 5, 100);
+                host.Draw(Keys.Control | Keys.W, 40, 101, 5, 100);
                 LVWand drawn = Wands(wand).Single();
 
                 host.Click(Host.Center(drawn.ExpandRightRect));
@@ -284,7 +248,7 @@ namespace WelvaVio.Tests
             {
                 Wand wand = host.Add(new Wand());
                 host.Paint().Dispose();
-                Draw(host, 40, 101, 5, 100);
+                host.Draw(Keys.Control | Keys.W, 40, 101, 5, 100);
                 LVWand drawn = Wands(wand).Single();
                 int pricePixels = host.Chart.GetYByValue(null, 100) - host.Chart.GetYByValue(null, 101);
 
@@ -320,7 +284,7 @@ namespace WelvaVio.Tests
                 wand.AutoHide = true;
                 host.Add(wand);
                 host.Paint().Dispose();
-                Draw(host, 40, 101, 5, 100);
+                host.Draw(Keys.Control | Keys.W, 40, 101, 5, 100);
                 LVWand drawn = Wands(wand).Single();
                 Assert.True(drawn.HideAll);
 
@@ -338,7 +302,7 @@ namespace WelvaVio.Tests
             {
                 Wand wand = host.Add(new Wand());
                 host.Paint().Dispose();
-                Draw(host, 40, 101, 5, 100);
+                host.Draw(Keys.Control | Keys.W, 40, 101, 5, 100);
                 LVWand drawn = Wands(wand).Single();
                 host.Replay.Remove(wand);
 

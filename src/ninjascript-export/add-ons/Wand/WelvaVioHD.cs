@@ -57,10 +57,10 @@ namespace NinjaTrader.Indicator
 			if (ChartControl == null)
 				return;
 
-			ChartControl.ChartPanel.KeyDown -= new KeyEventHandler(RaiseKeyDown);
-			ChartControl.ChartPanel.MouseDoubleClick -= new MouseEventHandler(RaiseMouseDoubleClick);
-			ChartControl.ChartPanel.MouseMove -= new MouseEventHandler(RaiseMouseMove);
-			ChartControl.ChartPanel.MouseClick -= new MouseEventHandler(RaiseMouseClick);
+			ChartControl.ChartPanel.KeyUp -= new KeyEventHandler(RaiseKeyDown);
+			ChartControl.ChartPanel.MouseUp -= new MouseEventHandler(RaiseMouseDoubleClick);
+			ChartControl.ChartPanel.MouseDown -= new MouseEventHandler(RaiseMouseMove);
+			ChartControl.ChartPanel.MouseMove -= new MouseEventHandler(RaiseMouseClick);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
