@@ -128,7 +128,7 @@ namespace NinjaTrader.Indicator
             SetScaleJustification(this, ScaleJustification.Left);
             if (isChartReady)
             {
-                AddDataSeries(this, GetInstrumentFullName(GetInstrument(this)), PeriodType.Day, 1, MarketDataType.Last);
+                AddDataSeries(this, GetInstrumentFullName(GetInstrument(this)), PeriodType.Tick, 1, MarketDataType.Last);
             }
         }
 

@@ -118,11 +118,11 @@ namespace NinjaTrader.Data
             return Math.Max(0, Math.Min(Count - 1, index));
         }
 
-        /// <summary>Adds a trade: starts a new bar when the trade falls after the last one; true if it did.</summary>
+        /// <summary>Adds a trade: starts a new bar when the trade falls after the last one (1-tick bars: always); true if it did.</summary>
         public bool AddTrade(Trade trade)
         {
             DateTime barTime = BarTime(trade.Time);
-            if (Count == 0 || barTime > times[Count - 1])
+            if (Count == 0 || barTime > times[Count - 1] || Period.Id == PeriodType.Tick)
             {
                 times.Add(barTime);
                 opens.Add(trade.Price);
@@ -150,8 +150,10 @@ namespace NinjaTrader.Data
                     return new DateTime((time.Ticks + span - 1) / span * span);
                 case PeriodType.Day:
                     return time.Date;
+                case PeriodType.Tick:
+                    return time;
                 default:
-                    throw new NotSupportedException("the stand-in builds minute and daily bars only");
+                    throw new NotSupportedException("the stand-in builds 1-tick, minute and daily bars only");
             }
         }
     }
