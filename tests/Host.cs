@@ -9,6 +9,7 @@ using NinjaTrader.Chart;
 using NinjaTrader.Data;
 using NinjaTrader.Gui.Chart;
 using NinjaTrader.Indicator;
+using Security.Native;
 
 namespace WelvaVio.Tests
 {
@@ -73,91 +74,131 @@ namespace WelvaVio.Tests
             checker.GetMethod("SetRetryFlag").Invoke(null, new object[] { true });
         }
 
-        /// <summary>The fields WelvaVio's OnStartUp sets after its licence check, for the indicator's settings.</summary>
+        /// <summary>What WelvaVio's OnStartUp sets after its licence check, line by line, with its own helpers.</summary>
         private void StartUp(NinjaTrader.Indicator.WelvaVio wand)
         {
-            List<Color> gradient = new List<Color>();
-            for (int i = 0; i <= 100; i++)
-                gradient.Add(Color.FromArgb(255, 2 * i, 255 - 2 * i, 128));
-            Set(wand, "gradientColors", gradient);
-            Set(wand, "onIcon", new Bitmap(150, 20));
-            Set(wand, "buttonImage", new Bitmap(150, 20));
-            ToolStrip toolStrip = (ToolStrip)Chart.Controls["tsMain"];
-            ToolStripButton button = new ToolStripButton("&Wand");
-            button.Click += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), wand, "UpdateWandButton");
-            toolStrip.Items.Add(button);
-            Set(wand, "toolStrip", toolStrip);
-            Set(wand, "toolButton", button);
+            Set(wand, "gradientColors", Gradient(wand, "ConvertHslToRgb", "ColorFromArgb"));
+            Set(wand, "onIcon", Call(wand, "CreateWandIcon", Color.Black, Get<Color>(wand, "lastColor")));
+            Set(wand, "buttonImage", Call(wand, "CreateWandIcon", Color.Black, SystemColors.ControlDarkDark));
+            Set(wand, "toolButton", Toolbar(wand, 268, "&Wand", 328, "buttonImage", "UpdateWandButton"));
             Set(wand, "volumeBars", Activator.CreateInstance(typeof(List<>).MakeGenericType(typeof(NinjaTrader.Indicator.WelvaVio).GetNestedType("BucketAccessors", Any))));
+            Set(wand, "barTimes", new List<DateTime>());
             Attach(wand, "KeyUp", "OnWandKeyDown");
             Attach(wand, "MouseUp", "OnWandMouseUp");
             Attach(wand, "MouseDown", "OnWandMouseMove");
             Attach(wand, "MouseMove", "OnWandMouseDown");
 
-            Set(wand, "defaultOpacityMode", 2 * (int)wand.AreaOpacity);
-            Set(wand, "defaultColorMode", (int)wand.ColorMode);
-            Set(wand, "defaultTraceAllowed", wand.TracerDisplay == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
-            Set(wand, "defaultInformation", wand.InfoDisplay == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
-            Set(wand, "defaultExpandDown", (int)wand.RatioDisplay);
-            Set(wand, "colorModeIndex", wand.VAExpMode == WelvaVioVAExpToggle.HIDDEN ? 2 : (int)wand.VAExpMode - 1);
-            Set(wand, "defaultGrow", (int)wand.HistExpandMode);
-            Set(wand, "hideAll", wand.AutoHide);
-            Set(wand, "neutralAlpha", 255);
-            Set(wand, "brushBright", new SolidBrush(wand.AreaColor));
-            Set(wand, "brushDim", new SolidBrush(wand.UpColor));
-            Set(wand, "alternateBrush", new SolidBrush(wand.DownColor));
-            Set(wand, "brushShadow", new SolidBrush(wand.TextColor));
+            WelvaVioOpacity opacity = Get<WelvaVioOpacity>(wand, "areaOpacityValue");
+            Set(wand, "defaultOpacityMode", opacity == WelvaVioOpacity.AUTO ? 0 : opacity == WelvaVioOpacity.LIGHTEST ? 2 : opacity == WelvaVioOpacity.LIGHT ? 4
+                : opacity == WelvaVioOpacity.MEDIUM ? 6 : opacity == WelvaVioOpacity.HEAVY ? 8 : 10);
+            int positiveAlpha = Alpha(wand, "positivePercent", "positiveAlpha"), negativeAlpha = Alpha(wand, "negativePercent", "negativeAlpha");
+            int neutralAlpha = Alpha(wand, "neutralPercent", "neutralAlpha");
+            Set(wand, "brushBright", new SolidBrush(Color.FromArgb(positiveAlpha, Get<Color>(wand, "areaColor"))));
+            Set(wand, "brushDim", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "negativeColor"))));
+            Set(wand, "alternateBrush", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "alternateColor"))));
+            Set(wand, "brushShadow", new SolidBrush(Color.FromArgb(neutralAlpha, Get<Color>(wand, "neutralColor"))));
             Set(wand, "centerFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
             Set(wand, "nearFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
-            Set(wand, "outlinePen", new Pen(wand.WandMainColor, 1f));
-            Set(wand, "highlightPen", new Pen(wand.WandHighlightColor, 3f));
-            Set(wand, "borderPen", new Pen(wand.POCColor, 1f));
-            Set(wand, "gridPen", new Pen(wand.VAHColor, 1f));
-            Set(wand, "priceOffset", wand.Instrument.MasterInstrument.Round2TickSize(wand.TicksPerBin * wand.TickSize));
+            Set(wand, "outlinePen", new Pen(Get<Color>(wand, "lastColor"), 1f));
+            Set(wand, "highlightPen", new Pen(Get<Color>(wand, "highlightColor"), 3f));
+            Set(wand, "borderPen", new Pen(Get<Color>(wand, "borderColor"), 1f));
+            Set(wand, "gridPen", new Pen(Get<Color>(wand, "gridColor"), 1f));
+
+            WelvaVioColorMode color = Get<WelvaVioColorMode>(wand, "colorModeSetting");
+            Set(wand, "defaultColorMode", color == WelvaVioColorMode.COLOR ? 0 : color == WelvaVioColorMode.ALTERNATE_COLOR ? 1 : color == WelvaVioColorMode.MULTI_COLORED ? 2 : 3);
+            Set(wand, "defaultTraceAllowed", Get<WelvaVioDisplayToggle>(wand, "showTrendToggle") == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
+            Set(wand, "defaultInformation", Get<WelvaVioDisplayToggle>(wand, "infoDisplayValue") == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
+            Set(wand, "defaultExpandDown", Get<WelvaVioDisplayToggle>(wand, "ratioDisplayValue") == WelvaVioDisplayToggle.HIDDEN ? 1 : 0);
+            WelvaVioVAExpToggle valueArea = Get<WelvaVioVAExpToggle>(wand, "valueAreaExpandMode");
+            Set(wand, "colorModeIndex", valueArea == WelvaVioVAExpToggle.STANDARD ? 0 : valueArea == WelvaVioVAExpToggle.EXTENDED ? 1 : 2);
+            if (Get<bool>(wand, "autoHideOn"))
+                Set(wand, "hideAll", true);
+            WelvaVioHistExpToggle grow = Get<WelvaVioHistExpToggle>(wand, "histExpandModeValue");
+            Set(wand, "defaultGrow", grow == WelvaVioHistExpToggle.STANDARD ? 0 : grow == WelvaVioHistExpToggle.LARGE ? 1 : grow == WelvaVioHistExpToggle.LARGER ? 2 : 3);
+            Set(wand, "priceOffset", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "tickSize") * wand.TickSize));
+            Set(wand, "wands", null);
             Set(wand, "volumeSeries", new DataSeries(wand, MaximumBarsLookBack.Infinite));
         }
 
-        /// <summary>The fields WelvaVioHD's OnStartUp sets after its licence check, for the indicator's settings.</summary>
+        /// <summary>What WelvaVioHD's OnStartUp sets after its licence check, line by line, with its own helpers.</summary>
         private void StartUp(WelvaVioHD wand)
         {
-            List<Color> gradient = new List<Color>();
-            for (int i = 0; i <= 100; i++)
-                gradient.Add(Color.FromArgb(255, 2 * i, 255 - 2 * i, 128));
-            Set(wand, "gradientColors", gradient);
-            Set(wand, "ActiveImage", new Bitmap(150, 20));
-            Set(wand, "InactiveImage", new Bitmap(150, 20));
-            ToolStrip toolStrip = (ToolStrip)Chart.Controls["tsMain"];
-            ToolStripButton button = new ToolStripButton("&WandHD");
-            button.Click += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), wand, "OnToggleClick");
-            toolStrip.Items.Add(button);
-            Set(wand, "toolStrip", toolStrip);
-            Set(wand, "toggleButton", button);
+            Set(wand, "gradientColors", Gradient(wand, "CalculateBand", "MakeColorArgb"));
+            Set(wand, "ActiveImage", Call(wand, "CreateGradientImage", Color.Black, Get<Color>(wand, "borderColor")));
+            Set(wand, "InactiveImage", Call(wand, "CreateGradientImage", Color.Black, SystemColors.ControlDarkDark));
+            Set(wand, "toggleButton", Toolbar(wand, 1414, "&WandHD", 1482, "InactiveImage", "OnToggleClick"));
             Set(wand, "samples", Activator.CreateInstance(typeof(List<>).MakeGenericType(typeof(WelvaVioHD).GetNestedType("AccumulatorHost", Any))));
+            Set(wand, "barTimes", new List<DateTime>());
             Attach(wand, "KeyUp", "RaiseKeyDown");
             Attach(wand, "MouseUp", "RaiseMouseDoubleClick");
             Attach(wand, "MouseDown", "RaiseMouseMove");
             Attach(wand, "MouseMove", "RaiseMouseClick");
 
-            Set(wand, "opacityModeDefault", 2 * (int)wand.AreaOpacity);
-            Set(wand, "colorModeDefault", (int)wand.ColorMode);
-            Set(wand, "traceAllowedDefault", wand.TracerDisplay == WelvaVioDisplayToggleHD.DISPLAYED ? 1 : 0);
-            Set(wand, "infoDisplayState", wand.InfoDisplay == WelvaVioDisplayToggleHD.DISPLAYED ? 1 : 0);
-            Set(wand, "displayState", (int)wand.RatioDisplay);
-            Set(wand, "chartState", wand.VAExpMode == WelvaVioVAExpToggleHD.HIDDEN ? 2 : (int)wand.VAExpMode - 1);
-            Set(wand, "growDefault", (int)wand.HistExpandMode);
-            Set(wand, "hideAllFlag", wand.AutoHide);
-            Set(wand, "highlightAlpha", 255);
-            Set(wand, "highlightBrush2", new SolidBrush(wand.AreaColor));
-            Set(wand, "fillBrush", new SolidBrush(wand.UpColor));
-            Set(wand, "sizeBrush", new SolidBrush(wand.DownColor));
-            Set(wand, "highlightBrush", new SolidBrush(wand.TextColor));
+            WelvaVioOpacityHD opacity = Get<WelvaVioOpacityHD>(wand, "areaOpacity");
+            Set(wand, "opacityModeDefault", opacity == WelvaVioOpacityHD.AUTO ? 0 : opacity == WelvaVioOpacityHD.LIGHTEST ? 2 : opacity == WelvaVioOpacityHD.LIGHT ? 4
+                : opacity == WelvaVioOpacityHD.MEDIUM ? 6 : opacity == WelvaVioOpacityHD.HEAVY ? 8 : 10);
+            int primaryAlpha = Alpha(wand, "primaryOpacityLevel", "primaryAlpha"), secondaryAlpha = Alpha(wand, "askOpacityLevel", "secondaryAlpha");
+            int highlightAlpha = Alpha(wand, "bidOpacityLevel", "highlightAlpha");
+            Set(wand, "highlightBrush2", new SolidBrush(Color.FromArgb(primaryAlpha, Get<Color>(wand, "areaColor"))));
+            Set(wand, "fillBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "shadowColor"))));
+            Set(wand, "sizeBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "downColor"))));
+            Set(wand, "highlightBrush", new SolidBrush(Color.FromArgb(highlightAlpha, Get<Color>(wand, "sellColor"))));
             Set(wand, "centerTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
             Set(wand, "nearTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
-            Set(wand, "borderPen", new Pen(wand.WandMainColor, 1f));
-            Set(wand, "thickPen", new Pen(wand.WandHighlightColor, 3f));
-            Set(wand, "accentPen", new Pen(wand.POCColor, 1f));
-            Set(wand, "gridPen", new Pen(wand.VAHColor, 1f));
-            Set(wand, "cellSize", wand.Instrument.MasterInstrument.Round2TickSize(wand.TicksPerBin * wand.TickSize));
+            Set(wand, "borderPen", new Pen(Get<Color>(wand, "borderColor"), 1f));
+            Set(wand, "thickPen", new Pen(Get<Color>(wand, "accentLineColor"), 3f));
+            Set(wand, "accentPen", new Pen(Get<Color>(wand, "gridColor"), 1f));
+            Set(wand, "gridPen", new Pen(Get<Color>(wand, "secondaryGridColor"), 1f));
+
+            WelvaVioColorModeHD color = Get<WelvaVioColorModeHD>(wand, "colorMode");
+            Set(wand, "colorModeDefault", color == WelvaVioColorModeHD.COLOR ? 0 : color == WelvaVioColorModeHD.ALTERNATE_COLOR ? 1 : color == WelvaVioColorModeHD.MULTI_COLORED ? 2
+                : color == WelvaVioColorModeHD.VALUE_AREA ? 3 : color == WelvaVioColorModeHD.BUYERS_SELLERS ? 4 : 5);
+            Set(wand, "traceAllowedDefault", Get<WelvaVioDisplayToggleHD>(wand, "totalDisplayToggle") != WelvaVioDisplayToggleHD.DISPLAYED ? 0 : 1);
+            Set(wand, "infoDisplayState", Get<WelvaVioDisplayToggleHD>(wand, "infoDisplay") != WelvaVioDisplayToggleHD.DISPLAYED ? 0 : 1);
+            Set(wand, "displayState", Get<WelvaVioDisplayToggleHD>(wand, "deltaDisplayToggle") != WelvaVioDisplayToggleHD.HIDDEN ? 0 : 1);
+            WelvaVioVAExpToggleHD valueArea = Get<WelvaVioVAExpToggleHD>(wand, "vaExpMode");
+            Set(wand, "chartState", valueArea == WelvaVioVAExpToggleHD.STANDARD ? 0 : valueArea == WelvaVioVAExpToggleHD.EXTENDED ? 1 : 2);
+            if (Get<bool>(wand, "autoHide"))
+                Set(wand, "hideAllFlag", true);
+            WelvaVioHistExpToggleHD grow = Get<WelvaVioHistExpToggleHD>(wand, "histExpandMode");
+            Set(wand, "growDefault", grow == WelvaVioHistExpToggleHD.STANDARD ? 0 : grow == WelvaVioHistExpToggleHD.LARGE ? 1 : grow == WelvaVioHistExpToggleHD.LARGER ? 2 : 3);
+            Set(wand, "cellSize", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "barWidth") * wand.TickSize));
+            Set(wand, "wandBars", null);
+        }
+
+        /// <summary>OnStartUp's gradient: hue 1 down to 0 in steps of 0.01, through the indicator's HSL and colour helpers.</summary>
+        private List<Color> Gradient(object wand, string hslToRgb, string fromArgb)
+        {
+            List<Color> gradient = new List<Color>();
+            for (double level = 1; level >= 0; level -= 0.01)
+            {
+                object rgb = Call(wand, hslToRgb, level, 0.5, level > 0.637 ? (Chart.BackColor == Color.Black ? 1.0 : 0.0) : 0.5);
+                gradient.Add((Color)Call(wand, fromArgb, 255, (int)Get<byte>(rgb, "Red"), (int)Get<byte>(rgb, "Green"), (int)Get<byte>(rgb, "Blue")));
+            }
+            return gradient;
+        }
+
+        /// <summary>Sets the alpha OnStartUp makes of a tenths setting, and returns it.</summary>
+        private static int Alpha(object wand, string tenths, string alpha)
+        {
+            Set(wand, alpha, Math.Max(0, Math.Min(255, (int)(255f * Get<int>(wand, tenths) / 10f))));
+            return Get<int>(wand, alpha);
+        }
+
+        /// <summary>OnStartUp's separator and button on the chart toolbar, named by the indicator's resource texts.</summary>
+        private ToolStripButton Toolbar(object wand, int separatorName, string buttonName, int buttonText, string image, string click)
+        {
+            ToolStrip toolStrip = (ToolStrip)Chart.Controls[NativeCryptoHelper.DecodeResourceString(250)];
+            ToolStripSeparator separator = new ToolStripSeparator { Name = NativeCryptoHelper.DecodeResourceString(separatorName) };
+            toolStrip.Items.Add(separator);
+            ToolStripButton button = new ToolStripButton(buttonName) { Name = buttonName, AutoSize = false, ImageScaling = ToolStripItemImageScaling.None, Size = new Size(150, 22),
+                Image = Get<Image>(wand, image), ImageAlign = ContentAlignment.TopLeft, Text = NativeCryptoHelper.DecodeResourceString(buttonText),
+                TextImageRelation = TextImageRelation.Overlay, ForeColor = Color.White };
+            button.Click += (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), wand, click);
+            toolStrip.Items.Add(button);
+            Set(wand, "toolStrip", toolStrip);
+            Set(wand, "toolSeparator", separator);
+            return button;
         }
 
         private void Attach(object indicator, string panelEvent, string handler)

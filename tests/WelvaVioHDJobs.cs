@@ -76,7 +76,7 @@ namespace WelvaVio.Tests
             using (Host host = new Host(Host.Swing(30), 1))
             {
                 WelvaVioHD wand = host.Add(new WelvaVioHD());
-                ToolStripItem button = ((ToolStrip)host.Chart.Controls["tsMain"]).Items.Cast<ToolStripItem>().Single();
+                ToolStripItem button = ((ToolStrip)host.Chart.Controls["tsMain"]).Items.OfType<ToolStripButton>().Single();
 
                 Assert.Equal(-1, Host.Get<int>(wand, "dragMode"));
                 button.PerformClick();

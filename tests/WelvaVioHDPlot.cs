@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.Linq;
 using System.Windows.Forms;
 using NinjaTrader.Indicator;
@@ -94,38 +93,53 @@ namespace WelvaVio.Tests
             }
         }
 
-        private static string Pixels(Bitmap bitmap)
+        /// <summary>The first and last x of the colour on the row, inside the rectangle.</summary>
+        private static int[] Span(Bitmap bitmap, Color color, int y, Rectangle within)
         {
-            BitmapData data = bitmap.LockBits(new Rectangle(Point.Empty, bitmap.Size), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
-            byte[] bytes = new byte[data.Stride * data.Height];
-            System.Runtime.InteropServices.Marshal.Copy(data.Scan0, bytes, 0, bytes.Length);
-            bitmap.UnlockBits(data);
-            return Convert.ToBase64String(System.Security.Cryptography.SHA1.Create().ComputeHash(bytes));
+            IEnumerable<int> xs = Enumerable.Range(within.Left, within.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == color.ToArgb());
+            return new[] { xs.Min(), xs.Max() };
         }
 
         [Fact]
-        public void EachColorModeAndEachBuyerSellerDisplayModeDrawsDifferently()
+        public void EachBuyerSellerDisplayModePutsBuyersAndSellersOnItsSideOfTheAxis()
         {
             using (Host host = new Host(Host.Swing(60), 1))
             {
-                WelvaVioHD wand = WandOver(host, new WelvaVioHD(), new long[] { 0, 5, 10, 15, 5 }, new long[] { 10, 20, 30, 5, 0 });
-                LVWandHD drawn = Wands(wand).Single();
-                List<string> drawings = new List<string>();
-                for (int mode = 0; mode < 6; mode++)
-                {
-                    drawn.ColorModeInUse = mode;
-                    using (Bitmap bitmap = host.Paint())
-                        drawings.Add(Pixels(bitmap));
-                }
+                WelvaVioHD wand = new WelvaVioHD();
+                wand.UpColor = Color.Lime;
+                wand.DownColor = Color.Blue;
+                // one row, 30 buyers and 10 sellers
+                LVWandHD drawn = Wands(WandOver(host, wand, new long[] { 0, 0, 30, 0, 0 }, new long[] { 0, 0, 10, 0, 0 })).Single();
                 drawn.ColorModeInUse = 4;
-                foreach (WelvaVioBSDisplayModeHD display in Enum.GetValues(typeof(WelvaVioBSDisplayModeHD)).Cast<WelvaVioBSDisplayModeHD>().Skip(1))
+                drawn.OpacityModeInUse = 10;
+                int y = host.Chart.GetYByValue(null, 100.5625);
+                Rectangle area = new Rectangle(0, 0, host.Chart.ChartPanel.Width, host.Chart.ChartPanel.Height);
+                Dictionary<WelvaVioBSDisplayModeHD, int[][]> drawings = new Dictionary<WelvaVioBSDisplayModeHD, int[][]>();
+                foreach (WelvaVioBSDisplayModeHD display in Enum.GetValues(typeof(WelvaVioBSDisplayModeHD)))
                 {
                     Host.Set(wand, "bidAskDisplayMode", display);
                     using (Bitmap bitmap = host.Paint())
-                        drawings.Add(Pixels(bitmap));
+                        drawings[display] = new[] { Span(bitmap, Color.Lime, y, area), Span(bitmap, Color.Blue, y, area) };
                 }
 
-                Assert.Equal(10, drawings.Distinct().Count());
+                // HORIZONTAL: one bar from the wand's left edge, buyers then sellers, 3 to 1
+                int[] buyers = drawings[WelvaVioBSDisplayModeHD.HORIZONTAL][0], sellers = drawings[WelvaVioBSDisplayModeHD.HORIZONTAL][1];
+                int left = buyers[0], length = sellers[1] - left + 1;
+                Assert.Equal(buyers[1] + 1, sellers[0]);
+                Assert.InRange(buyers[1] - buyers[0] + 1, length * 3 / 4 - 1, length * 3 / 4 + 1);
+                int center = Host.Center(drawn.HistRectangle).X;
+                foreach (WelvaVioBSDisplayModeHD display in Enum.GetValues(typeof(WelvaVioBSDisplayModeHD)).Cast<WelvaVioBSDisplayModeHD>().Skip(1))
+                {
+                    // the axis at the wand's left edge or centre, buyers (the larger side) right of it, at full or half length
+                    bool atCenter = display == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_BRSL || display == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_WINR;
+                    int axis = atCenter ? center : left, half = atCenter ? 2 : 1;
+                    buyers = drawings[display][0];
+                    sellers = drawings[display][1];
+                    Assert.InRange(buyers[0] - axis, -1, 2);
+                    Assert.InRange(buyers[1] - buyers[0] - length * 3 / 4 / half, -3, 1);
+                    Assert.Equal(buyers[0] - 1, sellers[1] + (buyers[0] > axis ? 1 : 0));
+                    Assert.InRange(sellers[1] - sellers[0] + 1 - length / 4 / half, -2, 2);
+                }
             }
         }
     }

@@ -35,7 +35,7 @@ namespace WelvaVio.Tests
             using (Host host = new Host(Host.Swing(30), 1))
             {
                 Wand wand = host.Add(new Wand());
-                ToolStripItem button = ((ToolStrip)host.Chart.Controls["tsMain"]).Items.Cast<ToolStripItem>().Single();
+                ToolStripItem button = ((ToolStrip)host.Chart.Controls["tsMain"]).Items.OfType<ToolStripButton>().Single();
 
                 Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
                 button.PerformClick();

@@ -36,6 +36,10 @@ namespace NinjaTrader.Chart
             {
                 return null;
             }
+            catch (System.Net.Sockets.SocketException) // what Mono throws when the address is taken
+            {
+                return null;
+            }
         }
 
         private void Serve()

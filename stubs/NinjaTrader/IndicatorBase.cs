@@ -13,6 +13,21 @@ namespace NinjaTrader.Indicator
 
     public class IndicatorCollection : List<IndicatorBase>
     {
+        private readonly IndicatorBase owner;
+
+        internal IndicatorCollection(IndicatorBase owner)
+        {
+            this.owner = owner;
+        }
+
+        /// <summary>Adds an indicator its owner created: it runs on the owner's instrument and bars.</summary>
+        public new void Add(IndicatorBase indicator)
+        {
+            indicator.Instrument = owner.Instrument;
+            foreach (Bars bars in owner.BarsArray)
+                indicator.AttachBars(bars);
+            base.Add(indicator);
+        }
     }
 
     public abstract class IndicatorBase
@@ -25,12 +40,13 @@ namespace NinjaTrader.Indicator
         private IDataSeries[] lows = new IDataSeries[0];
         private IDataSeries[] closes = new IDataSeries[0];
         private IDataSeries[] volumes = new IDataSeries[0];
-        private readonly IndicatorCollection indicators = new IndicatorCollection();
+        private readonly IndicatorCollection indicators;
         private readonly List<Period> addedSeries = new List<Period>();
         private readonly Dictionary<string, string> fixedTexts = new Dictionary<string, string>();
 
         protected IndicatorBase()
         {
+            indicators = new IndicatorCollection(this);
             CalculateOnBarClose = true;
             BarsRequired = 20;
             MaximumBarsLookBack = MaximumBarsLookBack.TwoHundredFiftySix;
