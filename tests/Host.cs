@@ -181,8 +181,9 @@ namespace WelvaVio.Tests
         /// <summary>Sets the alpha OnStartUp makes of a tenths setting, and returns it.</summary>
         private static int Alpha(object wand, string tenths, string alpha)
         {
-            Set(wand, alpha, Math.Max(0, Math.Min(255, (int)(255f * Get<int>(wand, tenths) / 10f))));
-            return Get<int>(wand, alpha);
+            int value = Math.Max(0, Math.Min(255, (int)(255f * Get<int>(wand, tenths) / 10f)));
+            Set(wand, alpha, value);
+            return value;
         }
 
         /// <summary>OnStartUp's separator and button on the chart toolbar, named by the indicator's resource texts.</summary>

@@ -93,10 +93,10 @@ namespace WelvaVio.Tests
             }
         }
 
-        /// <summary>The first and last x of the colour on the row, inside the rectangle.</summary>
-        private static int[] Span(Bitmap bitmap, Color color, int y, Rectangle within)
+        /// <summary>The first and last x of the colour on the row.</summary>
+        private static int[] Span(Bitmap bitmap, Color color, int y)
         {
-            IEnumerable<int> xs = Enumerable.Range(within.Left, within.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == color.ToArgb());
+            IEnumerable<int> xs = Enumerable.Range(0, bitmap.Width).Where(x => bitmap.GetPixel(x, y).ToArgb() == color.ToArgb());
             return new[] { xs.Min(), xs.Max() };
         }
 
@@ -113,13 +113,12 @@ namespace WelvaVio.Tests
                 drawn.ColorModeInUse = 4;
                 drawn.OpacityModeInUse = 10;
                 int y = host.Chart.GetYByValue(null, 100.5625);
-                Rectangle area = new Rectangle(0, 0, host.Chart.ChartPanel.Width, host.Chart.ChartPanel.Height);
                 Dictionary<WelvaVioBSDisplayModeHD, int[][]> drawings = new Dictionary<WelvaVioBSDisplayModeHD, int[][]>();
                 foreach (WelvaVioBSDisplayModeHD display in Enum.GetValues(typeof(WelvaVioBSDisplayModeHD)))
                 {
                     Host.Set(wand, "bidAskDisplayMode", display);
                     using (Bitmap bitmap = host.Paint())
-                        drawings[display] = new[] { Span(bitmap, Color.Lime, y, area), Span(bitmap, Color.Blue, y, area) };
+                        drawings[display] = new[] { Span(bitmap, Color.Lime, y), Span(bitmap, Color.Blue, y) };
                 }
 
                 // HORIZONTAL: one bar from the wand's left edge, buyers then sellers, 3 to 1
