@@ -78,7 +78,7 @@ namespace NinjaTrader.Indicator
 					}
 					else if(activeRect.IntersectsWith(wands[t].RemoveRect))
 					{
-						wands.RemoveAt(t);
+						wands.RemoveAt(t--);
 					}
 					else if(activeRect.IntersectsWith(wands[t].GrowRect))
 					{

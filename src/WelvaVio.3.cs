@@ -420,7 +420,7 @@ using global::NinjaTrader.Gui.Chart;
             int bin = (int) (price / binSize);
             double mid = bin * binSize + binSize / 2;
 
-            return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mid + (tickSize % 2 == 0 ? 0 : -GetTickSize(this)));
+            return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mid + (tickSize % 2 == 0 ? 0 : -GetTickSize(this) / 2));
         }
 
         private static RgbColor HslToRgb(double hue, double saturation, double lightness) 

@@ -466,7 +466,6 @@ namespace NinjaTrader.Indicator
 				[GridCategory("Controls")]
 				[Description("Allows CONTROL + W Keyboard Combo Shortcut in order to draw a wand.")]
 				[Gui.Design.DisplayName("10. Keyboard Shortcut Enabled")]
-				[XmlIgnore()]
 				public bool AllowShiftKey
 				{
 					get
@@ -482,7 +481,6 @@ namespace NinjaTrader.Indicator
 				[GridCategory("Controls")]
                 [Description("Places the remove button on the upper right or upper left corner of the wand area")]
                 [Gui.Design.DisplayName("11. Remove Button Placement")]
-                [XmlIgnore()]
 				public WelvaVioRemovePlacement RemovePlacement
 				{
 					get

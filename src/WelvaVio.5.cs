@@ -188,7 +188,6 @@ namespace NinjaTrader.Indicator
 		/// If Enabled, CONTROL + W draws a wand and CONTROL + B switches the Value Area Display Mode.
 		/// </summary>
 		[Description("Allows CONTROL + W Keyboard Combo Shortcut in order to draw a wand.\nAllows CONTROL + B Keyboard Combo Shortcut in order to switch Value Area Display Mode.")]
-		[XmlIgnore()]
 		[GridCategory("Controls")]
 		[Gui.Design.DisplayName("10. Keyboard Shortcut Enabled")]
 		public bool AllowShiftKey { get { return allowShiftKey; } set { allowShiftKey = value; } }
@@ -198,7 +197,6 @@ namespace NinjaTrader.Indicator
 		/// </summary>
 		[GridCategory("Controls")]
 		[Gui.Design.DisplayName("11. Remove Button Placement")]
-		[XmlIgnore()]
 		[Description("Places the remove button on the upper right or upper left corner of the wand area")]
 		public WelvaVioRemovePlacementHD RemovePlacement { get { return removePlacement; } set { removePlacement = value; } }
 

@@ -297,6 +297,10 @@ namespace NinjaTrader.Indicator
             SetSmoothingMode(graphics, System.Drawing.Drawing2D.SmoothingMode.AntiAlias);
             DrawRectangle(graphics, outlinePen, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
             FillRectangle(graphics, fillColorBrush, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
+            outlinePen.Dispose();
+            outlineBrush.Dispose();
+            fillColorBrush.Dispose();
+            graphics.Dispose();
             return image;
         }
     }

@@ -301,7 +301,7 @@ namespace NinjaTrader.Indicator
             double count = price / step;
             int value = (int)count;
             double price2 = value * step + step / 2d;
-            return Instrument.MasterInstrument.Round2TickSize(price2 + (barWidth % 2 == 0 ? 0d : -TickSize));
+            return Instrument.MasterInstrument.Round2TickSize(price2 + (barWidth % 2 == 0 ? 0d : -TickSize / 2d));
         }
 
         /// <summary>

@@ -275,8 +275,7 @@ namespace NinjaTrader.Indicator
 										highestTraded = MaxDouble(highestTraded, price);
 										if(firstRow == -1)
 											firstRow = row;
-										else
-											lastRow = row;
+										lastRow = row;
 									}
 									rowVolumes[row] += samples[barIndex - 1].GetTimestampAtPrice(price);
 									rowBuyers[row] += samples[barIndex - 1].GetBuyVolumeAtPrice(price);
@@ -402,8 +401,8 @@ namespace NinjaTrader.Indicator
 									}
 									if(upperRow > lastRow && lowerRow < 0)
 									{
-										upperRow = lastRow;
-										lowerRow = 0;
+										upperRow = lastRow + 1;
+										lowerRow = -1;
 										break;
 									}
 								}
@@ -922,8 +921,9 @@ namespace NinjaTrader.Indicator
 							}
 						}
 					}
-					catch(Exception)
+					catch(Exception e)
 					{
+						PrintToOutput(this, Concat2(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
 					}
 				}
 

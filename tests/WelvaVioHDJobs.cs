@@ -212,6 +212,8 @@ namespace WelvaVio.Tests
 
                 Assert.DoesNotContain(Start.Handlers(host.Chart.ChartPanel), handler => handler.Target == wand);
                 Assert.Empty(((ToolStrip)host.Chart.Controls["tsMain"]).Items);
+                // the stored list handed back to the store keeps its wands
+                Indicator.gLVWandManagerHD.SetWands("NQ 03-27", Indicator.gLVWandManagerHD.GetWands("NQ 03-27"));
 
                 WelvaVioHD again = host.Add(new WelvaVioHD());
                 LVWandHD back = Wands(again).Single();

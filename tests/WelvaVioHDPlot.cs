@@ -34,8 +34,11 @@ namespace WelvaVio.Tests
             return wand;
         }
 
-        [Fact]
-        public void PlotGivesThePointOfControlTheValueAreaAndTheBuyerSellerShares()
+        [Theory]
+        [InlineData(new long[] { 0, 5, 10, 10, 5 }, new long[] { 10, 20, 30, 10, 0 }, 100.75, 100.25)]
+        // the value area needs every row: it reaches from the lowest to the highest
+        [InlineData(new long[] { 0, 5, 10, 10, 5 }, new long[] { 35, 0, 30, 0, 5 }, 101, 100)]
+        public void PlotGivesThePointOfControlTheValueAreaAndTheBuyerSellerShares(long[] buyers, long[] sellers, double areaHigh, double areaLow)
         {
             using (Host host = new Host(Host.Swing(30), 1))
             {
@@ -49,15 +52,15 @@ namespace WelvaVio.Tests
                 wand.VALDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                 wand.UpColor = Color.Lime;
                 wand.DownColor = Color.Blue;
-                // rows of 10, 25, 40, 20, 5: buyers 30 of 100
-                WandOver(host, wand, new long[] { 0, 5, 10, 10, 5 }, new long[] { 10, 20, 30, 10, 0 });
+                // the point of control at 100.5; buyers 30 of 100
+                WandOver(host, wand, buyers, sellers);
 
                 using (Bitmap bitmap = host.Paint())
                 {
                     Rectangle rect = Wands(wand).Single().HistRectangle;
                     Assert.InRange(Host.LineRow(bitmap, Color.Magenta, rect), host.Chart.GetYByValue(null, 100.5) - 2, host.Chart.GetYByValue(null, 100.5) + 1);
-                    Assert.InRange(Host.LineRow(bitmap, Color.Cyan, rect), host.Chart.GetYByValue(null, 100.75) - 2, host.Chart.GetYByValue(null, 100.75) + 1);
-                    Assert.InRange(Host.LineRow(bitmap, Color.Orange, rect), host.Chart.GetYByValue(null, 100.25) - 2, host.Chart.GetYByValue(null, 100.25) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Cyan, rect), host.Chart.GetYByValue(null, areaHigh) - 2, host.Chart.GetYByValue(null, areaHigh) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Orange, rect), host.Chart.GetYByValue(null, areaLow) - 2, host.Chart.GetYByValue(null, areaLow) + 1);
 
                     int sellersWidth = (int)(rect.Width * 0.7);
                     int fontHeight = wand.TextFont.Height;

@@ -91,8 +91,11 @@ namespace WelvaVio.Tests
             }
         }
 
-        [Fact]
-        public void PlotFindsThePointOfControlTheValueAreaAndTheUpDownRatio()
+        [Theory]
+        [InlineData(new long[] { 10, 25, 40, 20, 5 }, 100.75, 100.25)]
+        // the value area needs every row: it reaches from the lowest to the highest
+        [InlineData(new long[] { 35, 5, 40, 10, 10 }, 101, 100)]
+        public void PlotFindsThePointOfControlTheValueAreaAndTheUpDownRatio(long[] volumes, double areaHigh, double areaLow)
         {
             using (Host host = new Host(Host.Swing(30), 1))
             {
@@ -115,7 +118,6 @@ namespace WelvaVio.Tests
                 for (int bar = current - 20; bar <= current - 5; bar++)
                     Host.Call(VolumeBars(wand)[bar - 1], "ResetEntries");
                 double[] prices = { 100, 100.25, 100.5, 100.75, 101 };
-                long[] volumes = { 10, 25, 40, 20, 5 };
                 for (int row = 0; row < prices.Length; row++)
                     Host.Call(VolumeBars(wand)[current - 12 - 1], "AddTick", prices[row], volumes[row], WelvaVioTickDirection.UP, 1L);
 
@@ -123,8 +125,8 @@ namespace WelvaVio.Tests
                 {
                     Rectangle rect = Wands(wand).Single().HistRectangle;
                     Assert.InRange(Host.LineRow(bitmap, Color.Magenta, rect), host.Chart.GetYByValue(null, 100.5) - 2, host.Chart.GetYByValue(null, 100.5) + 1);
-                    Assert.InRange(Host.LineRow(bitmap, Color.Cyan, rect), host.Chart.GetYByValue(null, 100.75) - 2, host.Chart.GetYByValue(null, 100.75) + 1);
-                    Assert.InRange(Host.LineRow(bitmap, Color.Orange, rect), host.Chart.GetYByValue(null, 100.25) - 2, host.Chart.GetYByValue(null, 100.25) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Cyan, rect), host.Chart.GetYByValue(null, areaHigh) - 2, host.Chart.GetYByValue(null, areaHigh) + 1);
+                    Assert.InRange(Host.LineRow(bitmap, Color.Orange, rect), host.Chart.GetYByValue(null, areaLow) - 2, host.Chart.GetYByValue(null, areaLow) + 1);
 
                     // 16 bars: the swing closes up on every even bar
                     int down = Enumerable.Range(current - 20, 16).Count(bar => host.Chart.Bars.GetClose(bar) < host.Chart.Bars.GetOpen(bar));
@@ -308,6 +310,8 @@ namespace WelvaVio.Tests
 
                 Assert.DoesNotContain(Start.Handlers(host.Chart.ChartPanel), handler => handler.Target == wand);
                 Assert.Empty(((ToolStrip)host.Chart.Controls["tsMain"]).Items);
+                // the stored list handed back to the store keeps its wands
+                Indicator.gLVWandManager.SetWands("NQ 03-27", Indicator.gLVWandManager.GetWands("NQ 03-27"));
 
                 Wand again = host.Add(new Wand());
                 LVWand back = Wands(again).Single();

@@ -390,7 +390,7 @@ namespace NinjaTrader.Indicator
 		{
 		return;
 		}
-		wands.Clear();
+		wands = new List<LVWandHD>();
 		if(Wands != null)
 		{
 		for (int i = 0; i < Wands.Count; i++)

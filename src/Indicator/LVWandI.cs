@@ -27,7 +27,7 @@ namespace NinjaTrader.Indicator
         }
         public void SetWands(List<LVWand> Wands)
         {
-            this.Wands.Clear();
+            this.Wands = new List<LVWand>();
             if (null != Wands)
             {
                 for (int i = 0; i < Wands.Count; i++)

@@ -233,8 +233,7 @@ namespace NinjaTrader.Indicator
 										highestTraded = MaxDouble(highestTraded, price);
 										if(firstRow == -1)
 											firstRow = row;
-										else
-											lastRow = row;
+										lastRow = row;
 									}
 									rowVolumes[row] += GetVolumeAtPrice(volumeBars[barIndex - 1], price);
 									upVolume += GetUpVolumeAtPrice(volumeBars[barIndex - 1], price);
@@ -368,8 +367,8 @@ namespace NinjaTrader.Indicator
 									}
 									if(upperRow > lastRow && lowerRow < 0)
 									{
-										upperRow = lastRow;
-										lowerRow = 0;
+										upperRow = lastRow + 1;
+										lowerRow = -1;
 										break;
 									}
 								}
@@ -873,8 +872,9 @@ namespace NinjaTrader.Indicator
 							}
 						}
 					}
-					catch(Exception)
+					catch(Exception e)
 					{
+						PrintToOutput(this, Concat2(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
 					}
 				}
 

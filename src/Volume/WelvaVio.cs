@@ -26,12 +26,15 @@ namespace NinjaTrader.Indicator
 			graph.SmoothingMode = SmoothingMode.AntiAlias;
 
 			// Create pen
-			Pen imageBorderPen  = new Pen(new SolidBrush(imageColor), 2);
+			Pen imageBorderPen  = new Pen(imageColor, 2);
 			Brush arrowBrush = new SolidBrush(arrowColor);
 			
 			// Fill rectangle, then draw its border
 			graph.FillRectangle(arrowBrush, 0, 0, image.Width-6, image.Height-4);
 			graph.DrawRectangle(imageBorderPen, 0, 0, image.Width - 6, image.Height - 4);
+			imageBorderPen.Dispose();
+			arrowBrush.Dispose();
+			graph.Dispose();
 			return image;
 		}
 		

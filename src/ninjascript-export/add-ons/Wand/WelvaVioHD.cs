@@ -162,7 +162,7 @@ namespace NinjaTrader.Indicator
 					else if (activeRect.IntersectsWith(wandBars[i].OpacityModeRect))
 						wandBars[i].OpacityModeInUse = wandBars[i].OpacityModeInUse < 10 ? wandBars[i].OpacityModeInUse + 2 : 0;
 					else if (activeRect.IntersectsWith(wandBars[i].RemoveRect))
-						wandBars.RemoveAt(i);
+						wandBars.RemoveAt(i--);
 					else if (activeRect.IntersectsWith(wandBars[i].GrowRect))
 						wandBars[i].GrowInUse = wandBars[i].GrowInUse < 3 ? wandBars[i].GrowInUse + 1 : 0;
 

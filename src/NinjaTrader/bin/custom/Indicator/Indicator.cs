@@ -43,7 +43,7 @@ namespace NinjaTrader.Indicator
 						return cciHistory[idx];
 
 			WoodiesCCI indicator = new WoodiesCCI();
-			indicator.SetUp();
+			indicator.BarsRequired = BarsRequired;
 			indicator.CalculateOnBarClose = CalculateOnBarClose;
 			indicator.Input = input;
 			indicator.ChopIndicatorWidth = chopIndicatorWidth;
@@ -55,6 +55,7 @@ namespace NinjaTrader.Indicator
 			indicator.SideWinderLimit0 = sideWinderLimit0;
 			indicator.SideWinderLimit1 = sideWinderLimit1;
 			indicator.SideWinderWidth = sideWinderWidth;
+			indicator.SetUp();
 
 			WoodiesCCI[] tmp = new WoodiesCCI[cciHistory == null ? 1 : cciHistory.Length + 1];
 			if (cciHistory != null)
