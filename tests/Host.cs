@@ -78,15 +78,15 @@ namespace WelvaVio.Tests
         private void StartUp(NinjaTrader.Indicator.WelvaVio wand)
         {
             Set(wand, "gradientColors", Gradient(wand, "ConvertHslToRgb", "ColorFromArgb"));
-            Set(wand, "onIcon", Call(wand, "CreateWandIcon", Color.Black, Get<Color>(wand, "lastColor")));
+            Set(wand, "onIcon", Call(wand, "CreateWandIcon", Color.Black, Get<Color>(wand, "borderColor")));
             Set(wand, "buttonImage", Call(wand, "CreateWandIcon", Color.Black, SystemColors.ControlDarkDark));
             Set(wand, "toolButton", Toolbar(wand, 268, "&Wand", 328, "buttonImage", "UpdateWandButton"));
             Set(wand, "volumeBars", Activator.CreateInstance(typeof(List<>).MakeGenericType(typeof(NinjaTrader.Indicator.WelvaVio).GetNestedType("BucketAccessors", Any))));
             Set(wand, "barTimes", new List<DateTime>());
-            Attach(wand, "KeyUp", "OnWandKeyDown");
+            Attach(wand, "KeyUp", "OnWandKeyUp");
             Attach(wand, "MouseUp", "OnWandMouseUp");
-            Attach(wand, "MouseDown", "OnWandMouseMove");
-            Attach(wand, "MouseMove", "OnWandMouseDown");
+            Attach(wand, "MouseDown", "OnWandMouseDown");
+            Attach(wand, "MouseMove", "OnWandMouseMove");
 
             WelvaVioOpacity opacity = Get<WelvaVioOpacity>(wand, "areaOpacityValue");
             Set(wand, "defaultOpacityMode", opacity == WelvaVioOpacity.AUTO ? 0 : opacity == WelvaVioOpacity.LIGHTEST ? 2 : opacity == WelvaVioOpacity.LIGHT ? 4
@@ -94,28 +94,28 @@ namespace WelvaVio.Tests
             int positiveAlpha = Alpha(wand, "positivePercent", "positiveAlpha"), negativeAlpha = Alpha(wand, "negativePercent", "negativeAlpha");
             int neutralAlpha = Alpha(wand, "neutralPercent", "neutralAlpha");
             Set(wand, "brushBright", new SolidBrush(Color.FromArgb(positiveAlpha, Get<Color>(wand, "areaColor"))));
-            Set(wand, "brushDim", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "negativeColor"))));
-            Set(wand, "alternateBrush", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "alternateColor"))));
-            Set(wand, "brushShadow", new SolidBrush(Color.FromArgb(neutralAlpha, Get<Color>(wand, "neutralColor"))));
+            Set(wand, "brushDim", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "upColor"))));
+            Set(wand, "alternateBrush", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "downColor"))));
+            Set(wand, "brushShadow", new SolidBrush(Color.FromArgb(neutralAlpha, Get<Color>(wand, "textColor"))));
             Set(wand, "centerFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
             Set(wand, "nearFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
-            Set(wand, "outlinePen", new Pen(Get<Color>(wand, "lastColor"), 1f));
+            Set(wand, "outlinePen", new Pen(Get<Color>(wand, "borderColor"), 1f));
             Set(wand, "highlightPen", new Pen(Get<Color>(wand, "highlightColor"), 3f));
-            Set(wand, "borderPen", new Pen(Get<Color>(wand, "borderColor"), 1f));
-            Set(wand, "gridPen", new Pen(Get<Color>(wand, "gridColor"), 1f));
+            Set(wand, "borderPen", new Pen(Get<Color>(wand, "pocColor"), 1f));
+            Set(wand, "gridPen", new Pen(Get<Color>(wand, "vahColor"), 1f));
 
             WelvaVioColorMode color = Get<WelvaVioColorMode>(wand, "colorModeSetting");
             Set(wand, "defaultColorMode", color == WelvaVioColorMode.COLOR ? 0 : color == WelvaVioColorMode.ALTERNATE_COLOR ? 1 : color == WelvaVioColorMode.MULTI_COLORED ? 2 : 3);
-            Set(wand, "defaultTraceAllowed", Get<WelvaVioDisplayToggle>(wand, "showTrendToggle") == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
+            Set(wand, "defaultTraceAllowed", Get<WelvaVioDisplayToggle>(wand, "tracerDisplayValue") == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
             Set(wand, "defaultInformation", Get<WelvaVioDisplayToggle>(wand, "infoDisplayValue") == WelvaVioDisplayToggle.DISPLAYED ? 1 : 0);
             Set(wand, "defaultExpandDown", Get<WelvaVioDisplayToggle>(wand, "ratioDisplayValue") == WelvaVioDisplayToggle.HIDDEN ? 1 : 0);
             WelvaVioVAExpToggle valueArea = Get<WelvaVioVAExpToggle>(wand, "valueAreaExpandMode");
-            Set(wand, "colorModeIndex", valueArea == WelvaVioVAExpToggle.STANDARD ? 0 : valueArea == WelvaVioVAExpToggle.EXTENDED ? 1 : 2);
+            Set(wand, "defaultExpandRight", valueArea == WelvaVioVAExpToggle.STANDARD ? 0 : valueArea == WelvaVioVAExpToggle.EXTENDED ? 1 : 2);
             if (Get<bool>(wand, "autoHideOn"))
                 Set(wand, "hideAll", true);
             WelvaVioHistExpToggle grow = Get<WelvaVioHistExpToggle>(wand, "histExpandModeValue");
             Set(wand, "defaultGrow", grow == WelvaVioHistExpToggle.STANDARD ? 0 : grow == WelvaVioHistExpToggle.LARGE ? 1 : grow == WelvaVioHistExpToggle.LARGER ? 2 : 3);
-            Set(wand, "priceOffset", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "tickSize") * wand.TickSize));
+            Set(wand, "priceOffset", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
             Set(wand, "wands", null);
             Set(wand, "volumeSeries", new DataSeries(wand, MaximumBarsLookBack.Infinite));
         }
@@ -129,10 +129,10 @@ namespace WelvaVio.Tests
             Set(wand, "toggleButton", Toolbar(wand, 1414, "&WandHD", 1482, "InactiveImage", "OnToggleClick"));
             Set(wand, "samples", Activator.CreateInstance(typeof(List<>).MakeGenericType(typeof(WelvaVioHD).GetNestedType("AccumulatorHost", Any))));
             Set(wand, "barTimes", new List<DateTime>());
-            Attach(wand, "KeyUp", "RaiseKeyDown");
-            Attach(wand, "MouseUp", "RaiseMouseDoubleClick");
-            Attach(wand, "MouseDown", "RaiseMouseMove");
-            Attach(wand, "MouseMove", "RaiseMouseClick");
+            Attach(wand, "KeyUp", "OnWandKeyUp");
+            Attach(wand, "MouseUp", "OnWandMouseUp");
+            Attach(wand, "MouseDown", "OnWandMouseDown");
+            Attach(wand, "MouseMove", "OnWandMouseMove");
 
             WelvaVioOpacityHD opacity = Get<WelvaVioOpacityHD>(wand, "areaOpacity");
             Set(wand, "opacityModeDefault", opacity == WelvaVioOpacityHD.AUTO ? 0 : opacity == WelvaVioOpacityHD.LIGHTEST ? 2 : opacity == WelvaVioOpacityHD.LIGHT ? 4
@@ -140,29 +140,29 @@ namespace WelvaVio.Tests
             int primaryAlpha = Alpha(wand, "primaryOpacityLevel", "primaryAlpha"), secondaryAlpha = Alpha(wand, "askOpacityLevel", "secondaryAlpha");
             int highlightAlpha = Alpha(wand, "bidOpacityLevel", "highlightAlpha");
             Set(wand, "highlightBrush2", new SolidBrush(Color.FromArgb(primaryAlpha, Get<Color>(wand, "areaColor"))));
-            Set(wand, "fillBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "shadowColor"))));
+            Set(wand, "fillBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "upColor"))));
             Set(wand, "sizeBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "downColor"))));
-            Set(wand, "highlightBrush", new SolidBrush(Color.FromArgb(highlightAlpha, Get<Color>(wand, "sellColor"))));
+            Set(wand, "highlightBrush", new SolidBrush(Color.FromArgb(highlightAlpha, Get<Color>(wand, "textColor"))));
             Set(wand, "centerTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
             Set(wand, "nearTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
             Set(wand, "borderPen", new Pen(Get<Color>(wand, "borderColor"), 1f));
-            Set(wand, "thickPen", new Pen(Get<Color>(wand, "accentLineColor"), 3f));
-            Set(wand, "accentPen", new Pen(Get<Color>(wand, "gridColor"), 1f));
-            Set(wand, "gridPen", new Pen(Get<Color>(wand, "secondaryGridColor"), 1f));
+            Set(wand, "thickPen", new Pen(Get<Color>(wand, "highlightColor"), 3f));
+            Set(wand, "accentPen", new Pen(Get<Color>(wand, "pocColor"), 1f));
+            Set(wand, "gridPen", new Pen(Get<Color>(wand, "vahColor"), 1f));
 
             WelvaVioColorModeHD color = Get<WelvaVioColorModeHD>(wand, "colorMode");
             Set(wand, "colorModeDefault", color == WelvaVioColorModeHD.COLOR ? 0 : color == WelvaVioColorModeHD.ALTERNATE_COLOR ? 1 : color == WelvaVioColorModeHD.MULTI_COLORED ? 2
                 : color == WelvaVioColorModeHD.VALUE_AREA ? 3 : color == WelvaVioColorModeHD.BUYERS_SELLERS ? 4 : 5);
-            Set(wand, "traceAllowedDefault", Get<WelvaVioDisplayToggleHD>(wand, "totalDisplayToggle") != WelvaVioDisplayToggleHD.DISPLAYED ? 0 : 1);
-            Set(wand, "infoDisplayState", Get<WelvaVioDisplayToggleHD>(wand, "infoDisplay") != WelvaVioDisplayToggleHD.DISPLAYED ? 0 : 1);
-            Set(wand, "displayState", Get<WelvaVioDisplayToggleHD>(wand, "deltaDisplayToggle") != WelvaVioDisplayToggleHD.HIDDEN ? 0 : 1);
+            Set(wand, "traceAllowedDefault", Get<WelvaVioDisplayToggleHD>(wand, "tracerDisplayValue") != WelvaVioDisplayToggleHD.DISPLAYED ? 0 : 1);
+            Set(wand, "defaultInformation", Get<WelvaVioDisplayToggleHD>(wand, "infoDisplay") != WelvaVioDisplayToggleHD.DISPLAYED ? 0 : 1);
+            Set(wand, "defaultExpandDown", Get<WelvaVioDisplayToggleHD>(wand, "ratioDisplayValue") != WelvaVioDisplayToggleHD.HIDDEN ? 0 : 1);
             WelvaVioVAExpToggleHD valueArea = Get<WelvaVioVAExpToggleHD>(wand, "vaExpMode");
-            Set(wand, "chartState", valueArea == WelvaVioVAExpToggleHD.STANDARD ? 0 : valueArea == WelvaVioVAExpToggleHD.EXTENDED ? 1 : 2);
+            Set(wand, "defaultExpandRight", valueArea == WelvaVioVAExpToggleHD.STANDARD ? 0 : valueArea == WelvaVioVAExpToggleHD.EXTENDED ? 1 : 2);
             if (Get<bool>(wand, "autoHide"))
                 Set(wand, "hideAllFlag", true);
             WelvaVioHistExpToggleHD grow = Get<WelvaVioHistExpToggleHD>(wand, "histExpandMode");
             Set(wand, "growDefault", grow == WelvaVioHistExpToggleHD.STANDARD ? 0 : grow == WelvaVioHistExpToggleHD.LARGE ? 1 : grow == WelvaVioHistExpToggleHD.LARGER ? 2 : 3);
-            Set(wand, "cellSize", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "barWidth") * wand.TickSize));
+            Set(wand, "cellSize", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
             Set(wand, "wandBars", null);
         }
 

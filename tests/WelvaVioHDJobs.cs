@@ -78,15 +78,15 @@ namespace WelvaVio.Tests
                 WelvaVioHD wand = host.Add(new WelvaVioHD());
                 ToolStripItem button = ((ToolStrip)host.Chart.Controls["tsMain"]).Items.OfType<ToolStripButton>().Single();
 
-                Assert.Equal(-1, Host.Get<int>(wand, "dragMode"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
                 button.PerformClick();
-                Assert.Equal(0, Host.Get<int>(wand, "dragMode"));
+                Assert.Equal(0, Host.Get<int>(wand, "drawStep"));
                 host.Key(Keys.Escape);
-                Assert.Equal(-1, Host.Get<int>(wand, "dragMode"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
                 host.Key(Keys.Shift | Keys.W);
-                Assert.Equal(0, Host.Get<int>(wand, "dragMode"));
+                Assert.Equal(0, Host.Get<int>(wand, "drawStep"));
                 host.Key(Keys.Shift | Keys.W);
-                Assert.Equal(-1, Host.Get<int>(wand, "dragMode"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
             }
         }
 

@@ -37,19 +37,19 @@ namespace WelvaVio.Tests
                 Wand wand = host.Add(new Wand());
                 ToolStripItem button = ((ToolStrip)host.Chart.Controls["tsMain"]).Items.OfType<ToolStripButton>().Single();
 
-                Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
                 button.PerformClick();
-                Assert.Equal(0, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(0, Host.Get<int>(wand, "drawStep"));
                 host.Key(Keys.Escape);
-                Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
                 host.Key(Keys.Control | Keys.W);
-                Assert.Equal(0, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(0, Host.Get<int>(wand, "drawStep"));
                 host.Key(Keys.Control | Keys.W);
-                Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
 
                 wand.AllowShiftKey = false;
                 host.Key(Keys.Control | Keys.W);
-                Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
             }
         }
 
@@ -68,7 +68,7 @@ namespace WelvaVio.Tests
                 Assert.InRange(drawn.EndY, 99.75, 100);
                 Assert.Equal(host.Chart.Bars.GetTime(host.Chart.Bars.Count - 1 - 10), drawn.StartTime);
                 Assert.Equal(new[] { 0, 0, 0, 1, 1, 0 }, new[] { drawn.ColorModeInUse, drawn.OpacityModeInUse, drawn.ExpandRightInUse, drawn.InformationInUse, drawn.TraceAllowedInUse, drawn.ExpandDownInUse });
-                Assert.Equal(-1, Host.Get<int>(wand, "activeWandIndex"));
+                Assert.Equal(-1, Host.Get<int>(wand, "drawStep"));
 
                 host.Draw(Keys.Control | Keys.W, 20, 101, 15, 100);
                 Assert.Equal(2, Wands(wand).Count);

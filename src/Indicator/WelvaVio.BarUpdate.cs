@@ -16,48 +16,48 @@ namespace NinjaTrader.Indicator
         {
             RunStartupTasks();
 
-            isConfigured = false;
+            useSecondarySd = false;
             dataSourceType = WelvaVioDataSourceType.VOC;
-            tickSize = 1;
-            tickValue = 70d;
-            lastColor = GetDeepSkyBlue();
+            ticksPerBin = 1;
+            pctOfVolumeInVa = 70d;
+            borderColor = GetDeepSkyBlue();
             highlightColor = GetYellow();
             areaColor = GetSilver();
             altAreaColor = GetDimGray();
-            neutralColor = GetLightGray();
+            textColor = GetLightGray();
             textFont = new Font("Arial", 8f);
             labelFont = new Font("Arial", 7f);
-            borderColor = GetFirebrick();
-            labelColor = GetFirebrick();
+            pocColor = GetFirebrick();
+            pocHistColor = GetFirebrick();
             pocTextColor = GetFirebrick();
-            lineThickness = 2;
-            gridDashStyle = DashStyle.Solid;
-            gridColor = GetYellow();
-            gridLabelColor = GetYellow();
-            gridShadowColor = GetYellow();
-            borderThickness = 1;
-            borderDashStyle = DashStyle.Dash;
-            upColor = GetYellow();
-            downColor = GetYellow();
-            flatColor = GetYellow();
-            highlightThickness = 1;
-            highlightDashStyle = DashStyle.Dash;
-            negativeColor = GetGreen();
-            alternateColor = GetFirebrick();
+            pocWidth = 2;
+            pocDashStyle = DashStyle.Solid;
+            vahColor = GetYellow();
+            vahHistColor = GetYellow();
+            vahTextColor = GetYellow();
+            vahWidth = 1;
+            vahDashStyle = DashStyle.Dash;
+            valColor = GetYellow();
+            valHistColor = GetYellow();
+            valTextColor = GetYellow();
+            valWidth = 1;
+            valDashStyle = DashStyle.Dash;
+            upColor = GetGreen();
+            downColor = GetFirebrick();
             displayControlsOn = true;
             areaOpacityValue = WelvaVioOpacity.AUTO;
             valueAreaExpandMode = WelvaVioVAExpToggle.STANDARD;
             colorModeSetting = WelvaVioColorMode.COLOR;
             infoDisplayValue = WelvaVioDisplayToggle.DISPLAYED;
             ratioDisplayValue = WelvaVioDisplayToggle.DISPLAYED;
-            showTrendToggle = WelvaVioDisplayToggle.DISPLAYED;
+            tracerDisplayValue = WelvaVioDisplayToggle.DISPLAYED;
             histExpandModeValue = WelvaVioHistExpToggle.STANDARD;
-            removeEnabled = true;
+            allowShiftKey = true;
             removePlacement = WelvaVioRemovePlacement.UPPER_RIGHT;
             positivePercent = 10;
             negativePercent = 10;
             neutralPercent = 10;
-            activeWandIndex = -1;
+            drawStep = -1;
         }
 
         protected override void OnBarUpdate()
@@ -108,7 +108,7 @@ namespace NinjaTrader.Indicator
                     {
                         if (FirstTickOfBar)
                         {
-                            if (!lockWidth && wands[index].EndBarsAgo == 0)
+                            if (!wandLockWidth && wands[index].EndBarsAgo == 0)
                             {
                                 wands[index].StartBarsAgo++;
                                 wands[index].StartTime = Times[0][wands[index].StartBarsAgo];
@@ -123,7 +123,7 @@ namespace NinjaTrader.Indicator
                             }
                         }
 
-                        if (!isDirty && wands[index].EndBarsAgo == 0)
+                        if (!wandLockHeight && wands[index].EndBarsAgo == 0)
                         {
                             wands[index].StartY = Math.Max(wands[index].StartY, Highs[0][0]);
                             wands[index].EndY = Math.Min(wands[index].EndY, Lows[0][0]);
@@ -152,13 +152,13 @@ namespace NinjaTrader.Indicator
                 else if (averageRange < averageVolume)
                     tickDirection = WelvaVioTickDirection.DOWN;
                 long volume = (long)Volume[0] - minVolume;
-                volumeBars[CurrentBar - 1].AddTick(BinMidpoint(Close[0], priceOffset), volume, tickDirection, isRemoved ? volume : 1L);
+                volumeBars[CurrentBar - 1].AddTick(BinMidpoint(Close[0], priceOffset), volume, tickDirection, weightSdUpDown ? volume : 1L);
                 minVolume = (long)Volume[0];
                 return;
             }
 
             // history: each bar of the series LV_UseSecondarySD selects fills its chart bar's bins
-            bool secondary = isConfigured && BarsArray.Length > 1;
+            bool secondary = useSecondarySd && BarsArray.Length > 1;
             if (BarsInProgress != (secondary ? 1 : 0) || CurrentBars[0] < 0)
                 return;
             index = secondary ? CurrentBars[0] - (Times[0][0] == Times[1][0] ? 1 : 0) : CurrentBars[0] - 1;
@@ -177,7 +177,7 @@ namespace NinjaTrader.Indicator
 
             if (dataSourceType == WelvaVioDataSourceType.VOC)
             {
-                bar.AddTick(BinMidpoint(close, priceOffset), volume, direction, isRemoved ? volume : 1L);
+                bar.AddTick(BinMidpoint(close, priceOffset), volume, direction, weightSdUpDown ? volume : 1L);
                 return;
             }
 
@@ -197,7 +197,7 @@ namespace NinjaTrader.Indicator
                     binVolume = volume;
                 else
                     binVolume = volume / bins + (bin < volume % bins ? 1L : 0L);
-                bar.AddTick(price, binVolume, direction, isRemoved ? binVolume : 1L);
+                bar.AddTick(price, binVolume, direction, weightSdUpDown ? binVolume : 1L);
             }
         }
     }

@@ -256,14 +256,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VAHTextColor
                 {
-                    get { return gridShadowColor; }
-                    set { gridShadowColor = value; }
+                    get { return vahTextColor; }
+                    set { vahTextColor = value; }
                 }
                 [Browsable(false)]
                 public string VAHTextColorSerialize
                 {
-                    get { return (string)SerializeColor(gridShadowColor); }
-                    set { gridShadowColor = DeserializeColor(value); }
+                    get { return (string)SerializeColor(vahTextColor); }
+                    set { vahTextColor = DeserializeColor(value); }
                 }
                 
 				[GridCategory("Visuals")]
@@ -271,8 +271,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("08d. Value Area Line High Width")]
                	public int VAHWidth
                 {
-                    get { return borderThickness; }
-                    set { borderThickness = Math.Max(1, value); }
+                    get { return vahWidth; }
+                    set { vahWidth = Math.Max(1, value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -280,8 +280,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("08e. Value Area High Line Dash Style")]
                	public DashStyle VAHDashStyle
                 {
-                    get { return borderDashStyle; }
-                    set { borderDashStyle = value; }
+                    get { return vahDashStyle; }
+                    set { vahDashStyle = value; }
                 }
             
                 [GridCategory("Visuals")]
@@ -290,14 +290,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VALColor
                 {
-                    get { return upColor; }
-                    set { upColor = value; }
+                    get { return valColor; }
+                    set { valColor = value; }
                 }
                 [Browsable(false)]
                 public string VALColorSerialize
                 {
-                    get { return (string)SerializeColor(upColor); }
-                    set { upColor = DeserializeColor(value); }
+                    get { return (string)SerializeColor(valColor); }
+                    set { valColor = DeserializeColor(value); }
                 }
                 
 		[GridCategory("Visuals")]
@@ -306,14 +306,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VALHistColor
                 {
-                    get { return downColor; }
-                    set { downColor = value; }
+                    get { return valHistColor; }
+                    set { valHistColor = value; }
                 }
                 [Browsable(false)]
                 public string VALHistColorSerialize
                 {
-                    get { return (string)SerializeColor(downColor); }
-                    set { downColor = DeserializeColor(value); }
+                    get { return (string)SerializeColor(valHistColor); }
+                    set { valHistColor = DeserializeColor(value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -322,14 +322,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color VALTextColor
                 {
-                    get { return flatColor; }
-                    set { flatColor = value; }
+                    get { return valTextColor; }
+                    set { valTextColor = value; }
                 }
                 [Browsable(false)]
                 public string VALTextColorSerialize
                 {
-                    get { return (string)SerializeColor(flatColor); }
-                    set { flatColor = DeserializeColor(value); }
+                    get { return (string)SerializeColor(valTextColor); }
+                    set { valTextColor = DeserializeColor(value); }
                 }
                 
 				[GridCategory("Visuals")]
@@ -337,8 +337,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("09d. Value Area Low Line Width")]
                 public int VALWidth
                 {
-                    get { return highlightThickness; }
-                    set { highlightThickness = Math.Max(1, value); }
+                    get { return valWidth; }
+                    set { valWidth = Math.Max(1, value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -346,8 +346,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("09e. Value Area Low Line Dash Style")]
                	public DashStyle VALDashStyle
                 {
-                    get { return highlightDashStyle; }
-                    set { highlightDashStyle = value; }
+                    get { return valDashStyle; }
+                    set { valDashStyle = value; }
                 }
                 
                 [GridCategory("Visuals")]
@@ -356,14 +356,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color UpColor
                 {
-                    get { return negativeColor; }
-                    set { negativeColor = value; }
+                    get { return upColor; }
+                    set { upColor = value; }
                 }
                 [Browsable(false)]
                 public string iUpColorSerialize
                 {
-                    get { return (string)SerializeColor(negativeColor); }
-                    set { negativeColor = DeserializeColor(value); }
+                    get { return (string)SerializeColor(upColor); }
+                    set { upColor = DeserializeColor(value); }
                 }
                 
                 [GridCategory("Visuals")]
@@ -372,14 +372,14 @@ namespace NinjaTrader.Indicator
        		[XmlIgnore()]
                 public Color DownColor
                 {
-                    get { return alternateColor; }
-                    set { alternateColor = value; }
+                    get { return downColor; }
+                    set { downColor = value; }
                 }
                 [Browsable(false)]
                 public string DownColorSerialize
                 {
-                    get { return (string)SerializeColor(alternateColor); }
-                    set { alternateColor = DeserializeColor(value); }
+                    get { return (string)SerializeColor(downColor); }
+                    set { downColor = DeserializeColor(value); }
                 }
                 
                 [GridCategory("Controls")]
@@ -450,8 +450,8 @@ namespace NinjaTrader.Indicator
                 [Gui.Design.DisplayName("08. Default Percentage Tracer Mode")]
                 public WelvaVioDisplayToggle TracerDisplay
                 {
-                    get { return showTrendToggle; }
-                    set { showTrendToggle = value; }
+                    get { return tracerDisplayValue; }
+                    set { tracerDisplayValue = value; }
                 }
                 
                 [GridCategory("Controls")]
@@ -470,11 +470,11 @@ namespace NinjaTrader.Indicator
 				{
 					get
 					{
-						return removeEnabled;
+						return allowShiftKey;
 					}
 					set
 					{
-						removeEnabled = value;
+						allowShiftKey = value;
 					}
 				}		
             

@@ -87,15 +87,15 @@ namespace NinjaTrader.Indicator
             // KeyDown event unsubscribe
             if (this.ChartControl != null)
             {
-                this.ChartControl.ChartPanel.KeyUp -= this.OnWandKeyDown;
-                this.ChartControl.ChartPanel.MouseDown -= this.OnWandMouseMove;
+                this.ChartControl.ChartPanel.KeyUp -= this.OnWandKeyUp;
+                this.ChartControl.ChartPanel.MouseDown -= this.OnWandMouseDown;
                 this.ChartControl.ChartPanel.MouseUp -= this.OnWandMouseUp;
-                this.ChartControl.ChartPanel.MouseMove -= this.OnWandMouseDown;
+                this.ChartControl.ChartPanel.MouseMove -= this.OnWandMouseMove;
             }
         }
 
 
-        private void OnWandKeyDown(object sender, KeyEventArgs e)
+        private void OnWandKeyUp(object sender, KeyEventArgs e)
         {
             TriggerCustomEvent(new CustomEvent(HandleKeyCommand), 0, e);
         }
@@ -105,7 +105,7 @@ namespace NinjaTrader.Indicator
         {
             KeyEventArgs e = (KeyEventArgs)sender;
 
-            if (removeEnabled && e.Control && e.KeyCode == Keys.W)
+            if (allowShiftKey && e.Control && e.KeyCode == Keys.W)
             {
                 UpdateWandButton(null, null);
                 ChartControl.ChartPanel.Invalidate();
@@ -114,9 +114,9 @@ namespace NinjaTrader.Indicator
 
             if (e.KeyCode == Keys.Escape)
             {
-                if (activeWandIndex != -1)
+                if (drawStep != -1)
                 {
-                    activeWandIndex = -1;
+                    drawStep = -1;
                     toolButton.Image = buttonImage;
                     toolButton.ForeColor = Color.White;
                     ChartControl.ChartPanel.Invalidate();
@@ -126,20 +126,20 @@ namespace NinjaTrader.Indicator
         }
 
 
-        void OnWandMouseDown(object sender, MouseEventArgs e)
+        void OnWandMouseMove(object sender, MouseEventArgs e)
         {
-            TriggerCustomEvent(new CustomEvent(HandleWandMouseDown), 0, e);
+            TriggerCustomEvent(new CustomEvent(HandleWandMouseMove), 0, e);
         }
 
 
-        private void HandleWandMouseDown(object sender)
+        private void HandleWandMouseMove(object sender)
         {
             MouseEventArgs e = (MouseEventArgs)sender;
 
-            barWidth = e.X;
-            dragStartY = e.Y;
+            mouseX = e.X;
+            mouseY = e.Y;
 
-            if (activeWandIndex == 0 || activeWandIndex == 1)
+            if (drawStep == 0 || drawStep == 1)
             {
                 ChartControl.ChartPanel.Invalidate();
                 return;
@@ -251,17 +251,17 @@ namespace NinjaTrader.Indicator
 
         private void OnWandMouseUp(object sender, MouseEventArgs e)
         {
-            TriggerCustomEvent(new CustomEvent(HandleMouseEvent), 0, e);
+            TriggerCustomEvent(new CustomEvent(HandleWandMouseUp), 0, e);
         }
 
 
-        void OnWandMouseMove(object sender, MouseEventArgs e)
+        void OnWandMouseDown(object sender, MouseEventArgs e)
         {
-            TriggerCustomEvent(new CustomEvent(UpdateWandSizing), 0, e);
+            TriggerCustomEvent(new CustomEvent(HandleWandMouseDown), 0, e);
         }
 
 
-        private void UpdateWandSizing(object sender)
+        private void HandleWandMouseDown(object sender)
         {
             MouseEventArgs e = (MouseEventArgs)sender;
 
@@ -302,8 +302,8 @@ namespace NinjaTrader.Indicator
 
                     lastMouseX = e.X;
                     lastMouseY = e.Y;
-                    barWidth = e.X;
-                    dragStartY = e.Y;
+                    mouseX = e.X;
+                    mouseY = e.Y;
                 }
 
                 if (!wands[i].Sizing &&
@@ -334,8 +334,8 @@ namespace NinjaTrader.Indicator
 
                     lastMouseX = e.X;
                     lastMouseY = e.Y;
-                    barWidth = e.X;
-                    dragStartY = e.Y;
+                    mouseX = e.X;
+                    mouseY = e.Y;
                 }
             }
 

@@ -6,15 +6,15 @@ namespace NinjaTrader.Indicator
 {
 	public partial class WelvaVio
 	{
-		#region On Mouse Down
-		private void HandleMouseEvent(object o)
+		#region On Mouse Up
+		private void HandleWandMouseUp(object o)
 		{
 			// Cast event as mouse event
 			MouseEventArgs Event = (MouseEventArgs)o;
 			if(Event.Button != MouseButtons.Left)
 			{ return; }
 
-			if(activeWandIndex == -1)
+			if(drawStep == -1)
 			{
 				if(wands == null)
 				{ return; }
@@ -93,33 +93,33 @@ namespace NinjaTrader.Indicator
 				return;
 			}
 
-			if(activeWandIndex == 0)
+			if(drawStep == 0)
 			{
 				// First click: remember the starting point
 				lastMouseX = Event.X;
 				lastMouseY = Event.Y;
-				activeWandIndex = 1;
+				drawStep = 1;
 				return;
 			}
 
-			if(activeWandIndex != 1)
+			if(drawStep != 1)
 			{ return; }
 
 			if(wands == null)
 			{ return; }
 
 			// Second click: build the wand from both points
-			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(lastMouseY), priceOffset) + priceOffset / 2d),
-								  Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(Event.Y), priceOffset) + priceOffset / 2d));
-			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(lastMouseY), priceOffset) - priceOffset / 2d),
-									 Instrument.MasterInstrument.Round2TickSize(BinMidpoint(PriceAtRow(Event.Y), priceOffset) - priceOffset / 2d));
-			int startBar = Math.Max(ComputeBarX(lastMouseX) + 1, ComputeBarX(Event.X) + 1);
-			int endBar = Math.Min(ComputeBarX(lastMouseX) + 1, ComputeBarX(Event.X) + 1);
+			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), priceOffset) + priceOffset / 2d),
+								  Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(Event.Y), priceOffset) + priceOffset / 2d));
+			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), priceOffset) - priceOffset / 2d),
+									 Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(Event.Y), priceOffset) - priceOffset / 2d));
+			int startBar = Math.Max(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(Event.X) + 1);
+			int endBar = Math.Min(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(Event.X) + 1);
 
 			LVWand VectorWand = new LVWand(top, bottom, startBar, endBar, Times[0][startBar], Times[0][endBar]);
 			VectorWand.ColorModeInUse = defaultColorMode;
 			VectorWand.ExpandDownInUse = defaultExpandDown;
-			VectorWand.ExpandRightInUse = colorModeIndex;
+			VectorWand.ExpandRightInUse = defaultExpandRight;
 			VectorWand.InformationInUse = defaultInformation;
 			VectorWand.OpacityModeInUse = defaultOpacityMode;
 			VectorWand.TraceAllowedInUse = defaultTraceAllowed;
@@ -131,7 +131,7 @@ namespace NinjaTrader.Indicator
 			{ wands.Clear(); }
 			wands.Add(VectorWand);
 
-			activeWandIndex = -1;
+			drawStep = -1;
 			toolButton.Image = buttonImage;
 			toolButton.ForeColor = Color.White;
 		}

@@ -34,8 +34,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("Uses secondary data series (minute bars for charts less than weekly and daily bars for charts greater) for calculations (Increases load on CPU when loading chart).")]
         public bool LV_UseSecondarySD
         {
-            get { return isConfigured; }
-            set { isConfigured = value; }
+            get { return useSecondarySd; }
+            set { useSecondarySd = value; }
         }
 
         /// <summary>
@@ -58,8 +58,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("Defines the number of ticks per bin to be used for the histogram area calculation")]
         public int TicksPerBin
         {
-            get { return tickSize; }
-            set { tickSize = Math.Max(1, value); }
+            get { return ticksPerBin; }
+            set { ticksPerBin = Math.Max(1, value); }
         }
 
         /// <summary>
@@ -70,8 +70,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("Percent of volume within Value Area (1-100)")]
         public double PctOfVolumeInVA
         {
-            get { return tickValue; }
-            set { tickValue = Math.Min(100, Math.Max(1, value)); }
+            get { return pctOfVolumeInVa; }
+            set { pctOfVolumeInVa = Math.Min(100, Math.Max(1, value)); }
         }
 
         /// <summary>
@@ -82,8 +82,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("If set to true, weights up down percentage by volume")]
         public bool WeightSDUpDown
         {
-            get { return isRemoved; }
-            set { isRemoved = value; }
+            get { return weightSdUpDown; }
+            set { weightSdUpDown = value; }
         }
 
         /// <summary>
@@ -94,8 +94,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("If the wand area encompasses the current bar and this option is set, the wand's width will not change as the wand area moves along with the creation of new bars")]
         public bool WandLockWidth
         {
-            get { return lockWidth; }
-            set { lockWidth = value; }
+            get { return wandLockWidth; }
+            set { wandLockWidth = value; }
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("If the wand area encompasses the current bar and this option is set, the wand's height will not change as the wand area moves along with the creation of new bars")]
         public bool WandLockHeight
         {
-            get { return isDirty; }
-            set { isDirty = value; }
+            get { return wandLockHeight; }
+            set { wandLockHeight = value; }
         }
 
 		/// <summary>
@@ -147,8 +147,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("Outline Color")]
         public Color WandMainColor
         {
-            get { return lastColor; }
-            set { lastColor = value; }
+            get { return borderColor; }
+            set { borderColor = value; }
         }
 
 		// Serialize Color object
@@ -231,8 +231,8 @@ using global::NinjaTrader.Gui.Chart;
 		[Description("Text Color")]
         public Color TextColor
         {
-            get { return neutralColor; }
-            set {neutralColor = value;}
+            get { return textColor; }
+            set {textColor = value;}
         }
 
 		// Serialize Color object
@@ -273,8 +273,8 @@ using global::NinjaTrader.Gui.Chart;
 		[Description("Point Of Control Line Color")]
         public Color POCColor
         {
-            get { return borderColor; }
-            set { borderColor = value; }
+            get { return pocColor; }
+            set { pocColor = value; }
         }
 
 		// Serialize Color object
@@ -294,8 +294,8 @@ using global::NinjaTrader.Gui.Chart;
 		[Description("Point Of Control Hist Color")]
         public Color POCHistColor
         {
-            get { return labelColor; }
-            set {labelColor = value;}
+            get { return pocHistColor; }
+            set {pocHistColor = value;}
         }
 
 		// Serialize Color object
@@ -335,8 +335,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("Point of Control Line Width (Pixels)")]
         public int POCWidth
         {
-            get { return lineThickness; }
-            set { lineThickness = Math.Max(1, value); }
+            get { return pocWidth; }
+            set { pocWidth = Math.Max(1, value); }
         }
 
         /// <summary>
@@ -347,8 +347,8 @@ using global::NinjaTrader.Gui.Chart;
         [Description("Point of Control Line Dash Style")]
         public DashStyle POCDashStyle
         {
-            get { return gridDashStyle; }
-            set { gridDashStyle = value; }
+            get { return pocDashStyle; }
+            set { pocDashStyle = value; }
         }
 
         /// <summary>
@@ -360,8 +360,8 @@ using global::NinjaTrader.Gui.Chart;
 		[Description("Value Area High Line Color")]
         public Color VAHColor
         {
-            get { return gridColor; }
-            set {gridColor = value;}
+            get { return vahColor; }
+            set {vahColor = value;}
         }
 
 		// Serialize Color object
@@ -381,8 +381,8 @@ using global::NinjaTrader.Gui.Chart;
 		[Description("Value Area High Hist Color")]
         public Color VAHHistColor
         {
-            get { return gridLabelColor; }
-            set {gridLabelColor = value;}
+            get { return vahHistColor; }
+            set {vahHistColor = value;}
         }
 
 		// Serialize Color object
@@ -399,14 +399,14 @@ using global::NinjaTrader.Gui.Chart;
 
         #region Methods
 
-        private int ComputeBarX(int x)
+        private int GetBarsAgoAtX(int x)
         {
             double offset = panelBounds.Right - GetBarMarginRight(GetChartControl(this)) - GetChartMargin(GetChartControl(this)) - GetBarSpace(GetChartControl(this)) - x;
 
             return MaxOf(0, GetLastVisibleBar(this) + (int) RoundToNearest(offset / GetBarSpace(GetChartControl(this))));
         }
 
-        private double PriceAtRow(int y)
+        private double GetPriceAtY(int y)
         {
             double bottom = panelBounds.Bottom;
             return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), minPrice + (bottom - y) * (maxPrice - minPrice) / panelBounds.Height);
@@ -420,7 +420,7 @@ using global::NinjaTrader.Gui.Chart;
             int bin = (int) (price / binSize);
             double mid = bin * binSize + binSize / 2;
 
-            return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mid + (tickSize % 2 == 0 ? 0 : -GetTickSize(this) / 2));
+            return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mid + (ticksPerBin % 2 == 0 ? 0 : -GetTickSize(this) / 2));
         }
 
         private static RgbColor HslToRgb(double hue, double saturation, double lightness) 

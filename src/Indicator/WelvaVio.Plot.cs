@@ -51,19 +51,19 @@ namespace NinjaTrader.Indicator
 			panelBounds = bounds;
 			try
 			{
-				SetPenColor(outlinePen, lastColor);
-				if(activeWandIndex == 0)
+				SetPenColor(outlinePen, borderColor);
+				if(drawStep == 0)
 				{
-					DrawLine(graphics, outlinePen, barWidth - 4, dragStartY - 2, barWidth + 10, dragStartY - 2);
-					DrawLine(graphics, outlinePen, barWidth - 4, dragStartY - 2, barWidth - 4, dragStartY + 10);
+					DrawLine(graphics, outlinePen, mouseX - 4, mouseY - 2, mouseX + 10, mouseY - 2);
+					DrawLine(graphics, outlinePen, mouseX - 4, mouseY - 2, mouseX - 4, mouseY + 10);
 				}
-				else if(activeWandIndex == 1)
+				else if(drawStep == 1)
 				{
-					int mouseY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(PriceAtRow(lastMouseY), priceOffset)));
-					int anchorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(PriceAtRow(dragStartY), priceOffset)));
-					int mouseX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - ComputeBarX(lastMouseX));
-					int anchorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - ComputeBarX(barWidth));
-					DrawRectangle(graphics, outlinePen, MinOf(mouseX, anchorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), MinOf(mouseY, anchorY), AbsInt(mouseX - anchorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(mouseY - anchorY));
+					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(lastMouseY), priceOffset)));
+					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), priceOffset)));
+					int clickX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(lastMouseX));
+					int cursorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(mouseX));
+					DrawRectangle(graphics, outlinePen, MinOf(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), MinOf(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
 				}
 
 				bool drawOverTickLimit = false;
@@ -77,22 +77,22 @@ namespace NinjaTrader.Indicator
 
 					if(wands[ghostCt].Dragging || wands[ghostCt].Sizing)
 					{
-						double priceAxisBottom = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), PriceAtRow(lastMouseY));
-						int priceAxisBottomTick = ComputeBarX(lastMouseX);
+						double lastMousePrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), GetPriceAtY(lastMouseY));
+						int lastMouseBarsAgo = GetBarsAgoAtX(lastMouseX);
 
-						double priceAxisTop = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), PriceAtRow(dragStartY));
-						int priceAxisTopTick = ComputeBarX(barWidth);
+						double mousePrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), GetPriceAtY(mouseY));
+						int mouseBarsAgo = GetBarsAgoAtX(mouseX);
 
-						double moveAmount = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), priceAxisTop - priceAxisBottom);
-						int tickAmount = priceAxisTopTick - priceAxisBottomTick;
+						double priceMove = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mousePrice - lastMousePrice);
+						int barsAgoMove = mouseBarsAgo - lastMouseBarsAgo;
 						if(wands[ghostCt].Dragging)
 						{
 							// drag
-							wands[ghostCt].StartY = MaxDouble(0, wands[ghostCt].StartY + moveAmount);
-							wands[ghostCt].EndY = MaxDouble(0, wands[ghostCt].EndY + moveAmount);
+							wands[ghostCt].StartY = MaxDouble(0, wands[ghostCt].StartY + priceMove);
+							wands[ghostCt].EndY = MaxDouble(0, wands[ghostCt].EndY + priceMove);
 
-							int newStartBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].StartBarsAgo + tickAmount));
-							int newEndBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].EndBarsAgo + tickAmount));
+							int newStartBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].StartBarsAgo + barsAgoMove));
+							int newEndBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].EndBarsAgo + barsAgoMove));
 
 							if(AbsInt(startBars - endBars) == AbsInt(newStartBarsAgo - newEndBarsAgo))
 							{
@@ -108,33 +108,33 @@ namespace NinjaTrader.Indicator
 							if(wands[ghostCt].SizingMode == 0)
 							{
 								// top
-								wands[ghostCt].StartY = MaxDouble(0, wands[ghostCt].StartY + moveAmount);
-								wands[ghostCt].StartBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].StartBarsAgo + tickAmount));
+								wands[ghostCt].StartY = MaxDouble(0, wands[ghostCt].StartY + priceMove);
+								wands[ghostCt].StartBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].StartBarsAgo + barsAgoMove));
 								wands[ghostCt].StartTime = GetTimeAt(((object[])GetTimes(this))[0], wands[ghostCt].StartBarsAgo);
 							}
 							else if(wands[ghostCt].SizingMode == 1)
 							{
 								// left
-								wands[ghostCt].StartY = MaxDouble(0, wands[ghostCt].StartY + moveAmount);
-								wands[ghostCt].EndBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].EndBarsAgo + tickAmount));
+								wands[ghostCt].StartY = MaxDouble(0, wands[ghostCt].StartY + priceMove);
+								wands[ghostCt].EndBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].EndBarsAgo + barsAgoMove));
 								wands[ghostCt].EndTime = GetTimeAt(((object[])GetTimes(this))[0], wands[ghostCt].EndBarsAgo);
 							}
 							else if(wands[ghostCt].SizingMode == 2)
 							{
 								// right
-								wands[ghostCt].EndY = MaxDouble(0, wands[ghostCt].EndY + moveAmount);
-								wands[ghostCt].EndBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].EndBarsAgo + tickAmount));
+								wands[ghostCt].EndY = MaxDouble(0, wands[ghostCt].EndY + priceMove);
+								wands[ghostCt].EndBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].EndBarsAgo + barsAgoMove));
 								wands[ghostCt].EndTime = GetTimeAt(((object[])GetTimes(this))[0], wands[ghostCt].EndBarsAgo);
 							}
 							else if(wands[ghostCt].SizingMode == 3)
 							{
 								// bottom
-								wands[ghostCt].EndY = MaxDouble(0, wands[ghostCt].EndY + moveAmount);
-								wands[ghostCt].StartBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].StartBarsAgo + tickAmount));
+								wands[ghostCt].EndY = MaxDouble(0, wands[ghostCt].EndY + priceMove);
+								wands[ghostCt].StartBarsAgo = MinOf(((int[])GetCurrentBars(this))[0] - 1, MaxOf(0, wands[ghostCt].StartBarsAgo + barsAgoMove));
 								wands[ghostCt].StartTime = GetTimeAt(((object[])GetTimes(this))[0], wands[ghostCt].StartBarsAgo);
 							}
 						}
-						if(barWidth > GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0]))
+						if(mouseX > GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0]))
 						{
 							if(wands[ghostCt].Dragging || wands[ghostCt].SizingMode == 1 || wands[ghostCt].SizingMode == 2)
 							{
@@ -151,8 +151,8 @@ namespace NinjaTrader.Indicator
 						startBars = MaxOf(0, MinOf(((int[])GetCurrentBars(this))[0] - wands[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wands[ghostCt].EndBarsAgo));
 						endBars = MinOf(((int[])GetCurrentBars(this))[0], MaxOf(((int[])GetCurrentBars(this))[0] - wands[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wands[ghostCt].EndBarsAgo));
 
-						lastMouseX = barWidth;
-						lastMouseY = dragStartY;
+						lastMouseX = mouseX;
+						lastMouseY = mouseY;
 					}
 
 					int startY = GetYByValue(GetChartControl(this), this, endPrice);
@@ -260,7 +260,7 @@ namespace NinjaTrader.Indicator
 							{
 								int barsAgo = ((int[])GetCurrentBars(this))[0] - barOffset;
 								barVolume += (long)GetSeriesValue(GetVolume(this), barsAgo);
-								long barWeight = isRemoved ? (long)GetSeriesValue(((object[])GetVolumes(this))[0], barsAgo) : 1L;
+								long barWeight = weightSdUpDown ? (long)GetSeriesValue(((object[])GetVolumes(this))[0], barsAgo) : 1L;
 								if(GetDataSeriesValue(volumeSeries, barsAgo) > 0)
 									upVolume += barWeight;
 								else if(GetDataSeriesValue(volumeSeries, barsAgo) < 0)
@@ -334,7 +334,7 @@ namespace NinjaTrader.Indicator
 								double accumulated = rowVolumes[pocRow];
 								int upperRow = pocRow + 1;
 								int lowerRow = pocRow - 1;
-								while(accumulated / totalVolume < tickValue / 100d)
+								while(accumulated / totalVolume < pctOfVolumeInVa / 100d)
 								{
 									double upperVolume;
 									double lowerVolume;
@@ -390,7 +390,7 @@ namespace NinjaTrader.Indicator
 								double areaVolume = 0;
 								double rangeVolume = 1e-05;
 								double step = 0;
-								while(areaVolume / rangeVolume < tickValue / 100d)
+								while(areaVolume / rangeVolume < pctOfVolumeInVa / 100d)
 								{
 									areaLow -= step;
 									areaHigh += step;
@@ -428,11 +428,11 @@ namespace NinjaTrader.Indicator
 								else if(wands[ghostCt].ColorModeInUse == 3)
 								{
 									if(barPrice == pocPrice)
-										barColor = labelColor;
+										barColor = pocHistColor;
 									else if(barPrice == areaLow)
-										barColor = downColor;
+										barColor = valHistColor;
 									else if(barPrice == areaHigh)
-										barColor = gridLabelColor;
+										barColor = vahHistColor;
 								}
 								int alpha = MaxOf(0, MinOf(255, (int)(255f * wands[ghostCt].OpacityModeInUse / 10f)));
 								if(alpha == 0)
@@ -557,13 +557,13 @@ namespace NinjaTrader.Indicator
 						// point of control and value area lines
 						if(totalVolume != 0 && wands[ghostCt].ExpandRightInUse <= 1)
 						{
-							SetPenWidth(borderPen, lineThickness);
-							SetPenDashStyle(borderPen, gridDashStyle);
-							SetPenColor(borderPen, borderColor);
+							SetPenWidth(borderPen, pocWidth);
+							SetPenDashStyle(borderPen, pocDashStyle);
+							SetPenColor(borderPen, pocColor);
 							if(pocPrice == areaHigh || pocPrice == areaLow)
 							{
-								SetPenWidth(borderPen, lineThickness + 4f);
-								SetPenColor(borderPen, ColorFromArgbAlpha(155, borderColor));
+								SetPenWidth(borderPen, pocWidth + 4f);
+								SetPenColor(borderPen, ColorFromArgbAlpha(155, pocColor));
 							}
 							DrawLine(graphics, borderPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, pocPrice), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, pocPrice));
 							string pocText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), pocPrice);
@@ -572,24 +572,24 @@ namespace NinjaTrader.Indicator
 							SetPenColor(borderPen, pocTextColor);
 							DrawTextInRectangle(graphics, pocText, textFont, GetPenBrush(borderPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - pocTextWidth, GetYByValue(GetChartControl(this), this, pocPrice) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, pocTextWidth, GetFontHeight(textFont)), centerFormat);
 
-							SetPenColor(gridPen, gridColor);
-							SetPenWidth(gridPen, borderThickness);
-							SetPenDashStyle(gridPen, borderDashStyle);
+							SetPenColor(gridPen, vahColor);
+							SetPenWidth(gridPen, vahWidth);
+							SetPenDashStyle(gridPen, vahDashStyle);
 							DrawLine(graphics, gridPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaHigh), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaHigh));
 							string highText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaHigh);
 							textSize = MeasureString(graphics, highText, textFont);
 							int highTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, gridShadowColor);
+							SetPenColor(gridPen, vahTextColor);
 							DrawTextInRectangle(graphics, highText, textFont, GetPenBrush(gridPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - highTextWidth, GetYByValue(GetChartControl(this), this, areaHigh) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, highTextWidth, GetFontHeight(textFont)), centerFormat);
 
-							SetPenColor(gridPen, upColor);
-							SetPenWidth(gridPen, highlightThickness);
-							SetPenDashStyle(gridPen, highlightDashStyle);
+							SetPenColor(gridPen, valColor);
+							SetPenWidth(gridPen, valWidth);
+							SetPenDashStyle(gridPen, valDashStyle);
 							DrawLine(graphics, gridPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
 							string lowText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaLow);
 							textSize = MeasureString(graphics, lowText, textFont);
 							int lowTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, flatColor);
+							SetPenColor(gridPen, valTextColor);
 							DrawTextInRectangle(graphics, lowText, textFont, GetPenBrush(gridPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - lowTextWidth, GetYByValue(GetChartControl(this), this, areaLow) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, lowTextWidth, GetFontHeight(textFont)), centerFormat);
 						}
 
@@ -618,13 +618,13 @@ namespace NinjaTrader.Indicator
 						// percent at the mouse position
 						if(!wands[ghostCt].HideAll && wands[ghostCt].TraceAllowedInUse == 1 && wands[ghostCt].WithinWand && totalVolume != 0 && RectangleContains(activeRect, wands[ghostCt].RemoveRect))
 						{
-							SetPenColor(outlinePen, ColorFromArgbAlpha(125, lastColor));
+							SetPenColor(outlinePen, ColorFromArgbAlpha(125, borderColor));
 							string hoverText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(750), MaxDouble(0d, MinFloat(maxPercent, ((float)hoverX - (float)startX) / xSpan * maxPercent))), NativeCryptoHelper.DecodeResourceString(770));
 							textSize = MeasureString(graphics, hoverText, labelFont);
 							int hoverTextWidth = (int)textSize.Width + 1;
 							SetPenWidth(outlinePen, hoverTextWidth);
 							DrawLine(graphics, outlinePen, hoverX, wands[ghostCt].HistRectangle.Bottom, hoverX, wands[ghostCt].HistRectangle.Bottom + 15);
-							SetPenColor(outlinePen, lastColor);
+							SetPenColor(outlinePen, borderColor);
 							SetPenWidth(outlinePen, 1f);
 							DrawTextInRectangle(graphics, hoverText, labelFont, GetPenBrush(outlinePen), new RectangleF(hoverX - hoverTextWidth / 2, wands[ghostCt].HistRectangle.Bottom + 1, hoverTextWidth, GetFontHeight(labelFont)), centerFormat);
 						}
@@ -685,9 +685,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].ExpandRightRect = new Rectangle(MaxOf(controlsLeft - controlsOffset + (colorWidth + expandDownWidth + tracerWidth + informationWidth + opacityWidth), wands[ghostCt].HistRectangle.Right - expandRightWidth), wands[ghostCt].HistRectangle.Top - (8 + GetFontHeight(labelFont)), expandRightWidth, GetFontHeight(labelFont));
 							if(IntersectsWith(activeRect, wands[ghostCt].ExpandRightRect) || wands[ghostCt].ExpandRightInUse < 2)
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(85, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(85, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].ExpandRightRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wands[ghostCt].ExpandRightRect))
 									DrawRect(graphics, highlightPen, wands[ghostCt].ExpandRightRect);
 							}
@@ -716,9 +716,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].ColorModeRect = new Rectangle(MaxOf(controlsLeft - controlsOffset + (expandDownWidth + tracerWidth + informationWidth + opacityWidth), wands[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth), wands[ghostCt].HistRectangle.Top - (8 + GetFontHeight(labelFont)), colorWidth, GetFontHeight(labelFont));
 							if(IntersectsWith(activeRect, wands[ghostCt].ColorModeRect))
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(85, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(85, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].ColorModeRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								DrawRect(graphics, highlightPen, wands[ghostCt].ColorModeRect);
 							}
 							DrawTextInRectangle(graphics, colorText, labelFont, GetPenBrush(outlinePen), RectangleToRectangleF(wands[ghostCt].ColorModeRect), centerFormat);
@@ -752,9 +752,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].OpacityModeRect = new Rectangle(MaxOf(controlsLeft - controlsOffset + (expandDownWidth + tracerWidth + informationWidth), wands[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth), wands[ghostCt].HistRectangle.Top - (8 + GetFontHeight(labelFont)), opacityWidth, GetFontHeight(labelFont));
 							if(IntersectsWith(activeRect, wands[ghostCt].OpacityModeRect))
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(85, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(85, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].OpacityModeRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								DrawRect(graphics, highlightPen, wands[ghostCt].OpacityModeRect);
 							}
 							DrawTextInRectangle(graphics, opacityText, labelFont, GetPenBrush(outlinePen), RectangleToRectangleF(wands[ghostCt].OpacityModeRect), centerFormat);
@@ -771,9 +771,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].ExpandDownRect = new Rectangle(MaxOf(controlsLeft - controlsOffset + (tracerWidth + informationWidth), wands[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth - expandDownWidth), wands[ghostCt].HistRectangle.Top - (8 + GetFontHeight(labelFont)), expandDownWidth, GetFontHeight(labelFont));
 							if(IntersectsWith(activeRect, wands[ghostCt].ExpandDownRect) || wands[ghostCt].ExpandDownInUse == 0)
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(85, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(85, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].ExpandDownRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wands[ghostCt].ExpandDownRect))
 									DrawRect(graphics, highlightPen, wands[ghostCt].ExpandDownRect);
 							}
@@ -791,9 +791,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].TracerAllowedRect = new Rectangle(MaxOf(controlsLeft - controlsOffset + informationWidth, wands[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth - expandDownWidth - tracerWidth), wands[ghostCt].HistRectangle.Top - (8 + GetFontHeight(labelFont)), tracerWidth, GetFontHeight(labelFont));
 							if(IntersectsWith(activeRect, wands[ghostCt].TracerAllowedRect) || wands[ghostCt].TraceAllowedInUse == 1)
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(85, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(85, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].TracerAllowedRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wands[ghostCt].TracerAllowedRect))
 									DrawRect(graphics, highlightPen, wands[ghostCt].TracerAllowedRect);
 							}
@@ -811,9 +811,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].InformationToggleRect = new Rectangle(MaxOf(controlsLeft - controlsOffset, wands[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth - expandDownWidth - tracerWidth - informationWidth), wands[ghostCt].HistRectangle.Top - (8 + GetFontHeight(labelFont)), informationWidth, GetFontHeight(labelFont));
 							if(IntersectsWith(activeRect, wands[ghostCt].InformationToggleRect) || wands[ghostCt].InformationInUse == 1)
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(85, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(85, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].InformationToggleRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wands[ghostCt].InformationToggleRect))
 									DrawRect(graphics, highlightPen, wands[ghostCt].InformationToggleRect);
 							}
@@ -829,9 +829,9 @@ namespace NinjaTrader.Indicator
 							wands[ghostCt].RemoveRect = new Rectangle((int)removePlacement == 0 ? wands[ghostCt].HistRectangle.Right - 18 : wands[ghostCt].HistRectangle.Left + 3, wands[ghostCt].HistRectangle.Top + 3, 15, 15);
 							if(IntersectsWith(activeRect, wands[ghostCt].RemoveRect))
 							{
-								SetPenColor(outlinePen, ColorFromArgbAlpha(150, lastColor));
+								SetPenColor(outlinePen, ColorFromArgbAlpha(150, borderColor));
 								FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].RemoveRect);
-								SetPenColor(outlinePen, lastColor);
+								SetPenColor(outlinePen, borderColor);
 								DrawRect(graphics, highlightPen, wands[ghostCt].RemoveRect);
 							}
 							DrawLine(graphics, outlinePen, wands[ghostCt].RemoveRect.Left, wands[ghostCt].RemoveRect.Top, wands[ghostCt].RemoveRect.Right, wands[ghostCt].RemoveRect.Bottom);
@@ -862,9 +862,9 @@ namespace NinjaTrader.Indicator
 								}
 								if(IntersectsWith(activeRect, wands[ghostCt].GrowRect))
 								{
-									SetPenColor(outlinePen, ColorFromArgbAlpha(150, lastColor));
+									SetPenColor(outlinePen, ColorFromArgbAlpha(150, borderColor));
 									FillRect(graphics, GetPenBrush(outlinePen), wands[ghostCt].GrowRect);
-									SetPenColor(outlinePen, lastColor);
+									SetPenColor(outlinePen, borderColor);
 									DrawRect(graphics, highlightPen, wands[ghostCt].GrowRect);
 								}
 								DrawTextInRectangle(graphics, growText, labelFont, GetPenBrush(outlinePen), RectangleToRectangleF(wands[ghostCt].GrowRect), centerFormat);
@@ -884,7 +884,7 @@ namespace NinjaTrader.Indicator
 					String strMsg = NativeCryptoHelper.DecodeResourceString(990);
 					SizeF messageSize = MeasureString(graphics, strMsg, GetChartFont(GetChartControl(this)));
 					DrawTextAt(graphics, strMsg, GetChartFont(GetChartControl(this)), brushShadow, bounds.Right - messageSize.Width - 10f, bounds.Bottom - 20);
-					SetBrushColor(brushShadow, ColorFromArgbAlpha(neutralAlpha, neutralColor));
+					SetBrushColor(brushShadow, ColorFromArgbAlpha(neutralAlpha, textColor));
 				}
 			}
 			catch(Exception e)

@@ -48,18 +48,18 @@ namespace NinjaTrader.Indicator
 			{
 				return;
 			}
-			if (activeWandIndex == -1)
+			if (drawStep == -1)
 			{
-				activeWandIndex = 0;
+				drawStep = 0;
 				toolButton.Image = onIcon;		// set "enabled" image
-				if (lastColor == Color.Black)
+				if (borderColor == Color.Black)
 					toolButton.ForeColor = Color.Black;
 				else
 					toolButton.ForeColor = Color.White;
 			}
 			else
 			{
-				activeWandIndex = -1;
+				drawStep = -1;
 				toolButton.Image = buttonImage;	// set "disabled" image
 				toolButton.ForeColor = Color.White;
 			}

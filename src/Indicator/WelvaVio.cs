@@ -62,8 +62,8 @@ namespace NinjaTrader.Indicator
         private List<Color> gradientColors;
         private Font labelFont;
         private int positivePercent;
-        private int barWidth;
-        private int dragStartY;
+        private int mouseX;
+        private int mouseY;
         private int lastMouseX;
         private int lastMouseY;
         private double minPrice;
@@ -71,12 +71,12 @@ namespace NinjaTrader.Indicator
         private Rectangle panelBounds;
         private int activeHandleIndex;
         private int hoverX;
-        private int activeWandIndex;
+        private int drawStep;
         private bool hideAll;
         private Rectangle activeRect;
         private int defaultColorMode;
         private int defaultOpacityMode;
-        private int colorModeIndex;
+        private int defaultExpandRight;
         private int defaultExpandDown;
         private int defaultLabelMode;
         private int defaultTraceAllowed;
@@ -84,37 +84,37 @@ namespace NinjaTrader.Indicator
         private int defaultGrow;
         private double priceOffset;
         private DataSeries volumeSeries;
-        private bool isConfigured;
-        private int tickSize;
-        private double tickValue;
-        private bool isRemoved;
-        private bool lockWidth;
-        private bool isDirty;
+        private bool useSecondarySd;
+        private int ticksPerBin;
+        private double pctOfVolumeInVa;
+        private bool weightSdUpDown;
+        private bool wandLockWidth;
+        private bool wandLockHeight;
         private bool oneWandOnly;
         private bool censorCpuWarning;
-        private Color lastColor;
+        private Color borderColor;
         private Color highlightColor;
         private Color areaColor;
         private Color altAreaColor;
-        private Color neutralColor;
+        private Color textColor;
         private Font textFont;
-        private Color borderColor;
-        private Color labelColor;
+        private Color pocColor;
+        private Color pocHistColor;
         private Color pocTextColor;
-        private int lineThickness;
-        private DashStyle gridDashStyle;
-        private Color gridColor;
-        private Color gridLabelColor;
-        private Color gridShadowColor;
-        private int borderThickness;
-        private DashStyle borderDashStyle;
+        private int pocWidth;
+        private DashStyle pocDashStyle;
+        private Color vahColor;
+        private Color vahHistColor;
+        private Color vahTextColor;
+        private int vahWidth;
+        private DashStyle vahDashStyle;
+        private Color valColor;
+        private Color valHistColor;
+        private Color valTextColor;
+        private int valWidth;
+        private DashStyle valDashStyle;
         private Color upColor;
         private Color downColor;
-        private Color flatColor;
-        private int highlightThickness;
-        private DashStyle highlightDashStyle;
-        private Color negativeColor;
-        private Color alternateColor;
         private bool displayControlsOn;
         private bool autoHideOn;
         private WelvaVioOpacity areaOpacityValue;
@@ -122,9 +122,9 @@ namespace NinjaTrader.Indicator
         private WelvaVioColorMode colorModeSetting;
         private WelvaVioDisplayToggle infoDisplayValue;
         private WelvaVioDisplayToggle ratioDisplayValue;
-        private WelvaVioDisplayToggle showTrendToggle;
+        private WelvaVioDisplayToggle tracerDisplayValue;
         private WelvaVioHistExpToggle histExpandModeValue;
-        private bool removeEnabled;
+        private bool allowShiftKey;
         private WelvaVioRemovePlacement removePlacement;
         private int negativePercent;
         private int neutralPercent;
@@ -140,7 +140,7 @@ namespace NinjaTrader.Indicator
             this.Overlay = true;
             this.ScaleJustification = NinjaTrader.Gui.Chart.ScaleJustification.Right;
 
-            if (!isConfigured)
+            if (!useSecondarySd)
                 return;
 
             if (this.BarsPeriod == null)
@@ -187,7 +187,7 @@ namespace NinjaTrader.Indicator
                 H -= 0.01;
             }
 
-            onIcon = CreateWandIcon(Color.Black, lastColor);
+            onIcon = CreateWandIcon(Color.Black, borderColor);
             buttonImage = CreateWandIcon(Color.Black, SystemColors.ControlDarkDark);
             if (this.ChartControl != null)
             {
@@ -212,10 +212,10 @@ namespace NinjaTrader.Indicator
 
             volumeBars = new List<BucketAccessors>();
             barTimes = new List<DateTime>();
-            this.ChartControl.ChartPanel.KeyUp += OnWandKeyDown;
+            this.ChartControl.ChartPanel.KeyUp += OnWandKeyUp;
             this.ChartControl.ChartPanel.MouseUp += OnWandMouseUp;
-            this.ChartControl.ChartPanel.MouseDown += OnWandMouseMove;
-            this.ChartControl.ChartPanel.MouseMove += OnWandMouseDown;
+            this.ChartControl.ChartPanel.MouseDown += OnWandMouseDown;
+            this.ChartControl.ChartPanel.MouseMove += OnWandMouseMove;
 
             if (areaOpacityValue == WelvaVioOpacity.AUTO)
                 defaultOpacityMode = 0;
@@ -234,18 +234,18 @@ namespace NinjaTrader.Indicator
             negativeAlpha = Math.Max(0, Math.Min(255, (int)(255f * negativePercent / 10f)));
             neutralAlpha = Math.Max(0, Math.Min(255, (int)(255f * neutralPercent / 10f)));
             brushBright = new System.Drawing.SolidBrush(Color.FromArgb(positiveAlpha, areaColor));
-            brushDim = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, negativeColor));
-            alternateBrush = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, alternateColor));
-            brushShadow = new System.Drawing.SolidBrush(Color.FromArgb(neutralAlpha, neutralColor));
+            brushDim = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, upColor));
+            alternateBrush = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, downColor));
+            brushShadow = new System.Drawing.SolidBrush(Color.FromArgb(neutralAlpha, textColor));
             centerFormat = new StringFormat(StringFormatFlags.NoClip);
             centerFormat.Alignment = StringAlignment.Center;
             nearFormat = new StringFormat(StringFormatFlags.NoClip);
             nearFormat.Alignment = StringAlignment.Near;
 
-            outlinePen = new System.Drawing.Pen(lastColor, 1f);
+            outlinePen = new System.Drawing.Pen(borderColor, 1f);
             highlightPen = new System.Drawing.Pen(highlightColor, 3f);
-            borderPen = new System.Drawing.Pen(borderColor, 1f);
-            gridPen = new System.Drawing.Pen(gridColor, 1f);
+            borderPen = new System.Drawing.Pen(pocColor, 1f);
+            gridPen = new System.Drawing.Pen(vahColor, 1f);
 
             if (colorModeSetting == WelvaVioColorMode.COLOR)
                 defaultColorMode = 0;
@@ -256,7 +256,7 @@ namespace NinjaTrader.Indicator
             else
                 defaultColorMode = 3;
 
-            if (showTrendToggle == WelvaVioDisplayToggle.DISPLAYED)
+            if (tracerDisplayValue == WelvaVioDisplayToggle.DISPLAYED)
                 defaultTraceAllowed = 1;
             else
                 defaultTraceAllowed = 0;
@@ -272,11 +272,11 @@ namespace NinjaTrader.Indicator
                 defaultExpandDown = 0;
 
             if (valueAreaExpandMode == WelvaVioVAExpToggle.STANDARD)
-                colorModeIndex = 0;
+                defaultExpandRight = 0;
             else if (valueAreaExpandMode == WelvaVioVAExpToggle.EXTENDED)
-                colorModeIndex = 1;
+                defaultExpandRight = 1;
             else
-                colorModeIndex = 2;
+                defaultExpandRight = 2;
 
             if (autoHideOn)
                 hideAll = true;
@@ -290,7 +290,7 @@ namespace NinjaTrader.Indicator
             else
                 defaultGrow = 3;
 
-            priceOffset = this.Instrument.MasterInstrument.Round2TickSize(tickSize * this.TickSize);
+            priceOffset = this.Instrument.MasterInstrument.Round2TickSize(ticksPerBin * this.TickSize);
             wands = null;
             volumeSeries = new DataSeries(this, MaximumBarsLookBack.Infinite);
         }

@@ -123,7 +123,7 @@ namespace NinjaTrader.Indicator
 					{
 						if (FirstTickOfBar)
 						{
-							if (!showDeltaLabels && wandBars[index].EndBarsAgo == 0)
+							if (!wandLockWidth && wandBars[index].EndBarsAgo == 0)
 							{
 								wandBars[index].StartBarsAgo++;
 								wandBars[index].StartTime = Times[0][wandBars[index].StartBarsAgo];
@@ -139,7 +139,7 @@ namespace NinjaTrader.Indicator
 							}
 						}
 
-						if (!showGrid && wandBars[index].EndBarsAgo == 0)
+						if (!wandLockHeight && wandBars[index].EndBarsAgo == 0)
 						{
 							if (wandBars[index].StartY < Highs[0][0])
 								wandBars[index].StartY = Highs[0][0];
@@ -159,7 +159,7 @@ namespace NinjaTrader.Indicator
 				samples.Add(new WelvaVioHD.AccumulatorHost());
 				currentSample = new WelvaVioHD.AccumulatorHost();
 
-				if (isChartReady && Historical
+				if (useHistorical && Historical
 					&& CurrentBars[BarsInProgress] > 2
 					&& CurrentBars[BarsInProgress] <= samples.Count
 					&& GetTradeCount(samples[CurrentBars[BarsInProgress] - 1]) > 0)
@@ -170,7 +170,7 @@ namespace NinjaTrader.Indicator
 				}
 			}
 
-			if (!isChartReady && Historical)
+			if (!useHistorical && Historical)
 				return;
 
 			if (BarsInProgress == 0 && FirstTickOfBar)
@@ -180,7 +180,7 @@ namespace NinjaTrader.Indicator
 				sellVolume = 0;
 			}
 
-			if (isChartReady)
+			if (useHistorical)
 			{
 				if (BarsInProgress == 1)
 				{
@@ -216,7 +216,7 @@ namespace NinjaTrader.Indicator
 				}
 			}
 
-			if (isChartReady)
+			if (useHistorical)
 			{
 				if (BarsInProgress == 1)
 				{
@@ -232,9 +232,9 @@ namespace NinjaTrader.Indicator
 						sampleIndex--;
 
 					if (dataSourceType == 0)
-						AddToSample(samples[sampleIndex], SnapToTickGrid(Closes[BarsInProgress][0], cellSize), (long)Volumes[BarsInProgress][0], tickDirection, showVolumeLabels ? (long)Volumes[BarsInProgress][0] : 1L);
+						AddToSample(samples[sampleIndex], SnapToTickGrid(Closes[BarsInProgress][0], cellSize), (long)Volumes[BarsInProgress][0], tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 					else
-						AddToSample(samples[sampleIndex], SnapToTickGrid(Closes[BarsInProgress][0], cellSize), 1L, tickDirection, showVolumeLabels ? (long)Volumes[BarsInProgress][0] : 1L);
+						AddToSample(samples[sampleIndex], SnapToTickGrid(Closes[BarsInProgress][0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 				}
 
 				if (BarsInProgress == 0)
@@ -263,9 +263,9 @@ namespace NinjaTrader.Indicator
 					return;
 
 				if (dataSourceType == 0)
-					AddToSample(samples[CurrentBar - 1], SnapToTickGrid(Close[0], cellSize), (long)(Volume[0] - sellVolume), tickDirection, showVolumeLabels ? (long)(Volume[0] - sellVolume) : 1L);
+					AddToSample(samples[CurrentBar - 1], SnapToTickGrid(Close[0], cellSize), (long)(Volume[0] - sellVolume), tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
 				else
-					AddToSample(samples[CurrentBar - 1], SnapToTickGrid(Close[0], cellSize), 1L, tickDirection, showVolumeLabels ? (long)(Volume[0] - sellVolume) : 1L);
+					AddToSample(samples[CurrentBar - 1], SnapToTickGrid(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
 			}
 
 			if (BarsInProgress == 0)

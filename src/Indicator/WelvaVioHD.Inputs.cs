@@ -18,7 +18,7 @@ namespace NinjaTrader.Indicator
 		#region Public Methods
 		#region Serialization Methods
 		[Browsable(false)]
-		public string VAHHistColorSerialize { get { return (string)SerializeColor(tickColor); } set { tickColor = DeserializeColor(value); } }
+		public string VAHHistColorSerialize { get { return (string)SerializeColor(vahHistColor); } set { vahHistColor = DeserializeColor(value); } }
 		#endregion
 		#endregion
 
@@ -30,20 +30,20 @@ namespace NinjaTrader.Indicator
 		[Gui.Design.DisplayName("08c. Value Area High Text Color")]
 		[Description("Value Area High Text Color")]
 		[GridCategory("Visuals")]
-		public Color VAHTextColor { get { return tickLabelColor; } set { tickLabelColor = value; } }
+		public Color VAHTextColor { get { return vahTextColor; } set { vahTextColor = value; } }
 
 		[Browsable(false)]
-		public string VAHTextColorSerialize { get { return (string)SerializeColor(tickLabelColor); } set { tickLabelColor = DeserializeColor(value); } }
+		public string VAHTextColorSerialize { get { return (string)SerializeColor(vahTextColor); } set { vahTextColor = DeserializeColor(value); } }
 
 		[Description("Value Area High Line Width (Pixels)")]
 		[GridCategory("Visuals")]
 		[Gui.Design.DisplayName("08d. Value Area Line High Width")]
-		public int VAHWidth { get { return tickThickness; } set { tickThickness = Math.Max(1, value); } }
+		public int VAHWidth { get { return vahWidth; } set { vahWidth = Math.Max(1, value); } }
 
 		[GridCategory("Visuals")]
 		[Description("Value Area High Line Dash Style")]
 		[Gui.Design.DisplayName("08e. Value Area High Line Dash Style")]
-		public DashStyle VAHDashStyle { get { return tickDashStyle; } set { tickDashStyle = value; } }
+		public DashStyle VAHDashStyle { get { return vahDashStyle; } set { vahDashStyle = value; } }
 		#endregion
 
 		#region Value Area Low -> Line, Histogram, Text
@@ -66,10 +66,10 @@ namespace NinjaTrader.Indicator
 		[GridCategory("Visuals")]
 		[Gui.Design.DisplayName("09b. Value Area Low Hist Color")]
 		[XmlIgnore()]
-		public Color VALHistColor { get { return neutralColor; } set { neutralColor = value; } }
+		public Color VALHistColor { get { return valHistColor; } set { valHistColor = value; } }
 
 		[Browsable(false)]
-		public string VALHistColorSerialize { get { return (string)SerializeColor(neutralColor); } set { neutralColor = DeserializeColor(value); } }
+		public string VALHistColorSerialize { get { return (string)SerializeColor(valHistColor); } set { valHistColor = DeserializeColor(value); } }
 
 		/// <summary>
 		/// Defines the properties of the Value Area Low Text
@@ -78,20 +78,20 @@ namespace NinjaTrader.Indicator
 		[Description("Value Area Low Text Color")]
 		[XmlIgnore()]
 		[GridCategory("Visuals")]
-		public Color VALTextColor { get { return pivotColor; } set { pivotColor = value; } }
+		public Color VALTextColor { get { return valTextColor; } set { valTextColor = value; } }
 
 		[Browsable(false)]
-		public string VALTextColorSerialize { get { return (string)SerializeColor(pivotColor); } set { pivotColor = DeserializeColor(value); } }
+		public string VALTextColorSerialize { get { return (string)SerializeColor(valTextColor); } set { valTextColor = DeserializeColor(value); } }
 
 		[Description("Value Area Low Line Width (Pixels)")]
 		[GridCategory("Visuals")]
 		[Gui.Design.DisplayName("09d. Value Area Low Line Width")]
-		public int VALWidth { get { return pivotThickness; } set { pivotThickness = Math.Max(1, value); } }
+		public int VALWidth { get { return valWidth; } set { valWidth = Math.Max(1, value); } }
 
 		[Gui.Design.DisplayName("09e. Value Area Low Line Dash Style")]
 		[Description("Value Area Low Line Dash Style")]
 		[GridCategory("Visuals")]
-		public DashStyle VALDashStyle { get { return pivotDashStyle; } set { pivotDashStyle = value; } }
+		public DashStyle VALDashStyle { get { return valDashStyle; } set { valDashStyle = value; } }
 		#endregion
 
 		#region Buyers and Sellers Colors
@@ -102,10 +102,10 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		[Gui.Design.DisplayName("10a. Buyers Color")]
 		[Description("Buyers Color")]
-		public Color UpColor { get { return shadowColor; } set { shadowColor = value; } }
+		public Color UpColor { get { return upColor; } set { upColor = value; } }
 
 		[Browsable(false)]
-		public string iUpColorSerialize { get { return (string)SerializeColor(shadowColor); } set { shadowColor = DeserializeColor(value); } }
+		public string iUpColorSerialize { get { return (string)SerializeColor(upColor); } set { upColor = DeserializeColor(value); } }
 
 		/// <summary>
 		/// Sellers Color
@@ -172,12 +172,12 @@ namespace NinjaTrader.Indicator
 		[Gui.Design.DisplayName("07. Default Buyer/Seller Ratio Display Mode")]
 		[GridCategory("Controls")]
 		[Description("Indicates the buyer/seller ratio graphic will be displayed for each wand area")]
-		public WelvaVioDisplayToggleHD RatioDisplay { get { return deltaDisplayToggle; } set { deltaDisplayToggle = value; } }
+		public WelvaVioDisplayToggleHD RatioDisplay { get { return ratioDisplayValue; } set { ratioDisplayValue = value; } }
 		
 		[Description("Indicates the percentage tracer feature will be displayed for each wand area")]
 		[Gui.Design.DisplayName("08. Default Percentage Tracer Mode")]
 		[GridCategory("Controls")]
-		public WelvaVioDisplayToggleHD TracerDisplay { get { return totalDisplayToggle; } set { totalDisplayToggle = value; } }
+		public WelvaVioDisplayToggleHD TracerDisplay { get { return tracerDisplayValue; } set { tracerDisplayValue = value; } }
 
 		[Description("Indicates the histogram expansion mode of each wand area")]
 		[GridCategory("Controls")]

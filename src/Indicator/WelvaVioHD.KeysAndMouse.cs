@@ -57,38 +57,38 @@ namespace NinjaTrader.Indicator
 			if (ChartControl == null)
 				return;
 
-			ChartControl.ChartPanel.KeyUp -= new KeyEventHandler(RaiseKeyDown);
-			ChartControl.ChartPanel.MouseUp -= new MouseEventHandler(RaiseMouseDoubleClick);
-			ChartControl.ChartPanel.MouseDown -= new MouseEventHandler(RaiseMouseMove);
-			ChartControl.ChartPanel.MouseMove -= new MouseEventHandler(RaiseMouseClick);
+			ChartControl.ChartPanel.KeyUp -= new KeyEventHandler(OnWandKeyUp);
+			ChartControl.ChartPanel.MouseUp -= new MouseEventHandler(OnWandMouseUp);
+			ChartControl.ChartPanel.MouseDown -= new MouseEventHandler(OnWandMouseDown);
+			ChartControl.ChartPanel.MouseMove -= new MouseEventHandler(OnWandMouseMove);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RaiseKeyDown(object o, KeyEventArgs s)
+		private void OnWandKeyUp(object o, KeyEventArgs s)
 		{
-			TriggerCustomEvent(new CustomEvent(HandleDisplayModeKey), 0, s);
+			TriggerCustomEvent(new CustomEvent(HandleKeyCommand), 0, s);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RaiseMouseClick(object o, MouseEventArgs s)
+		private void OnWandMouseMove(object o, MouseEventArgs s)
 		{
-			TriggerCustomEvent(new CustomEvent(GetWhere), 0, s);
+			TriggerCustomEvent(new CustomEvent(HandleWandMouseMove), 0, s);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RaiseMouseDoubleClick(object o, MouseEventArgs s)
+		private void OnWandMouseUp(object o, MouseEventArgs s)
 		{
-			TriggerCustomEvent(new CustomEvent(HandleWandDoubleClick), 0, s);
+			TriggerCustomEvent(new CustomEvent(HandleWandMouseUp), 0, s);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void RaiseMouseMove(object o, MouseEventArgs s)
+		private void OnWandMouseDown(object o, MouseEventArgs s)
 		{
-			TriggerCustomEvent(new CustomEvent(HandleWandMouseDrag), 0, s);
+			TriggerCustomEvent(new CustomEvent(HandleWandMouseDown), 0, s);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void HandleDisplayModeKey(object o)
+		private void HandleKeyCommand(object o)
 		{
 			KeyEventArgs s = (KeyEventArgs)o;
 
@@ -113,9 +113,9 @@ namespace NinjaTrader.Indicator
 				ChartControl.ChartPanel.Invalidate();
 			}
 
-			if (s.KeyCode == Keys.Escape && dragMode != -1)
+			if (s.KeyCode == Keys.Escape && drawStep != -1)
 			{
-				dragMode = -1;
+				drawStep = -1;
 				toggleButton.Image = InactiveImage;
 				toggleButton.ForeColor = Color.White;
 				ChartControl.ChartPanel.Invalidate();
@@ -123,13 +123,13 @@ namespace NinjaTrader.Indicator
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void HandleWandDoubleClick(object o)
+		private void HandleWandMouseUp(object o)
 		{
 			MouseEventArgs s = (MouseEventArgs)o;
 			if (s.Button != MouseButtons.Left)
 				return;
 
-			if (dragMode == -1)
+			if (drawStep == -1)
 			{
 				if (wandBars == null)
 					return;
@@ -171,47 +171,47 @@ namespace NinjaTrader.Indicator
 				return;
 			}
 
-			if (dragMode == 0)
+			if (drawStep == 0)
 			{ // first click: remember the starting point
-				currentX = s.X;
-				currentY = s.Y;
-				dragMode = 1;
+				lastMouseX = s.X;
+				lastMouseY = s.Y;
+				drawStep = 1;
 				return;
 			}
 
-			if (dragMode != 1 || wandBars == null)
+			if (drawStep != 1 || wandBars == null)
 				return;
 
 			// second click: build the wand from both points
-			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(currentY), cellSize) + cellSize / 2d),
+			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(lastMouseY), cellSize) + cellSize / 2d),
 				Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(s.Y), cellSize) + cellSize / 2d));
-			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(currentY), cellSize) - cellSize / 2d),
+			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(lastMouseY), cellSize) - cellSize / 2d),
 				Instrument.MasterInstrument.Round2TickSize(SnapToTickGrid(GetPriceAtY(s.Y), cellSize) - cellSize / 2d));
-			int startBar = Math.Max(GetBinX(currentX) + 1, GetBinX(s.X) + 1);
-			int endBar = Math.Min(GetBinX(currentX) + 1, GetBinX(s.X) + 1);
+			int startBar = Math.Max(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(s.X) + 1);
+			int endBar = Math.Min(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(s.X) + 1);
 
 			LVWandHD wand = new LVWandHD(top, bottom, startBar, endBar, Times[0][startBar], Times[0][endBar]);
 			wand.ColorModeInUse = colorModeDefault;
-			wand.ExpandDownInUse = displayState;
-			wand.ExpandRightInUse = chartState;
-			wand.InformationInUse = infoDisplayState;
+			wand.ExpandDownInUse = defaultExpandDown;
+			wand.ExpandRightInUse = defaultExpandRight;
+			wand.InformationInUse = defaultInformation;
 			wand.OpacityModeInUse = opacityModeDefault;
 			wand.TraceAllowedInUse = traceAllowedDefault;
 			wand.GrowInUse = growDefault;
 			wand.WithinWand = false;
 			wand.HideAll = hideAllFlag;
 
-			if (allowAdd)
+			if (oneWandOnly)
 				wandBars.Clear();
 			wandBars.Add(wand);
 
-			dragMode = -1;
+			drawStep = -1;
 			toggleButton.Image = InactiveImage;
 			toggleButton.ForeColor = Color.White;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		private void HandleWandMouseDrag(object o)
+		private void HandleWandMouseDown(object o)
 		{
 			MouseEventArgs s = (MouseEventArgs)o;
 			if (s.Button != MouseButtons.Left)
@@ -234,18 +234,18 @@ namespace NinjaTrader.Indicator
 						wandBars[i].Dragging = true;
 
 						if (activeRect == wandBars[i].MoveRects[0])
-							activeRectIndex = 0;
+							activeHandleIndex = 0;
 						else if (activeRect == wandBars[i].MoveRects[1])
-							activeRectIndex = 1;
+							activeHandleIndex = 1;
 						else if (activeRect == wandBars[i].MoveRects[2])
-							activeRectIndex = 2;
+							activeHandleIndex = 2;
 						else if (activeRect == wandBars[i].MoveRects[3])
-							activeRectIndex = 3;
+							activeHandleIndex = 3;
 
-						currentX = s.X;
-						currentY = s.Y;
-						barSpacing = s.X;
-						dragStartY = s.Y;
+						lastMouseX = s.X;
+						lastMouseY = s.Y;
+						mouseX = s.X;
+						mouseY = s.Y;
 					}
 				}
 
@@ -269,11 +269,11 @@ namespace NinjaTrader.Indicator
 					else if (activeRect == wandBars[i].SizeRects[3])
 						wandBars[i].SizingMode = 3;
 
-					activeRectIndex = wandBars[i].SizingMode;
-					currentX = s.X;
-					currentY = s.Y;
-					barSpacing = s.X;
-					dragStartY = s.Y;
+					activeHandleIndex = wandBars[i].SizingMode;
+					lastMouseX = s.X;
+					lastMouseY = s.Y;
+					mouseX = s.X;
+					mouseY = s.Y;
 				}
 			}
 		}

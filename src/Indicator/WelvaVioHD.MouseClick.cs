@@ -15,7 +15,7 @@ namespace NinjaTrader.Indicator
 		/// Check the mouse position
 		/// </summary>
 		/// <param name="o">The mouse event args (location, buttons, etc.)</param>
-		private void GetWhere(object o)
+		private void HandleWandMouseMove(object o)
 		{
 			if (!NativeCryptoHelper.TryDecodePayload(128))
 			{ // not allowed to run, do nothing
@@ -34,10 +34,10 @@ namespace NinjaTrader.Indicator
 				Overlay = true;
 			}
 
-			barSpacing = e.X;
-			dragStartY = e.Y;
+			mouseX = e.X;
+			mouseY = e.Y;
 
-			if (dragMode == 0 || dragMode == 1)
+			if (drawStep == 0 || drawStep == 1)
 			{
 				ChartControl.ChartPanel.Invalidate();
 				return;
@@ -57,14 +57,14 @@ namespace NinjaTrader.Indicator
 					ChartControl.Cursor = Cursors.SizeAll;
 					if (wandBars[i].Dragging)
 					{
-						activeRect = wandBars[i].MoveRects[activeRectIndex];
+						activeRect = wandBars[i].MoveRects[activeHandleIndex];
 					}
 					else
 					{
-						activeRect = wandBars[i].SizeRects[activeRectIndex];
+						activeRect = wandBars[i].SizeRects[activeHandleIndex];
 					}
-					barSpacing = e.X;
-					dragStartY = e.Y;
+					mouseX = e.X;
+					mouseY = e.Y;
 
 					// keep the mouse inside the drag area
 					if (e.Y > panelRect.Bottom - 20)

@@ -16,8 +16,8 @@ namespace NinjaTrader.Indicator
 		[Description("Uses historical tick data for calculations (Increases load on CPU when loading chart).")]
 		public bool iLV_UseHistorical
 		{
-			get  {return isChartReady;}
-			set {isChartReady = value;}
+			get  {return useHistorical;}
+			set {useHistorical = value;}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("02. Histogram Data Source")]
@@ -32,16 +32,16 @@ namespace NinjaTrader.Indicator
 		[Description("Defines the number of ticks per bin to be used for the histogram area calculation")]
 		public int TicksPerBin
 		{
-			get  {return barWidth;}
-			set {barWidth = Math.Max(1, value);}
+			get  {return ticksPerBin;}
+			set {ticksPerBin = Math.Max(1, value);}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("04. Percent of Volume In Value Area")]
 		[Description("Percent of volume within Value Area (1-100)")]
 		public double PctOfVolumeInVA
 		{
-			get  {return offsetRatio;}
-			set {offsetRatio = Math.Min(100, Math.Max(1, value));}
+			get  {return pctOfVolumeInVa;}
+			set {pctOfVolumeInVa = Math.Min(100, Math.Max(1, value));}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("05. Buyer/Seller Histogram Display Mode")]
@@ -56,32 +56,32 @@ namespace NinjaTrader.Indicator
 		[Description("If set to true, weights buyer/seller percentage by volume")]
 		public bool WeightSDUpDown
 		{
-			get {return showVolumeLabels;}
-			set {showVolumeLabels = value;}
+			get {return weightSdUpDown;}
+			set {weightSdUpDown = value;}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("07. Current Bar Lock Width")]
 		[Description("If the wand area encompasses the current bar and this option is set, the wand's width will not change as the wand area moves along with the creation of new bars")]
 		public bool WandLockWidth
 		{
-			get {return showDeltaLabels;}
-			set {showDeltaLabels = value;}
+			get {return wandLockWidth;}
+			set {wandLockWidth = value;}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("08. Current Bar Lock Height")]
 		[Description("If the wand area encompasses the current bar and this option is set, the wand's height will not change as the wand area moves along with the creation of new bars")]
 		public bool WandLockHeight
 		{
-			get {return showGrid;}
-			set {showGrid = value;}
+			get {return wandLockHeight;}
+			set {wandLockHeight = value;}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("09. Single Wand Limit")]
 		[Description("This parameter only allows a single wand to be placed on a chart at any one time. If this feature is enabled and a new wand are drawn, the current wand will be removed")]
 		public bool OneWandOnly
 		{
-			get {return allowAdd;}
-			set {allowAdd = value;}
+			get {return oneWandOnly;}
+			set {oneWandOnly = value;}
 		}
 		[GridCategory("Parameters")]
 		[Gui.Design.DisplayName("10. Censor CPU Warning")]
@@ -112,14 +112,14 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color WandHighlightColor
 		{
-			get  {return accentLineColor;}
-			set {accentLineColor = value;}
+			get  {return highlightColor;}
+			set {highlightColor = value;}
 		}
 		[Browsable(false)]
 		public string WandHighlightColorSerialize
 		{
-			get {return (string)SerializeColor(accentLineColor);}
-			set {accentLineColor = DeserializeColor(value);}
+			get {return (string)SerializeColor(highlightColor);}
+			set {highlightColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Histogram Area Color")]
@@ -142,14 +142,14 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color AltAreaColor
 		{
-			get  {return buyColor;}
-			set {buyColor = value;}
+			get  {return altAreaColor;}
+			set {altAreaColor = value;}
 		}
 		[Browsable(false)]
 		public string AltAreaColorSerialize
 		{
-			get {return (string)SerializeColor(buyColor);}
-			set {buyColor = DeserializeColor(value);}
+			get {return (string)SerializeColor(altAreaColor);}
+			set {altAreaColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Text Color")]
@@ -157,14 +157,14 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color TextColor
 		{
-			get  {return sellColor;}
-			set {sellColor = value;}
+			get  {return textColor;}
+			set {textColor = value;}
 		}
 		[Browsable(false)]
 		public string TextColorSerialize
 		{
-			get {return (string)SerializeColor(sellColor);}
-			set {sellColor = DeserializeColor(value);}
+			get {return (string)SerializeColor(textColor);}
+			set {textColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Select the font to use.")]
@@ -187,14 +187,14 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color POCColor
 		{
-			get  {return gridColor;}
-			set {gridColor = value;}
+			get  {return pocColor;}
+			set {pocColor = value;}
 		}
 		[Browsable(false)]
 		public string POCColorSerialize 
 		{
-			get {return (string)SerializeColor(gridColor);}
-			set {gridColor = DeserializeColor(value);}
+			get {return (string)SerializeColor(pocColor);}
+			set {pocColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Point Of Control Hist Color")]
@@ -217,30 +217,30 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color POCTextColor
 		{
-			get  {return backgroundColor;}
-			set {backgroundColor = value;}
+			get  {return pocTextColor;}
+			set {pocTextColor = value;}
 		}
 		[Browsable(false)]
 		public string POCTextColorSerialize 
 		{
-			get {return (string)SerializeColor(backgroundColor);}
-			set {backgroundColor = DeserializeColor(value);}
+			get {return (string)SerializeColor(pocTextColor);}
+			set {pocTextColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Point of Control Line Width (Pixels)")]
 		[Gui.Design.DisplayName("07d. Point of Control Line Width")]
 		public int POCWidth
 		{
-			get  {return gridThickness;}
-			set {gridThickness = Math.Max(1, value);}
+			get  {return pocWidth;}
+			set {pocWidth = Math.Max(1, value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Point of Control Line Dash Style")]
 		[Gui.Design.DisplayName("07e. Point of Control Line Dash Style")]
 		public DashStyle POCDashStyle
 		{
-			get  {return gridDashStyle;}
-			set {gridDashStyle = value;}
+			get  {return pocDashStyle;}
+			set {pocDashStyle = value;}
 		}
 		[GridCategory("Visuals")]
 		[Description("Value Area High Line Color")]
@@ -248,14 +248,14 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color VAHColor
 		{
-			get  {return secondaryGridColor;}
-			set {secondaryGridColor = value;}
+			get  {return vahColor;}
+			set {vahColor = value;}
 		}
 		[Browsable(false)]
 		public string VAHColorSerialize 
 		{
-			get {return (string)SerializeColor(secondaryGridColor);}
-			set {secondaryGridColor = DeserializeColor(value);}
+			get {return (string)SerializeColor(vahColor);}
+			set {vahColor = DeserializeColor(value);}
 		}
 		[GridCategory("Visuals")]
 		[Description("Value Area High Hist Color")]
@@ -263,15 +263,15 @@ namespace NinjaTrader.Indicator
 		[XmlIgnore()]
 		public Color VAHHistColor
 		{
-			get  {return tickColor;}
-			set {tickColor = value;}
+			get  {return vahHistColor;}
+			set {vahHistColor = value;}
 		}
 		#endregion
 		#region workings
 		/// <summary>
         /// Convert a pixel offset from the wand's right edge into the corresponding bar index
         /// </summary>
-		private int GetBinX(int offset)
+		private int GetBarsAgoAtX(int offset)
         {
             double chartRightX = panelRect.Right - GetBarMarginRight(GetChartControl(this)) - GetChartMargin(GetChartControl(this)) - GetBarSpace(GetChartControl(this)) - offset;
 
@@ -301,7 +301,7 @@ namespace NinjaTrader.Indicator
             double count = price / step;
             int value = (int)count;
             double price2 = value * step + step / 2d;
-            return Instrument.MasterInstrument.Round2TickSize(price2 + (barWidth % 2 == 0 ? 0d : -TickSize / 2d));
+            return Instrument.MasterInstrument.Round2TickSize(price2 + (ticksPerBin % 2 == 0 ? 0d : -TickSize / 2d));
         }
 
         /// <summary>

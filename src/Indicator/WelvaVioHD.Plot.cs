@@ -15,49 +15,49 @@ namespace NinjaTrader.Indicator
         {
             RunStartupTasks();
 
-            isChartReady = false;
+            useHistorical = false;
             dataSourceType = WelvaVioDataSourceTypeHD.VOLUME;
-            barWidth = 1;
-            offsetRatio = 70d;
+            ticksPerBin = 1;
+            pctOfVolumeInVa = 70d;
             bidAskDisplayMode = WelvaVioBSDisplayModeHD.HORIZONTAL;
             borderColor = GetDeepSkyBlue();
-            accentLineColor = GetYellow();
+            highlightColor = GetYellow();
             areaColor = GetSilver();
-            buyColor = GetDimGray();
-            sellColor = GetLightGray();
+            altAreaColor = GetDimGray();
+            textColor = GetLightGray();
             textFont = new Font("Arial", 8f);
             smallFont = new Font("Arial", 7f);
-            gridColor = GetFirebrick();
+            pocColor = GetFirebrick();
             pocHistColor = GetFirebrick();
-            backgroundColor = GetFirebrick();
-            gridThickness = 2;
-            gridDashStyle = DashStyle.Solid;
-            secondaryGridColor = GetYellow();
-            tickColor = GetYellow();
-            tickLabelColor = GetYellow();
-            tickThickness = 1;
-            tickDashStyle = DashStyle.Dash;
+            pocTextColor = GetFirebrick();
+            pocWidth = 2;
+            pocDashStyle = DashStyle.Solid;
+            vahColor = GetYellow();
+            vahHistColor = GetYellow();
+            vahTextColor = GetYellow();
+            vahWidth = 1;
+            vahDashStyle = DashStyle.Dash;
             valColor = GetYellow();
-            neutralColor = GetYellow();
-            pivotColor = GetYellow();
-            pivotThickness = 1;
-            pivotDashStyle = DashStyle.Dash;
-            shadowColor = GetGreen();
+            valHistColor = GetYellow();
+            valTextColor = GetYellow();
+            valWidth = 1;
+            valDashStyle = DashStyle.Dash;
+            upColor = GetGreen();
             downColor = GetFirebrick();
             displayControls = true;
             areaOpacity = WelvaVioOpacityHD.AUTO;
             vaExpMode = WelvaVioVAExpToggleHD.STANDARD;
             colorMode = WelvaVioColorModeHD.COLOR;
             infoDisplay = WelvaVioDisplayToggleHD.DISPLAYED;
-            deltaDisplayToggle = WelvaVioDisplayToggleHD.DISPLAYED;
-            totalDisplayToggle = WelvaVioDisplayToggleHD.DISPLAYED;
+            ratioDisplayValue = WelvaVioDisplayToggleHD.DISPLAYED;
+            tracerDisplayValue = WelvaVioDisplayToggleHD.DISPLAYED;
             histExpandMode = WelvaVioHistExpToggleHD.STANDARD;
             allowShiftKey = true;
             removePlacement = WelvaVioRemovePlacementHD.UPPER_RIGHT;
             primaryOpacityLevel = 10;
             askOpacityLevel = 10;
             bidOpacityLevel = 10;
-            dragMode = -1;
+            drawStep = -1;
         }
 
         #region Plot
@@ -92,18 +92,18 @@ namespace NinjaTrader.Indicator
 			try
 			{
 				SetPenColor(borderPen, borderColor);
-				if(dragMode == 0)
+				if(drawStep == 0)
 				{
-					DrawLine(graphics, borderPen, barSpacing - 4, dragStartY - 2, barSpacing + 10, dragStartY - 2);
-					DrawLine(graphics, borderPen, barSpacing - 4, dragStartY - 2, barSpacing - 4, dragStartY + 10);
+					DrawLine(graphics, borderPen, mouseX - 4, mouseY - 2, mouseX + 10, mouseY - 2);
+					DrawLine(graphics, borderPen, mouseX - 4, mouseY - 2, mouseX - 4, mouseY + 10);
 				}
-				else if(dragMode == 1)
+				else if(drawStep == 1)
 				{
-					int mouseY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), SnapToTickGrid(GetPriceAtY(currentY), cellSize)));
-					int anchorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), SnapToTickGrid(GetPriceAtY(dragStartY), cellSize)));
-					int mouseX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBinX(currentX));
-					int anchorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBinX(barSpacing));
-					DrawRectangle(graphics, borderPen, Minimum(mouseX, anchorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), Minimum(mouseY, anchorY), AbsInt(mouseX - anchorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(mouseY - anchorY));
+					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), SnapToTickGrid(GetPriceAtY(lastMouseY), cellSize)));
+					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), SnapToTickGrid(GetPriceAtY(mouseY), cellSize)));
+					int clickX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(lastMouseX));
+					int cursorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(mouseX));
+					DrawRectangle(graphics, borderPen, Minimum(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), Minimum(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
 				}
 
 				bool drawOverTickLimit = false;
@@ -117,22 +117,22 @@ namespace NinjaTrader.Indicator
 
 					if(wandBars[ghostCt].Dragging || wandBars[ghostCt].Sizing)
 					{
-						double priceAxisBottom = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), GetPriceAtY(currentY));
-						int priceAxisBottomTick = GetBinX(currentX);
+						double lastMousePrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), GetPriceAtY(lastMouseY));
+						int lastMouseBarsAgo = GetBarsAgoAtX(lastMouseX);
 
-						double priceAxisTop = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), GetPriceAtY(dragStartY));
-						int priceAxisTopTick = GetBinX(barSpacing);
+						double mousePrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), GetPriceAtY(mouseY));
+						int mouseBarsAgo = GetBarsAgoAtX(mouseX);
 
-						double moveAmount = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), priceAxisTop - priceAxisBottom);
-						int tickAmount = priceAxisTopTick - priceAxisBottomTick;
+						double priceMove = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mousePrice - lastMousePrice);
+						int barsAgoMove = mouseBarsAgo - lastMouseBarsAgo;
 						if(wandBars[ghostCt].Dragging)
 						{
 							// drag
-							wandBars[ghostCt].StartY = MaxDouble(0, wandBars[ghostCt].StartY + moveAmount);
-							wandBars[ghostCt].EndY = MaxDouble(0, wandBars[ghostCt].EndY + moveAmount);
+							wandBars[ghostCt].StartY = MaxDouble(0, wandBars[ghostCt].StartY + priceMove);
+							wandBars[ghostCt].EndY = MaxDouble(0, wandBars[ghostCt].EndY + priceMove);
 
-							int newStartBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].StartBarsAgo + tickAmount));
-							int newEndBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].EndBarsAgo + tickAmount));
+							int newStartBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].StartBarsAgo + barsAgoMove));
+							int newEndBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].EndBarsAgo + barsAgoMove));
 
 							if(AbsInt(startBars - endBars) == AbsInt(newStartBarsAgo - newEndBarsAgo))
 							{
@@ -148,33 +148,33 @@ namespace NinjaTrader.Indicator
 							if(wandBars[ghostCt].SizingMode == 0)
 							{
 								// top
-								wandBars[ghostCt].StartY = MaxDouble(0, wandBars[ghostCt].StartY + moveAmount);
-								wandBars[ghostCt].StartBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].StartBarsAgo + tickAmount));
+								wandBars[ghostCt].StartY = MaxDouble(0, wandBars[ghostCt].StartY + priceMove);
+								wandBars[ghostCt].StartBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].StartBarsAgo + barsAgoMove));
 								wandBars[ghostCt].StartTime = GetTimeAt(((object[])GetTimes(this))[0], wandBars[ghostCt].StartBarsAgo);
 							}
 							else if(wandBars[ghostCt].SizingMode == 1)
 							{
 								// left
-								wandBars[ghostCt].StartY = MaxDouble(0, wandBars[ghostCt].StartY + moveAmount);
-								wandBars[ghostCt].EndBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].EndBarsAgo + tickAmount));
+								wandBars[ghostCt].StartY = MaxDouble(0, wandBars[ghostCt].StartY + priceMove);
+								wandBars[ghostCt].EndBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].EndBarsAgo + barsAgoMove));
 								wandBars[ghostCt].EndTime = GetTimeAt(((object[])GetTimes(this))[0], wandBars[ghostCt].EndBarsAgo);
 							}
 							else if(wandBars[ghostCt].SizingMode == 2)
 							{
 								// right
-								wandBars[ghostCt].EndY = MaxDouble(0, wandBars[ghostCt].EndY + moveAmount);
-								wandBars[ghostCt].EndBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].EndBarsAgo + tickAmount));
+								wandBars[ghostCt].EndY = MaxDouble(0, wandBars[ghostCt].EndY + priceMove);
+								wandBars[ghostCt].EndBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].EndBarsAgo + barsAgoMove));
 								wandBars[ghostCt].EndTime = GetTimeAt(((object[])GetTimes(this))[0], wandBars[ghostCt].EndBarsAgo);
 							}
 							else if(wandBars[ghostCt].SizingMode == 3)
 							{
 								// bottom
-								wandBars[ghostCt].EndY = MaxDouble(0, wandBars[ghostCt].EndY + moveAmount);
-								wandBars[ghostCt].StartBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].StartBarsAgo + tickAmount));
+								wandBars[ghostCt].EndY = MaxDouble(0, wandBars[ghostCt].EndY + priceMove);
+								wandBars[ghostCt].StartBarsAgo = Minimum(((int[])GetCurrentBars(this))[0] - 1, Maximum(0, wandBars[ghostCt].StartBarsAgo + barsAgoMove));
 								wandBars[ghostCt].StartTime = GetTimeAt(((object[])GetTimes(this))[0], wandBars[ghostCt].StartBarsAgo);
 							}
 						}
-						if(barSpacing > GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0]))
+						if(mouseX > GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0]))
 						{
 							if(wandBars[ghostCt].Dragging || wandBars[ghostCt].SizingMode == 1 || wandBars[ghostCt].SizingMode == 2)
 							{
@@ -191,8 +191,8 @@ namespace NinjaTrader.Indicator
 						startBars = Maximum(0, Minimum(((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].EndBarsAgo));
 						endBars = Minimum(((int[])GetCurrentBars(this))[0], Maximum(((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].EndBarsAgo));
 
-						currentX = barSpacing;
-						currentY = dragStartY;
+						lastMouseX = mouseX;
+						lastMouseY = mouseY;
 					}
 
 					int startY = GetYByValue(GetChartControl(this), this, endPrice);
@@ -368,7 +368,7 @@ namespace NinjaTrader.Indicator
 								double accumulated = rowVolumes[pocRow];
 								int upperRow = pocRow + 1;
 								int lowerRow = pocRow - 1;
-								while(accumulated / totalVolume < offsetRatio / 100d)
+								while(accumulated / totalVolume < pctOfVolumeInVa / 100d)
 								{
 									double upperVolume;
 									double lowerVolume;
@@ -424,7 +424,7 @@ namespace NinjaTrader.Indicator
 								double areaVolume = 0;
 								double rangeVolume = 1e-05;
 								double step = 0;
-								while(areaVolume / rangeVolume < offsetRatio / 100d)
+								while(areaVolume / rangeVolume < pctOfVolumeInVa / 100d)
 								{
 									areaLow -= step;
 									areaHigh += step;
@@ -453,7 +453,7 @@ namespace NinjaTrader.Indicator
 								}
 								else if(wandBars[ghostCt].ColorModeInUse == 1)
 								{
-									barColor = buyColor;
+									barColor = altAreaColor;
 								}
 								else if(wandBars[ghostCt].ColorModeInUse == 2)
 								{
@@ -465,9 +465,9 @@ namespace NinjaTrader.Indicator
 									if(barPrice == pocPrice)
 										barColor = pocHistColor;
 									else if(barPrice == areaLow)
-										barColor = neutralColor;
+										barColor = valHistColor;
 									else if(barPrice == areaHigh)
-										barColor = tickColor;
+										barColor = vahHistColor;
 								}
 								int opacity = Maximum(0, Minimum(255, (int)(255f * wandBars[ghostCt].OpacityModeInUse / 10f)));
 								int alpha = opacity;
@@ -511,17 +511,17 @@ namespace NinjaTrader.Indicator
 						{
 							if(wandBars[ghostCt].Dragging)
 							{
-								SetPenColor(thickPen, MakeColorWithAlpha(155, accentLineColor));
-								FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].MoveRects[activeRectIndex]);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].MoveRects[activeRectIndex]);
-								SetPenColor(thickPen, accentLineColor);
+								SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
+								FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].MoveRects[activeHandleIndex]);
+								DrawRect(graphics, thickPen, wandBars[ghostCt].MoveRects[activeHandleIndex]);
+								SetPenColor(thickPen, highlightColor);
 							}
 							if(wandBars[ghostCt].Sizing)
 							{
-								SetPenColor(thickPen, MakeColorWithAlpha(155, accentLineColor));
-								FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].SizeRects[activeRectIndex]);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].SizeRects[activeRectIndex]);
-								SetPenColor(thickPen, accentLineColor);
+								SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
+								FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].SizeRects[activeHandleIndex]);
+								DrawRect(graphics, thickPen, wandBars[ghostCt].SizeRects[activeHandleIndex]);
+								SetPenColor(thickPen, highlightColor);
 							}
 						}
 						else
@@ -530,17 +530,17 @@ namespace NinjaTrader.Indicator
 							{
 								if(IntersectsWith(activeRect, wandBars[ghostCt].MoveRects[handle]))
 								{
-									SetPenColor(thickPen, MakeColorWithAlpha(155, accentLineColor));
+									SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
 									FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].MoveRects[handle]);
 									DrawRect(graphics, thickPen, wandBars[ghostCt].MoveRects[handle]);
-									SetPenColor(thickPen, accentLineColor);
+									SetPenColor(thickPen, highlightColor);
 								}
 								if(IntersectsWith(activeRect, wandBars[ghostCt].SizeRects[handle]))
 								{
-									SetPenColor(thickPen, MakeColorWithAlpha(155, accentLineColor));
+									SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
 									FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].SizeRects[handle]);
 									DrawRect(graphics, thickPen, wandBars[ghostCt].SizeRects[handle]);
-									SetPenColor(thickPen, accentLineColor);
+									SetPenColor(thickPen, highlightColor);
 								}
 							}
 						}
@@ -600,39 +600,39 @@ namespace NinjaTrader.Indicator
 						// point of control and value area lines
 						if(totalVolume != 0 && wandBars[ghostCt].ExpandRightInUse <= 1)
 						{
-							SetPenWidth(accentPen, gridThickness);
-							SetPenDashStyle(accentPen, gridDashStyle);
-							SetPenColor(accentPen, gridColor);
+							SetPenWidth(accentPen, pocWidth);
+							SetPenDashStyle(accentPen, pocDashStyle);
+							SetPenColor(accentPen, pocColor);
 							if(pocPrice == areaHigh || pocPrice == areaLow)
 							{
-								SetPenWidth(accentPen, gridThickness + 4f);
-								SetPenColor(accentPen, MakeColorWithAlpha(155, gridColor));
+								SetPenWidth(accentPen, pocWidth + 4f);
+								SetPenColor(accentPen, MakeColorWithAlpha(155, pocColor));
 							}
 							DrawLine(graphics, accentPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, pocPrice), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, pocPrice));
 							string pocText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), pocPrice);
 							textSize = MeasureString(graphics, pocText, textFont);
 							int pocTextWidth = (int)textSize.Width + 1;
-							SetPenColor(accentPen, backgroundColor);
+							SetPenColor(accentPen, pocTextColor);
 							DrawTextInRectangle(graphics, pocText, textFont, GetPenBrush(accentPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - pocTextWidth, GetYByValue(GetChartControl(this), this, pocPrice) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, pocTextWidth, GetFontHeight(textFont)), centerTextFormat);
 
-							SetPenColor(gridPen, secondaryGridColor);
-							SetPenWidth(gridPen, tickThickness);
-							SetPenDashStyle(gridPen, tickDashStyle);
+							SetPenColor(gridPen, vahColor);
+							SetPenWidth(gridPen, vahWidth);
+							SetPenDashStyle(gridPen, vahDashStyle);
 							DrawLine(graphics, gridPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaHigh), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaHigh));
 							string highText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaHigh);
 							textSize = MeasureString(graphics, highText, textFont);
 							int highTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, tickLabelColor);
+							SetPenColor(gridPen, vahTextColor);
 							DrawTextInRectangle(graphics, highText, textFont, GetPenBrush(gridPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - highTextWidth, GetYByValue(GetChartControl(this), this, areaHigh) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, highTextWidth, GetFontHeight(textFont)), centerTextFormat);
 
 							SetPenColor(gridPen, valColor);
-							SetPenWidth(gridPen, pivotThickness);
-							SetPenDashStyle(gridPen, pivotDashStyle);
+							SetPenWidth(gridPen, valWidth);
+							SetPenDashStyle(gridPen, valDashStyle);
 							DrawLine(graphics, gridPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
 							string lowText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaLow);
 							textSize = MeasureString(graphics, lowText, textFont);
 							int lowTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, pivotColor);
+							SetPenColor(gridPen, valTextColor);
 							DrawTextInRectangle(graphics, lowText, textFont, GetPenBrush(gridPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - lowTextWidth, GetYByValue(GetChartControl(this), this, areaLow) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, lowTextWidth, GetFontHeight(textFont)), centerTextFormat);
 						}
 
@@ -933,7 +933,7 @@ namespace NinjaTrader.Indicator
 					String strMsg = NativeCryptoHelper.DecodeResourceString(990);
 					SizeF messageSize = MeasureString(graphics, strMsg, GetChartFont(GetChartControl(this)));
 					DrawTextAt(graphics, strMsg, GetChartFont(GetChartControl(this)), highlightBrush, bounds.Right - messageSize.Width - 10f, bounds.Bottom - 20);
-					SetBrushColor(highlightBrush, MakeColorWithAlpha(highlightAlpha, sellColor));
+					SetBrushColor(highlightBrush, MakeColorWithAlpha(highlightAlpha, textColor));
 				}
 			}
 			catch(Exception e)
@@ -968,7 +968,7 @@ namespace NinjaTrader.Indicator
                 sellX = buyersRight ? axis - sellLength : axis;
             }
 
-            SetBrushColor(highlightBrush2, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(buyers, buyers + sellers, 1f), shadowColor));
+            SetBrushColor(highlightBrush2, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(buyers, buyers + sellers, 1f), upColor));
             FillRectangle(graphics, highlightBrush2, buyX, top, buyLength, height);
             SetBrushColor(highlightBrush2, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(sellers, buyers + sellers, 1f), downColor));
             FillRectangle(graphics, highlightBrush2, sellX, top, sellLength, height);

@@ -32,7 +32,7 @@ namespace NinjaTrader.Indicator
         private Pen thickPen;
         private Pen accentPen;
         private Pen gridPen;
-        private bool isChartReady;
+        private bool useHistorical;
         private WelvaVioDataSourceTypeHD dataSourceType;
         private List<WelvaVioHD.AccumulatorHost> samples;
         private List<DateTime> barTimes;
@@ -54,56 +54,56 @@ namespace NinjaTrader.Indicator
         private List<Color> gradientColors;
         private Font smallFont;
         private int primaryOpacityLevel;
-        private int barSpacing;
-        private int dragStartY;
-        private int currentX;
-        private int currentY;
+        private int mouseX;
+        private int mouseY;
+        private int lastMouseX;
+        private int lastMouseY;
         private double minPrice;
         private double maxPrice;
         private Rectangle panelRect;
-        private int activeRectIndex;
-        private int dragMode;
+        private int activeHandleIndex;
+        private int drawStep;
         private bool hideAllFlag;
         private Rectangle activeRect;
         private int colorModeDefault;
         private int opacityModeDefault;
-        private int chartState;
-        private int displayState;
+        private int defaultExpandRight;
+        private int defaultExpandDown;
         private int labelModeDefault;
         private int traceAllowedDefault;
-        private int infoDisplayState;
+        private int defaultInformation;
         private int growDefault;
         private double cellSize;
-        private int barWidth;
-        private double offsetRatio;
+        private int ticksPerBin;
+        private double pctOfVolumeInVa;
         private WelvaVioBSDisplayModeHD bidAskDisplayMode;
-        private bool showVolumeLabels;
-        private bool showDeltaLabels;
-        private bool showGrid;
-        private bool allowAdd;
+        private bool weightSdUpDown;
+        private bool wandLockWidth;
+        private bool wandLockHeight;
+        private bool oneWandOnly;
         private bool censorCpuWarning;
         private Color borderColor;
-        private Color accentLineColor;
+        private Color highlightColor;
         private Color areaColor;
-        private Color buyColor;
-        private Color sellColor;
+        private Color altAreaColor;
+        private Color textColor;
         private Font textFont;
-        private Color gridColor;
+        private Color pocColor;
         private Color pocHistColor;
-        private Color backgroundColor;
-        private int gridThickness;
-        private DashStyle gridDashStyle;
-        private Color secondaryGridColor;
-        private Color tickColor;
-        private Color tickLabelColor;
-        private int tickThickness;
-        private DashStyle tickDashStyle;
+        private Color pocTextColor;
+        private int pocWidth;
+        private DashStyle pocDashStyle;
+        private Color vahColor;
+        private Color vahHistColor;
+        private Color vahTextColor;
+        private int vahWidth;
+        private DashStyle vahDashStyle;
         private Color valColor;
-        private Color neutralColor;
-        private Color pivotColor;
-        private int pivotThickness;
-        private DashStyle pivotDashStyle;
-        private Color shadowColor;
+        private Color valHistColor;
+        private Color valTextColor;
+        private int valWidth;
+        private DashStyle valDashStyle;
+        private Color upColor;
         private Color downColor;
         private bool displayControls;
         private bool autoHide;
@@ -111,8 +111,8 @@ namespace NinjaTrader.Indicator
         private WelvaVioVAExpToggleHD vaExpMode;
         private WelvaVioColorModeHD colorMode;
         private WelvaVioDisplayToggleHD infoDisplay;
-        private WelvaVioDisplayToggleHD deltaDisplayToggle;
-        private WelvaVioDisplayToggleHD totalDisplayToggle;
+        private WelvaVioDisplayToggleHD ratioDisplayValue;
+        private WelvaVioDisplayToggleHD tracerDisplayValue;
         private WelvaVioHistExpToggleHD histExpandMode;
         private bool allowShiftKey;
         private WelvaVioRemovePlacementHD removePlacement;
@@ -126,7 +126,7 @@ namespace NinjaTrader.Indicator
             SetCalculateOnBarClose3(this, false);
             SetOverlay(this, true);
             SetScaleJustification(this, ScaleJustification.Left);
-            if (isChartReady)
+            if (useHistorical)
             {
                 AddDataSeries(this, GetInstrumentFullName(GetInstrument(this)), PeriodType.Tick, 1, MarketDataType.Last);
             }
@@ -195,10 +195,10 @@ namespace NinjaTrader.Indicator
 
             samples = new List<WelvaVioHD.AccumulatorHost>();
             barTimes = new List<DateTime>();
-            AttachPanelKeyUp(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.KeyEventHandler(this.RaiseKeyDown));
-            AttachControlMouseUp(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseDoubleClick));
-            AttachControlMouseDown(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseMove));
-            AttachControlMouseMove(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.RaiseMouseClick));
+            AttachPanelKeyUp(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.KeyEventHandler(this.OnWandKeyUp));
+            AttachControlMouseUp(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.OnWandMouseUp));
+            AttachControlMouseDown(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.OnWandMouseDown));
+            AttachControlMouseMove(GetChartPanel(GetChartControl(this)), new System.Windows.Forms.MouseEventHandler(this.OnWandMouseMove));
 
             if (areaOpacity == WelvaVioOpacityHD.AUTO)
                 opacityModeDefault = 0;
@@ -218,18 +218,18 @@ namespace NinjaTrader.Indicator
             highlightAlpha = Maximum(0, Minimum(255, (int) (255f*bidOpacityLevel/10f)));
 
             this.highlightBrush2 = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.primaryAlpha, this.areaColor));
-            this.fillBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.shadowColor));
+            this.fillBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.upColor));
             this.sizeBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.downColor));
-            this.highlightBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.highlightAlpha, this.sellColor));
+            this.highlightBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.highlightAlpha, this.textColor));
             this.centerTextFormat = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.NoClip);
             SetAlignment(centerTextFormat, StringAlignment.Center);
             this.nearTextFormat = new System.Drawing.StringFormat(StringFormatFlags.NoClip);
             SetAlignment(nearTextFormat, StringAlignment.Near);
 
             this.borderPen = new System.Drawing.Pen(borderColor, 1);
-            this.thickPen = new System.Drawing.Pen(accentLineColor, 3);
-            this.accentPen = new System.Drawing.Pen(gridColor, 1);
-            this.gridPen = new System.Drawing.Pen(secondaryGridColor, 1);
+            this.thickPen = new System.Drawing.Pen(highlightColor, 3);
+            this.accentPen = new System.Drawing.Pen(pocColor, 1);
+            this.gridPen = new System.Drawing.Pen(vahColor, 1);
 
             if (colorMode == WelvaVioColorModeHD.COLOR)
                 colorModeDefault = 0;
@@ -244,27 +244,27 @@ namespace NinjaTrader.Indicator
             else
                 colorModeDefault = 5;
 
-            if (totalDisplayToggle != WelvaVioDisplayToggleHD.DISPLAYED)
+            if (tracerDisplayValue != WelvaVioDisplayToggleHD.DISPLAYED)
                 traceAllowedDefault = 0;
             else
                 traceAllowedDefault = 1;
 
             if (infoDisplay != WelvaVioDisplayToggleHD.DISPLAYED)
-                infoDisplayState = 0;
+                defaultInformation = 0;
             else
-                infoDisplayState = 1;
+                defaultInformation = 1;
 
-            if (deltaDisplayToggle != WelvaVioDisplayToggleHD.HIDDEN)
-                displayState = 0;
+            if (ratioDisplayValue != WelvaVioDisplayToggleHD.HIDDEN)
+                defaultExpandDown = 0;
             else
-                displayState = 1;
+                defaultExpandDown = 1;
 
             if (vaExpMode == WelvaVioVAExpToggleHD.STANDARD)
-                chartState = 0;
+                defaultExpandRight = 0;
             else if (vaExpMode == WelvaVioVAExpToggleHD.EXTENDED)
-                chartState = 1;
+                defaultExpandRight = 1;
             else
-                chartState = 2;
+                defaultExpandRight = 2;
 
             if (autoHide)
                 hideAllFlag = true;
@@ -278,7 +278,7 @@ namespace NinjaTrader.Indicator
             else
                 growDefault = 3;
 
-            cellSize = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barWidth*GetTickSize(this));
+            cellSize = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), ticksPerBin*GetTickSize(this));
             wandBars = null;
         }
 

@@ -18,15 +18,15 @@ namespace NinjaTrader.Indicator
             if (ChartControl == null)
                 return;
 
-            if (dragMode != -1)
+            if (drawStep != -1)
             {
-                dragMode = -1;
+                drawStep = -1;
                 toggleButton.Image = InactiveImage;
                 toggleButton.ForeColor = Color.White;
             }
             else
             {
-                dragMode = 0;
+                drawStep = 0;
                 toggleButton.Image = ActiveImage;
                 toggleButton.ForeColor = (borderColor == Color.Black ? Color.Black : Color.White);
             }
