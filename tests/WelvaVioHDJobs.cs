@@ -49,10 +49,10 @@ namespace WelvaVio.Tests
                 {
                 }
 
-                Assert.Equal(volumes, At(wand, 3, "GetTimestampAtPrice"));
+                Assert.Equal(volumes, At(wand, 3, "GetVolumeAtPrice"));
                 Assert.Equal(buyers, At(wand, 3, "GetBuyVolumeAtPrice"));
                 Assert.Equal(weight ? 4 : 1, At(wand, 3, "GetSellVolumeAtPrice").Sum());
-                Assert.Empty(At(wand, 1, "GetTimestampAtPrice").Where(volume => volume != 0));
+                Assert.Empty(At(wand, 1, "GetVolumeAtPrice").Where(volume => volume != 0));
             }
         }
 
@@ -65,7 +65,7 @@ namespace WelvaVio.Tests
                 wand.iLV_UseHistorical = true;
                 host.Add(wand);
 
-                Assert.Equal(new long[] { 4, 0, 1, 5, 2 }, At(wand, 3, "GetTimestampAtPrice"));
+                Assert.Equal(new long[] { 4, 0, 1, 5, 2 }, At(wand, 3, "GetVolumeAtPrice"));
                 Assert.Equal(1, At(wand, 3, "GetSellVolumeAtPrice").Sum());
             }
         }

@@ -16,18 +16,18 @@ namespace NinjaTrader.Indicator
 					{
 						if (GetPrice(this.entries[own]) == GetPrice(other.entries[index]))
 						{
-							WriteBuyVolume(this.entries[own], ReadBuyVolume(other.entries[index]));
+							AddToTotalVolume(this.entries[own], ReadTotalVolume(other.entries[index]));
 							notFound = false;
 							break;
 						}
 					}
 					if (notFound)
 					{
-						this.AddEntry(GetPrice(other.entries[index]), ReadBuyVolume(other.entries[index]), WelvaVioTickDirection.UP, ReadBuyVolume(other.entries[index]));
+						this.AddEntry(GetPrice(other.entries[index]), ReadTotalVolume(other.entries[index]), WelvaVioTickDirection.UP, ReadTotalVolume(other.entries[index]));
 					}
 				}
 				this.SortEntries();
-				this.AccumulateVolume();
+				this.UpdateVolumeRatios();
 			}
 
 			public void SubtractFrom(BucketAccessors other)
@@ -38,14 +38,14 @@ namespace NinjaTrader.Indicator
 					{
 						if (GetPrice(this.entries[own]) == GetPrice(other.entries[index]))
 						{
-							WriteBuyVolume(this.entries[own], -ReadBuyVolume(other.entries[index]));
+							AddToTotalVolume(this.entries[own], -ReadTotalVolume(other.entries[index]));
 							break;
 						}
 					}
 				}
 			}
 
-			public double GetMaxPrice()
+			public double FindPeakPrice()
 			{
 				int best = 0;
 				float max = 0f;
@@ -60,7 +60,7 @@ namespace NinjaTrader.Indicator
 				return GetPrice(this.entries[best]);
 			}
 
-			public double FindFirstPriceInRange(double low, double high)
+			public double FindPeakPriceInRange(double low, double high)
 			{
 				int best = -1;
 				float max = 0f;
@@ -79,7 +79,7 @@ namespace NinjaTrader.Indicator
 				return GetPrice(this.entries[best]);
 			}
 
-			public float GetLevelValueAtPrice(double price)
+			public float GetVolumeRatioAtPrice(double price)
 			{
 				int index = this.IndexOfPrice(price);
 				if (index == -1)
@@ -107,7 +107,7 @@ namespace NinjaTrader.Indicator
 				return -1;
 			}
 
-			public void AccumulateVolume()
+			public void UpdateVolumeRatios()
 			{
 				for (int index = 0; index < GetCount(this.entries); index++)
 				{
@@ -115,7 +115,7 @@ namespace NinjaTrader.Indicator
 				}
 			}
 
-			public void ResetVolumes()
+			public void ResetTickCounts()
 			{
 				for (int index = 0; index < GetCount(this.entries); index++)
 				{
@@ -123,7 +123,7 @@ namespace NinjaTrader.Indicator
 				}
 			}
 
-			public void RemoveAtPrice(double price)
+			public void AdvanceTickCountAtPrice(double price)
 			{
 				int index = this.IndexOfPrice(price);
 				if (index == -1)
@@ -170,7 +170,7 @@ namespace NinjaTrader.Indicator
 				{
 					return 0L;
 				}
-				return ReadBuyVolume(this.entries[index]);
+				return ReadTotalVolume(this.entries[index]);
 			}
 
 			public long GetUpVolumeAtPrice(double price)
@@ -180,7 +180,7 @@ namespace NinjaTrader.Indicator
 				{
 					return 0L;
 				}
-				return ReadSellVolume(this.entries[index]);
+				return ReadUpVolume(this.entries[index]);
 			}
 
 			public long GetDownVolumeAtPrice(double price)
@@ -190,7 +190,7 @@ namespace NinjaTrader.Indicator
 				{
 					return 0L;
 				}
-				return ReadNeutralVolume(this.entries[index]);
+				return ReadDownVolume(this.entries[index]);
 			}
 
 			public float GetUpVolumeRatio()
@@ -199,8 +199,8 @@ namespace NinjaTrader.Indicator
 				long down = 0L;
 				for (int index = 0; index < GetCount(this.entries); index++)
 				{
-					up += ReadSellVolume(this.entries[index]);
-					down += ReadNeutralVolume(this.entries[index]);
+					up += ReadUpVolume(this.entries[index]);
+					down += ReadDownVolume(this.entries[index]);
 				}
 				return (float)up / (float)(up + down);
 			}
@@ -223,13 +223,13 @@ namespace NinjaTrader.Indicator
 				long down = 0L;
 				for (int index = start; index <= end; index++)
 				{
-					up += ReadSellVolume(this.entries[index]);
-					down += ReadNeutralVolume(this.entries[index]);
+					up += ReadUpVolume(this.entries[index]);
+					down += ReadDownVolume(this.entries[index]);
 				}
 				return (float)up / (float)(up + down);
 			}
 
-			public void AccumulateVolumeInRange(double low, double high)
+			public void UpdateVolumeRatiosInRange(double low, double high)
 			{
 				GetPrice(this.entries[0]);
 				GetPrice(this.entries[GetCount(this.entries) - 1]);
@@ -246,7 +246,7 @@ namespace NinjaTrader.Indicator
 				long total = 0L;
 				for (int index = start; index <= end; index++)
 				{
-					total += ReadBuyVolume(this.entries[index]);
+					total += ReadTotalVolume(this.entries[index]);
 				}
 				for (int index = 0; index < GetCount(this.entries); index++)
 				{

@@ -349,42 +349,42 @@ namespace NinjaTrader.Indicator
 
             private void MergeEntries(int sourceIndex, int targetIndex)
             {
-                WriteBuyVolume(this.entries[targetIndex], ReadBuyVolume(this.entries[sourceIndex]));
-                WriteSellVolume(this.entries[targetIndex], ReadSellVolume(this.entries[sourceIndex]));
-                WriteNeutralVolume(this.entries[targetIndex], ReadNeutralVolume(this.entries[sourceIndex]));
+                AddToTotalVolume(this.entries[targetIndex], ReadTotalVolume(this.entries[sourceIndex]));
+                AddToUpVolume(this.entries[targetIndex], ReadUpVolume(this.entries[sourceIndex]));
+                AddToDownVolume(this.entries[targetIndex], ReadDownVolume(this.entries[sourceIndex]));
                 RemoveBucketAt(this.entries, sourceIndex);
             }
 
-            public void AddTick(double price, long volume, WelvaVioTickDirection tickDirection, long tickTime)
+            public void AddTick(double price, long volume, WelvaVioTickDirection tickDirection, long directionVolume)
             {
                 int i = this.IndexOfPrice(price);
                 if (i != -1)
                 {
-                    AddTradeVolume(this.entries[i], volume, tickDirection, tickTime);
+                    AddTradeVolume(this.entries[i], volume, tickDirection, directionVolume);
                 }
                 else
                 {
-                    this.AddEntry(price, volume, tickDirection, tickTime);
+                    this.AddEntry(price, volume, tickDirection, directionVolume);
                 }
                 this.TotalVolume += volume;
                 this.SortEntries();
-                this.AccumulateVolume();
+                this.UpdateVolumeRatios();
             }
 
-            public void UpdateTick(double price, long volume, WelvaVioTickDirection tickDirection, long tickTime)
+            public void UpdateTick(double price, long volume, WelvaVioTickDirection tickDirection, long directionVolume)
             {
                 int i = this.IndexOfPrice(price);
                 if (i != -1)
                 {
-                    ReplaceTradeVolume(this.entries[i], volume, tickDirection, tickTime);
+                    ReplaceTradeVolume(this.entries[i], volume, tickDirection, directionVolume);
                 }
                 else
                 {
-                    this.AddEntry(price, volume, tickDirection, tickTime);
+                    this.AddEntry(price, volume, tickDirection, directionVolume);
                 }
                 this.TotalVolume += volume;
                 this.SortEntries();
-                this.AccumulateVolume();
+                this.UpdateVolumeRatios();
             }
         }
     }

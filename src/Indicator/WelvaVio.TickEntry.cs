@@ -19,39 +19,39 @@ namespace NinjaTrader.Indicator
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static long ReadBuyVolume(object entry)
+            internal static long ReadTotalVolume(object entry)
             {
-                return ((TickEntry)entry).GetBuyVolume();
+                return ((TickEntry)entry).GetTotalVolume();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void WriteBuyVolume(object entry, long volume)
+            internal static void AddToTotalVolume(object entry, long volume)
             {
-                ((TickEntry)entry).AddBuyVolume(volume);
+                ((TickEntry)entry).AddTotalVolume(volume);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static long ReadSellVolume(object entry)
+            internal static long ReadUpVolume(object entry)
             {
-                return ((TickEntry)entry).GetSellVolume();
+                return ((TickEntry)entry).GetUpVolume();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void WriteSellVolume(object entry, long volume)
+            internal static void AddToUpVolume(object entry, long volume)
             {
-                ((TickEntry)entry).AddSellVolume(volume);
+                ((TickEntry)entry).AddUpVolume(volume);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static long ReadNeutralVolume(object entry)
+            internal static long ReadDownVolume(object entry)
             {
-                return ((TickEntry)entry).GetNeutralVolume();
+                return ((TickEntry)entry).GetDownVolume();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            internal static void WriteNeutralVolume(object entry, long volume)
+            internal static void AddToDownVolume(object entry, long volume)
             {
-                ((TickEntry)entry).AddNeutralVolume(volume);
+                ((TickEntry)entry).AddDownVolume(volume);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -111,32 +111,32 @@ namespace NinjaTrader.Indicator
             private class TickEntry
             {
                 private double price;
-                private long buyVolume;
-                private long sellVolume;
-                private long neutralVolume;
+                private long totalVolume;
+                private long upVolume;
+                private long downVolume;
                 private int tickCount;
                 private float volumeRatio;
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public TickEntry(double price, long buyVolume)
+                public TickEntry(double price, long totalVolume)
                 {
                     this.price = price;
-                    this.buyVolume = buyVolume;
+                    this.totalVolume = totalVolume;
                     tickCount = 0;
                     volumeRatio = 0f;
-                    sellVolume = 0L;
-                    neutralVolume = 0L;
+                    upVolume = 0L;
+                    downVolume = 0L;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public TickEntry(double price, long buyVolume, WelvaVioTickDirection direction, long tickVolume)
+                public TickEntry(double price, long totalVolume, WelvaVioTickDirection direction, long tickVolume)
                 {
                     this.price = price;
-                    this.buyVolume = buyVolume;
+                    this.totalVolume = totalVolume;
                     tickCount = 0;
                     volumeRatio = 0f;
-                    sellVolume = 0L;
-                    neutralVolume = 0L;
+                    upVolume = 0L;
+                    downVolume = 0L;
                     AddTickVolume(direction, tickVolume);
                 }
 
@@ -151,18 +151,18 @@ namespace NinjaTrader.Indicator
                 {
                     if (direction != WelvaVioTickDirection.DOWN)
                     {
-                        sellVolume += volume;
+                        upVolume += volume;
                     }
                     else
                     {
-                        neutralVolume += volume;
+                        downVolume += volume;
                     }
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public void RecordTrade(long volume, WelvaVioTickDirection direction, long tickVolume)
                 {
-                    buyVolume += volume;
+                    totalVolume += volume;
                     AddTickVolume(direction, tickVolume);
                 }
 
@@ -171,48 +171,48 @@ namespace NinjaTrader.Indicator
                 {
                     if (direction != WelvaVioTickDirection.DOWN)
                     {
-                        sellVolume = volume;
+                        upVolume = volume;
                     }
                     else
                     {
-                        neutralVolume = volume;
+                        downVolume = volume;
                     }
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public void ReplaceTrade(long volume, WelvaVioTickDirection direction, long tickVolume)
                 {
-                    buyVolume = volume;
+                    totalVolume = volume;
                     SetTickVolume(direction, tickVolume);
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public void AddBuyVolume(long volume)
+                public void AddTotalVolume(long volume)
                 {
-                    buyVolume += volume;
+                    totalVolume += volume;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public void AddSellVolume(long volume)
+                public void AddUpVolume(long volume)
                 {
-                    sellVolume += volume;
+                    upVolume += volume;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public void AddNeutralVolume(long volume)
+                public void AddDownVolume(long volume)
                 {
-                    neutralVolume += volume;
+                    downVolume += volume;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
                 public void UpdateVolumeRatio(long volume)
                 {
-                    if (buyVolume == 0 || volume == 0)
+                    if (totalVolume == 0 || volume == 0)
                     {
                         volumeRatio = 0f;
                         return;
                     }
-                    volumeRatio = (float)buyVolume / (float)volume;
+                    volumeRatio = (float)totalVolume / (float)volume;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
@@ -250,21 +250,21 @@ namespace NinjaTrader.Indicator
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public long GetBuyVolume()
+                public long GetTotalVolume()
                 {
-                    return buyVolume;
+                    return totalVolume;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public long GetSellVolume()
+                public long GetUpVolume()
                 {
-                    return sellVolume;
+                    return upVolume;
                 }
 
                 [MethodImpl(MethodImplOptions.NoInlining)]
-                public long GetNeutralVolume()
+                public long GetDownVolume()
                 {
-                    return neutralVolume;
+                    return downVolume;
                 }
             }
         }

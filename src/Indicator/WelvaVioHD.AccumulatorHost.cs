@@ -16,12 +16,12 @@ namespace NinjaTrader.Indicator
         {
             private List<TradeRecord> levels;
 
-            private long minimumVolume;
+            private long totalVolume;
 
             public AccumulatorHost()
             {
                 levels = new List<TradeRecord>();
-                minimumVolume = 0L;
+                totalVolume = 0L;
             }
 
             public int GetEntryCount()
@@ -29,20 +29,20 @@ namespace NinjaTrader.Indicator
                 return levels.Count;
             }
 
-            public void AddTick(double value, long volume, WelvaVioTickDirectionHD td, long iiVol)
+            public void AddTick(double value, long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
             {
                 int index = IndexOfPrice(value);
                 if (index != -1)
                 {
-                    levels[index].AddAndAccumulate(volume, td, iiVol);
+                    levels[index].AddAndAccumulate(volume, direction, directionalVolume);
                 }
                 else
                 {
-                    AddTrade(value, volume, td, iiVol);
+                    AddTrade(value, volume, direction, directionalVolume);
                 }
-                minimumVolume += volume;
+                totalVolume += volume;
                 SortTrades();
-                ApplyVolumeThreshold();
+                UpdateVolumeRatios();
             }
 
             public double FindPeakPrice()
@@ -60,13 +60,13 @@ namespace NinjaTrader.Indicator
                 return levels[peakIndex].GetPrice();
             }
 
-            public double FindFirstPriceAtOrAbove(double value, double iethreshold)
+            public double FindPeakPriceInRange(double value, double maxValue)
             {
                 int bestIndex = -1;
                 float bestRatio = 0f;
                 for (int t = 0; t < levels.Count; t++)
                 {
-                    if (levels[t].GetPrice() > iethreshold)
+                    if (levels[t].GetPrice() > maxValue)
                         continue;
                     if (levels[t].GetPrice() >= value && levels[t].GetRatio() > bestRatio)
                     {
@@ -79,7 +79,7 @@ namespace NinjaTrader.Indicator
                 return 0.0;
             }
 
-            public float GetVolumeAtPrice(double value)
+            public float GetVolumeRatioAtPrice(double value)
             {
                 int index = IndexOfPrice(value);
                 if (index == -1)
@@ -89,9 +89,9 @@ namespace NinjaTrader.Indicator
                 return levels[index].GetRatio();
             }
 
-            private void AddTrade(double value, long volume, WelvaVioTickDirectionHD td, long iiVol)
+            private void AddTrade(double value, long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
             {
-                TradeRecord item = new TradeRecord(value, volume, td, iiVol);
+                TradeRecord item = new TradeRecord(value, volume, direction, directionalVolume);
                 levels.Add(item);
             }
 
@@ -107,15 +107,15 @@ namespace NinjaTrader.Indicator
                 return -1;
             }
 
-            public void ApplyVolumeThreshold()
+            public void UpdateVolumeRatios()
             {
                 for (int t = 0; t < levels.Count; t++)
                 {
-                    levels[t].ComputeRatio(minimumVolume);
+                    levels[t].ComputeRatio(totalVolume);
                 }
             }
 
-            public void ClearTradeCounts()
+            public void ResetTickCounts()
             {
                 for (int i = 0; i < levels.Count; i++)
                 {
@@ -123,7 +123,7 @@ namespace NinjaTrader.Indicator
                 }
             }
 
-            public void ResetPriceBucket(double value)
+            public void AdvanceTickCountAtPrice(double value)
             {
                 int index = IndexOfPrice(value);
                 if (index != -1)
@@ -132,16 +132,16 @@ namespace NinjaTrader.Indicator
                 }
             }
 
-            public void SetCountAtPrice(double value, int iewgt)
+            public void SetTickCountAtPrice(double value, int count)
             {
                 int index = IndexOfPrice(value);
                 if (index != -1)
                 {
-                    levels[index].SetCounter(iewgt);
+                    levels[index].SetCounter(count);
                 }
             }
 
-            public int GetCountAtPrice(double value)
+            public int GetTickCountAtPrice(double value)
             {
                 int index = IndexOfPrice(value);
                 if (index == -1)
@@ -156,17 +156,17 @@ namespace NinjaTrader.Indicator
                 levels.Sort((TradeRecord left, TradeRecord right) => left.GetPrice().CompareTo(right.GetPrice()));
             }
 
-            public long GetTimestampAtPrice(double value)
+            public long GetVolumeAtPrice(double value)
             {
                 int index = IndexOfPrice(value);
                 if (index == -1)
                 {
                     return 0L;
                 }
-                return levels[index].GetTotal();
+                return levels[index].GetTotalVolume();
             }
 
-            public long GetTotalVolumeAtPrice(double value)
+            public long GetTradeCountAtPrice(double value)
             {
                 int index = IndexOfPrice(value);
                 if (index == -1)
@@ -183,7 +183,7 @@ namespace NinjaTrader.Indicator
                 {
                     return 0L;
                 }
-                return levels[index].GetDownVolume();
+                return levels[index].GetUpVolume();
             }
 
             public long GetSellVolumeAtPrice(double value)
@@ -193,7 +193,7 @@ namespace NinjaTrader.Indicator
                 {
                     return 0L;
                 }
-                return levels[index].GetUpVolume();
+                return levels[index].GetDownVolume();
             }
 
             public float GetBuyVolumeShare()
@@ -201,8 +201,8 @@ namespace NinjaTrader.Indicator
                 long buyVolume = 0L, sellVolume = 0L;
                 for (int t = 0; t < levels.Count; t++)
                 {
-                    buyVolume += levels[t].GetDownVolume();
-                    sellVolume += levels[t].GetUpVolume();
+                    buyVolume += levels[t].GetUpVolume();
+                    sellVolume += levels[t].GetDownVolume();
                 }
                 return (float)buyVolume / (buyVolume + sellVolume);
             }
@@ -227,13 +227,13 @@ namespace NinjaTrader.Indicator
                 }
                 for (int t = firstIndex; t <= lastIndex; t++)
                 {
-                    buyVolume += levels[t].GetDownVolume();
-                    sellVolume += levels[t].GetUpVolume();
+                    buyVolume += levels[t].GetUpVolume();
+                    sellVolume += levels[t].GetDownVolume();
                 }
                 return (float)buyVolume / (buyVolume + sellVolume);
             }
 
-            public void SetVolumeInRange(double lower, double upper)
+            public void UpdateVolumeRatiosInRange(double lower, double upper)
             {
                 int firstIndex = -1;
                 int lastIndex = levels.Count - 1;
@@ -252,7 +252,7 @@ namespace NinjaTrader.Indicator
                 }
                 for (int w = firstIndex; w <= lastIndex; w++)
                 {
-                    vol += levels[w].GetTotal();
+                    vol += levels[w].GetTotalVolume();
                 }
                 for (int w = 0; w < levels.Count; w++)
                 {
@@ -270,12 +270,12 @@ namespace NinjaTrader.Indicator
             private partial class TradeRecord
             {
                 private double price;
-                private long buyVolume;
+                private long totalVolume;
+                private long upVolume;
                 private long downVolume;
-                private long timestamp;
                 private int count;
                 private float ratio;
-                private long total;
+                private long tradeCount;
             }
         }
     }

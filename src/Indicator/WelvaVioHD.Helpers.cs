@@ -31,7 +31,7 @@ namespace NinjaTrader.Indicator
 
 		private static void SetSampleRange(object sample, double low, double high)
 		{
-			((AccumulatorHost)sample).SetVolumeInRange(low, high);
+			((AccumulatorHost)sample).UpdateVolumeRatiosInRange(low, high);
 		}
 	}
 }

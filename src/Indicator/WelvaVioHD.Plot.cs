@@ -269,7 +269,7 @@ namespace NinjaTrader.Indicator
 								rowPrices[row] = price;
 								for(int barIndex = startBars; barIndex <= endBars; barIndex++)
 								{
-									if(samples[barIndex - 1].GetTimestampAtPrice(price) != 0)
+									if(samples[barIndex - 1].GetVolumeAtPrice(price) != 0)
 									{
 										lowestTraded = MinDouble(lowestTraded, price);
 										highestTraded = MaxDouble(highestTraded, price);
@@ -277,7 +277,7 @@ namespace NinjaTrader.Indicator
 											firstRow = row;
 										lastRow = row;
 									}
-									rowVolumes[row] += samples[barIndex - 1].GetTimestampAtPrice(price);
+									rowVolumes[row] += samples[barIndex - 1].GetVolumeAtPrice(price);
 									rowBuyers[row] += samples[barIndex - 1].GetBuyVolumeAtPrice(price);
 									rowSellers[row] += samples[barIndex - 1].GetSellVolumeAtPrice(price);
 								}

@@ -30,13 +30,13 @@ namespace NinjaTrader.Indicator
 		public TradeRecord(double tradePrice, long volume)
 		{
 		RunLibraryStep();
-		buyVolume = volume;
+		totalVolume = volume;
 		price = tradePrice;
 		
+		upVolume = 0L;
 		downVolume = 0L;
-		timestamp = 0L;
 		
-		total = 1L;
+		tradeCount = 1L;
 		
 		ratio = 0f;
 		
@@ -47,15 +47,15 @@ namespace NinjaTrader.Indicator
 		{
 		RunLibraryStep();
 		price = tradePrice;
-		buyVolume = volume;
+		totalVolume = volume;
 		count = 0;
 		ratio = 0f;
 		
+		upVolume = 0L;
+		
 		downVolume = 0L;
 		
-		timestamp = 0L;
-		
-		total = 0L;
+		tradeCount = 0L;
 		
 		AccumulateVolume(direction, directionalVolume);
 		}
@@ -67,21 +67,21 @@ namespace NinjaTrader.Indicator
 
 		public void AccumulateVolume(WelvaVioTickDirectionHD direction, long volume)
 		{
-		total++;
+		tradeCount++;
 		
 		if(direction == WelvaVioTickDirectionHD.DOWN)
 		{
-		timestamp += volume;
+		downVolume += volume;
 		}
 		else
 		{
-		downVolume += volume;
+		upVolume += volume;
 		}
 		}
 
 		public void AddAndAccumulate(long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
 		{
-		buyVolume += volume;
+		totalVolume += volume;
 		
 		AccumulateVolume(direction, directionalVolume);
 		}
@@ -90,24 +90,29 @@ namespace NinjaTrader.Indicator
 		{
 		if(direction == WelvaVioTickDirectionHD.DOWN)
 		{
-		timestamp = volume;
+		downVolume = volume;
 		}
 		else
 		{
-		downVolume = volume;
+		upVolume = volume;
 		}
 		}
 
 		public void SetTotalAndDirectionalVolume(long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
 		{
-		buyVolume = volume;
+		totalVolume = volume;
 		
 		SetDirectionalVolume(direction, directionalVolume);
 		}
 
 		public void AddToTotal(long volume)
 		{
-		buyVolume += volume;
+		totalVolume += volume;
+		}
+
+		public void AddToUpVolume(long volume)
+		{
+		upVolume += volume;
 		}
 
 		public void AddToDownVolume(long volume)
@@ -115,20 +120,15 @@ namespace NinjaTrader.Indicator
 		downVolume += volume;
 		}
 
-		public void AddToUpVolume(long volume)
-		{
-		timestamp += volume;
-		}
-
 		public void ComputeRatio(long divisor)
 		{
-		if(buyVolume == 0d || divisor == 0d)
+		if(totalVolume == 0d || divisor == 0d)
 		{
 		ratio = 0f;
 		}
 		else
 		{
-		ratio = (float)buyVolume / (float)divisor;
+		ratio = (float)totalVolume / (float)divisor;
 		}
 		}
 
@@ -162,24 +162,24 @@ namespace NinjaTrader.Indicator
 		ratio = 0f;
 		}
 
-		public long GetTotal()
+		public long GetTotalVolume()
 		{
-		return buyVolume;
+		return totalVolume;
 		}
 
 		public long GetTradeCount()
 		{
-		return total;
+		return tradeCount;
+		}
+
+		public long GetUpVolume()
+		{
+		return upVolume;
 		}
 
 		public long GetDownVolume()
 		{
 		return downVolume;
-		}
-
-		public long GetUpVolume()
-		{
-		return timestamp;
 		}
 
 		internal static void RunLibraryStep()
