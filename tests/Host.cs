@@ -123,9 +123,9 @@ namespace WelvaVio.Tests
         /// <summary>What WelvaVioHD's OnStartUp sets after its licence check, line by line, with its own helpers.</summary>
         private void StartUp(WelvaVioHD wand)
         {
-            Set(wand, "gradientColors", Gradient(wand, "CalculateBand", "MakeColorArgb"));
-            Set(wand, "ActiveImage", Call(wand, "CreateGradientImage", Color.Black, Get<Color>(wand, "borderColor")));
-            Set(wand, "InactiveImage", Call(wand, "CreateGradientImage", Color.Black, SystemColors.ControlDarkDark));
+            Set(wand, "gradientColors", Gradient(wand, "ConvertHslToRgb", "MakeColorArgb"));
+            Set(wand, "ActiveImage", Call(wand, "CreateWandIcon", Color.Black, Get<Color>(wand, "borderColor")));
+            Set(wand, "InactiveImage", Call(wand, "CreateWandIcon", Color.Black, SystemColors.ControlDarkDark));
             Set(wand, "toggleButton", Toolbar(wand, 1414, "&WandHD", 1482, "InactiveImage", "OnToggleClick"));
             Set(wand, "samples", Activator.CreateInstance(typeof(List<>).MakeGenericType(typeof(WelvaVioHD).GetNestedType("AccumulatorHost", Any))));
             Set(wand, "barTimes", new List<DateTime>());

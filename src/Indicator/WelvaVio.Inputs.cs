@@ -19,11 +19,6 @@ namespace NinjaTrader.Indicator
 			RunCleanup();
 		}
 
-		internal static void SetCalculateOnBarClose2(object o, bool s)
-		{
-			((IndicatorBase)o).CalculateOnBarClose = s;
-		}
-
 		internal static void SetOverlay(object o, bool s)
 		{
 			((IndicatorBase)o).Overlay = s;
@@ -64,7 +59,7 @@ namespace NinjaTrader.Indicator
 			return true;
 		}
 
-		internal static bool AlwaysFalse2()
+		internal static bool AlwaysFalse()
 		{
 			return false;
 		}

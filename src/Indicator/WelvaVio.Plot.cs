@@ -67,7 +67,7 @@ namespace NinjaTrader.Indicator
 				}
 
 				bool drawOverTickLimit = false;
-				for(int ghostCt = 0; ghostCt < GetArrayLength(wands); ++ghostCt)
+				for(int ghostCt = 0; ghostCt < GetWandCount(wands); ++ghostCt)
 				{
 					double endPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wands[ghostCt].StartY, wands[ghostCt].EndY)), priceOffset);
 					double startPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wands[ghostCt].StartY, wands[ghostCt].EndY)), priceOffset);
@@ -513,20 +513,20 @@ namespace NinjaTrader.Indicator
 
 						// time span and volume of the wand
 						int spanValue = (int)AbsDouble(timeSpan.TotalMinutes);
-						string spanText = (string)Concat2(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(682));
+						string spanText = (string)Concat(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(682));
 						if(AbsDouble(timeSpan.TotalMinutes) >= 1440d)
 						{
 							int days = (int)timeSpan.TotalDays;
 							TimeSpan remainder = timeSpan.Subtract(new TimeSpan(days, 0, 0, 0));
 							int minutes = (int)AbsDouble(remainder.TotalMinutes);
 							spanValue = AbsInt(days);
-							spanText = (string)Concat2(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(690));
+							spanText = (string)Concat(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(690));
 							if(minutes > 0)
-								spanText = (string)Concat3(spanText, minutes.ToString(), NativeCryptoHelper.DecodeResourceString(682));
+								spanText = (string)Concat(spanText, minutes.ToString(), NativeCryptoHelper.DecodeResourceString(682));
 						}
-						spanText = (string)Concat4(spanText, NativeCryptoHelper.DecodeResourceString(700), barVolume.ToString(), NativeCryptoHelper.DecodeResourceString(706));
+						spanText = (string)Concat(spanText, NativeCryptoHelper.DecodeResourceString(700), barVolume.ToString(), NativeCryptoHelper.DecodeResourceString(706));
 						if(wands[ghostCt].EndBarsAgo == 0)
-							spanText = (string)Concat2(spanText, NativeCryptoHelper.DecodeResourceString(714));
+							spanText = (string)Concat(spanText, NativeCryptoHelper.DecodeResourceString(714));
 						SizeF textSize = MeasureString(graphics, spanText, textFont);
 						int spanTextWidth = (int)textSize.Width + 1;
 						textSize = MeasureString(graphics, spanText, textFont);
@@ -619,7 +619,7 @@ namespace NinjaTrader.Indicator
 						if(!wands[ghostCt].HideAll && wands[ghostCt].TraceAllowedInUse == 1 && wands[ghostCt].WithinWand && totalVolume != 0 && RectangleContains(activeRect, wands[ghostCt].RemoveRect))
 						{
 							SetPenColor(outlinePen, ColorFromArgbAlpha(125, borderColor));
-							string hoverText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(750), MaxDouble(0d, MinFloat(maxPercent, ((float)hoverX - (float)startX) / xSpan * maxPercent))), NativeCryptoHelper.DecodeResourceString(770));
+							string hoverText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(750), MaxDouble(0d, MinFloat(maxPercent, ((float)hoverX - (float)startX) / xSpan * maxPercent))), NativeCryptoHelper.DecodeResourceString(770));
 							textSize = MeasureString(graphics, hoverText, labelFont);
 							int hoverTextWidth = (int)textSize.Width + 1;
 							SetPenWidth(outlinePen, hoverTextWidth);
@@ -635,8 +635,8 @@ namespace NinjaTrader.Indicator
 							long directionalVolume = upVolume + downVolume;
 							double downShare = (double)downVolume / (double)directionalVolume;
 							double upShare = (double)upVolume / (double)directionalVolume;
-							string upText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(776), upShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
-							string downText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(776), downShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
+							string upText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(776), upShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
+							string downText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(776), downShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
 							textSize = MeasureString(graphics, upText, textFont);
 							float upTextWidth = textSize.Width;
 							textSize = MeasureString(graphics, downText, textFont);
@@ -874,7 +874,7 @@ namespace NinjaTrader.Indicator
 					}
 					catch(Exception e)
 					{
-						PrintToOutput(this, Concat2(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
+						PrintToOutput(this, Concat(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
 					}
 				}
 
@@ -889,7 +889,7 @@ namespace NinjaTrader.Indicator
 			}
 			catch(Exception e)
 			{
-				PrintToOutput(this, Concat2(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
+				PrintToOutput(this, Concat(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
 			}
 			SetSmoothingMode(graphics, savedSmoothingMode);
         }

@@ -232,22 +232,22 @@ namespace NinjaTrader.Indicator
 			return o.Contains(s);
 		}
 
-		internal static object Concat2(object o, object s)
+		internal static object Concat(object o, object s)
 		{
 			return string.Concat(o, s);
 		}
 
-		internal static object Concat3(object o, object s, object t)
+		internal static object Concat(object o, object s, object t)
 		{
 			return string.Concat(o, s, t);
 		}
 
-		internal static object Concat4(object o, object s, object t, object u)
+		internal static object Concat(object o, object s, object t, object u)
 		{
 			return string.Concat(o, s, t, u);
 		}
 
-		internal static int GetArrayLength(object o)
+		internal static int GetWandCount(object o)
 		{
 			return ((List<LVWand>)o).Count;
 		}

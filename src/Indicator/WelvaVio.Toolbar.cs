@@ -18,7 +18,7 @@ namespace NinjaTrader.Indicator
     /// </summary>
     public partial class WelvaVio : Indicator
     {
-		private System.Drawing.Image CreateWandIcon(Color imageColor, Color arrowColor )
+		private System.Drawing.Image CreateWandIcon(Color outlineColor, Color fillColor )
 		{
 			// Creation of new image
 			Image image = new Bitmap(150, 20);
@@ -26,14 +26,14 @@ namespace NinjaTrader.Indicator
 			graph.SmoothingMode = SmoothingMode.AntiAlias;
 
 			// Create pen
-			Pen imageBorderPen  = new Pen(imageColor, 2);
-			Brush arrowBrush = new SolidBrush(arrowColor);
+			Pen imageBorderPen  = new Pen(outlineColor, 2);
+			Brush fillBrush = new SolidBrush(fillColor);
 			
 			// Fill rectangle, then draw its border
-			graph.FillRectangle(arrowBrush, 0, 0, image.Width-6, image.Height-4);
+			graph.FillRectangle(fillBrush, 0, 0, image.Width-6, image.Height-4);
 			graph.DrawRectangle(imageBorderPen, 0, 0, image.Width - 6, image.Height - 4);
 			imageBorderPen.Dispose();
-			arrowBrush.Dispose();
+			fillBrush.Dispose();
 			graph.Dispose();
 			return image;
 		}

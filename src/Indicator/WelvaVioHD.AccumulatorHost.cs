@@ -173,7 +173,7 @@ namespace NinjaTrader.Indicator
                 {
                     return 0L;
                 }
-                return levels[index].GetTradeCount();
+                return levels[index].GetLevelCount();
             }
 
             public long GetBuyVolumeAtPrice(double value)

@@ -162,7 +162,7 @@ namespace NinjaTrader.Indicator
 				if (useHistorical && Historical
 					&& CurrentBars[BarsInProgress] > 2
 					&& CurrentBars[BarsInProgress] <= samples.Count
-					&& GetTradeCount(samples[CurrentBars[BarsInProgress] - 1]) > 0)
+					&& GetLevelCount(samples[CurrentBars[BarsInProgress] - 1]) > 0)
 				{
 					SetSampleRange(samples[CurrentBars[BarsInProgress] - 1],
 						Instrument.MasterInstrument.Round2TickSize(Lows[BarsInProgress][0]),
@@ -232,9 +232,9 @@ namespace NinjaTrader.Indicator
 						sampleIndex--;
 
 					if (dataSourceType == 0)
-						AddToSample(samples[sampleIndex], SnapToTickGrid(Closes[BarsInProgress][0], cellSize), (long)Volumes[BarsInProgress][0], tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
+						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], cellSize), (long)Volumes[BarsInProgress][0], tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 					else
-						AddToSample(samples[sampleIndex], SnapToTickGrid(Closes[BarsInProgress][0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
+						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 				}
 
 				if (BarsInProgress == 0)
@@ -249,7 +249,7 @@ namespace NinjaTrader.Indicator
 						for (cnt = 1; cnt < 2; cnt++)
 						{
 							if (CurrentBars[BarsInProgress] - cnt < samples.Count
-								&& GetTradeCount(samples[CurrentBars[BarsInProgress] - cnt]) > 0)
+								&& GetLevelCount(samples[CurrentBars[BarsInProgress] - cnt]) > 0)
 							{
 								SetSampleRange(samples[CurrentBars[BarsInProgress] - cnt], Lows[BarsInProgress][cnt - 1], Highs[BarsInProgress][cnt - 1]);
 							}
@@ -263,9 +263,9 @@ namespace NinjaTrader.Indicator
 					return;
 
 				if (dataSourceType == 0)
-					AddToSample(samples[CurrentBar - 1], SnapToTickGrid(Close[0], cellSize), (long)(Volume[0] - sellVolume), tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
+					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), (long)(Volume[0] - sellVolume), tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
 				else
-					AddToSample(samples[CurrentBar - 1], SnapToTickGrid(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
+					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
 			}
 
 			if (BarsInProgress == 0)

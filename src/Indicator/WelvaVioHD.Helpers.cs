@@ -24,7 +24,7 @@ namespace NinjaTrader.Indicator
 			((AccumulatorHost)sample).AddTick(price, volume, direction, directionalVolume);
 		}
 
-		private static int GetTradeCount(object sample)
+		private static int GetLevelCount(object sample)
 		{
 			return ((AccumulatorHost)sample).GetEntryCount();
 		}

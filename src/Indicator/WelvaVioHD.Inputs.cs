@@ -208,11 +208,6 @@ namespace NinjaTrader.Indicator
 			RunCleanup();
 		}
 
-		internal static void SetCalculateOnBarClose3(object indicator, bool value)
-		{
-			((IndicatorBase)indicator).CalculateOnBarClose = value;
-		}
-
 		internal static void SetOverlay(object indicator, bool value)
 		{
 			((IndicatorBase)indicator).Overlay = value;
@@ -238,12 +233,12 @@ namespace NinjaTrader.Indicator
 			((IndicatorBase)indicator).Add((string)instrumentName, periodType, period, marketDataType);
 		}
 
-		internal static bool AlwaysTrue2()
+		internal static bool AlwaysTrue()
 		{
 			return true;
 		}
 
-		internal static bool AlwaysFalse3()
+		internal static bool AlwaysFalse()
 		{
 			return false;
 		}
@@ -283,12 +278,7 @@ namespace NinjaTrader.Indicator
 			return Color.Black;
 		}
 
-		internal static bool AreColorsEqual2(Color first, Color second)
-		{
-			return first == second;
-		}
-
-		private static BandResult CalculateBand(double hue, double saturation, double lightness)
+		private static RgbColor ConvertHslToRgb(double hue, double saturation, double lightness)
 		{
 			return HslToRgb(hue, saturation, lightness);
 		}

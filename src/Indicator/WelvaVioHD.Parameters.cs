@@ -293,7 +293,7 @@ namespace NinjaTrader.Indicator
         /// <summary>
         /// Snap a price to the middle of its bin, using the given step size
         /// </summary>
-        private double SnapToTickGrid(double price, double step)
+        private double BinMidpoint(double price, double step)
         {
             if (step == TickSize)
                 return price;
@@ -307,12 +307,12 @@ namespace NinjaTrader.Indicator
         /// <summary>
         /// Convert an HSL color model value (all parts between 0 and 1) to an RGB color value
         /// </summary>
-        private static BandResult HslToRgb(double hue, double saturation, double lightness)
+        private static RgbColor HslToRgb(double hue, double saturation, double lightness)
         {
             double red = lightness;
             double green = lightness;
             double blue = lightness;
-            BandResult value = default(BandResult);
+            RgbColor value = default(RgbColor);
 
             double maxValue = (lightness <= 0.5) ? lightness * (1d + saturation) : lightness + saturation - lightness * saturation;
             if (maxValue > 0d)

@@ -99,8 +99,8 @@ namespace NinjaTrader.Indicator
 				}
 				else if(drawStep == 1)
 				{
-					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), SnapToTickGrid(GetPriceAtY(lastMouseY), cellSize)));
-					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), SnapToTickGrid(GetPriceAtY(mouseY), cellSize)));
+					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(lastMouseY), cellSize)));
+					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), cellSize)));
 					int clickX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(lastMouseX));
 					int cursorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(mouseX));
 					DrawRectangle(graphics, borderPen, Minimum(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), Minimum(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
@@ -109,8 +109,8 @@ namespace NinjaTrader.Indicator
 				bool drawOverTickLimit = false;
 				for(int ghostCt = 0; ghostCt < wandBars.Count; ++ghostCt)
 				{
-					double endPrice = SnapToTickGrid(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), cellSize);
-					double startPrice = SnapToTickGrid(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), cellSize);
+					double endPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), cellSize);
+					double startPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), cellSize);
 
 					int startBars = Maximum(0, Minimum(((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].EndBarsAgo));
 					int endBars = Minimum(((int[])GetCurrentBars(this))[0], Maximum(((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].EndBarsAgo));
@@ -262,8 +262,8 @@ namespace NinjaTrader.Indicator
 							long[] rowSellers = new long[priceLevels + 2];
 
 							// volume per price row
-							double price = SnapToTickGrid(min_volume, cellSize);
-							while(price <= SnapToTickGrid(max_volume, cellSize))
+							double price = BinMidpoint(min_volume, cellSize);
+							while(price <= BinMidpoint(max_volume, cellSize))
 							{
 								rowVolumes[row] = 0;
 								rowPrices[row] = price;
@@ -312,8 +312,8 @@ namespace NinjaTrader.Indicator
 							int previousRow = 0;
 							float volumeScale = (float)totalVolume / (float)maxRowVolume;
 							row = 0;
-							double rowPrice = SnapToTickGrid(min_volume, cellSize);
-							while(rowPrice <= SnapToTickGrid(max_volume, cellSize))
+							double rowPrice = BinMidpoint(min_volume, cellSize);
+							while(rowPrice <= BinMidpoint(max_volume, cellSize))
 							{
 								if(row >= firstRow && row <= lastRow)
 								{
@@ -443,8 +443,8 @@ namespace NinjaTrader.Indicator
 							// histogram bars; buyers and sellers meet at the wand's left edge or centre
 							int axis = bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_BRSL || bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_WINR ? startX + xSpan / 2 : startX;
 							row = 0;
-							double barPrice = SnapToTickGrid(min_volume, cellSize);
-							while(barPrice <= SnapToTickGrid(max_volume, cellSize))
+							double barPrice = BinMidpoint(min_volume, cellSize);
+							while(barPrice <= BinMidpoint(max_volume, cellSize))
 							{
 								Color barColor = GetTransparentColor();
 								if(wandBars[ghostCt].ColorModeInUse == 0)
@@ -474,7 +474,7 @@ namespace NinjaTrader.Indicator
 								if(alpha == 0)
 									alpha = GetBarIntensity(rowVolumes[row], totalVolume, volumeScale);
 								SetBrushColor(highlightBrush2, MakeColorWithAlpha(alpha, barColor));
-								if(AreColorsEqual2(barColor, GetTransparentColor()))
+								if(AreColorsEqual(barColor, GetTransparentColor()))
 									SetBrushColor(highlightBrush2, MakeColorWithAlpha(25, gradientColors[0]));
 								int maxBarWidth = xSpan + addToPixels;
 								int barLength = Minimum(maxBarWidth, (int)(volumeScale * maxBarWidth * ((float)rowVolumes[row] / (float)totalVolume)));
@@ -556,20 +556,20 @@ namespace NinjaTrader.Indicator
 
 						// time span and volume of the wand
 						int spanValue = (int)AbsDouble(timeSpan.TotalMinutes);
-						string spanText = (string)Concat2(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(682));
+						string spanText = (string)Concat(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(682));
 						if(AbsDouble(timeSpan.TotalMinutes) >= 1440d)
 						{
 							int days = (int)timeSpan.TotalDays;
 							TimeSpan remainder = timeSpan.Subtract(new TimeSpan(days, 0, 0, 0));
 							int minutes = (int)AbsDouble(remainder.TotalMinutes);
 							spanValue = AbsInt(days);
-							spanText = (string)Concat2(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(690));
+							spanText = (string)Concat(spanValue.ToString(), NativeCryptoHelper.DecodeResourceString(690));
 							if(minutes > 0)
-								spanText = (string)Concat3(spanText, minutes.ToString(), NativeCryptoHelper.DecodeResourceString(682));
+								spanText = (string)Concat(spanText, minutes.ToString(), NativeCryptoHelper.DecodeResourceString(682));
 						}
-						spanText = (string)Concat4(spanText, NativeCryptoHelper.DecodeResourceString(700), barVolume.ToString(), NativeCryptoHelper.DecodeResourceString(706));
+						spanText = (string)Concat(spanText, NativeCryptoHelper.DecodeResourceString(700), barVolume.ToString(), NativeCryptoHelper.DecodeResourceString(706));
 						if(wandBars[ghostCt].EndBarsAgo == 0)
-							spanText = (string)Concat2(spanText, NativeCryptoHelper.DecodeResourceString(714));
+							spanText = (string)Concat(spanText, NativeCryptoHelper.DecodeResourceString(714));
 						SizeF textSize = MeasureString(graphics, spanText, textFont);
 						int spanTextWidth = (int)textSize.Width + 1;
 						textSize = MeasureString(graphics, spanText, textFont);
@@ -662,7 +662,7 @@ namespace NinjaTrader.Indicator
 						if(!wandBars[ghostCt].HideAll && wandBars[ghostCt].TraceAllowedInUse == 1 && wandBars[ghostCt].WithinWand && totalVolume != 0 && RectangleContains(activeRect, wandBars[ghostCt].RemoveRect))
 						{
 							SetPenColor(borderPen, MakeColorWithAlpha(125, borderColor));
-							string hoverText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(750), MaxDouble(0d, MinFloat(maxPercent, ((float)hoverX - (float)startX) / xSpan * maxPercent))), NativeCryptoHelper.DecodeResourceString(770));
+							string hoverText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(750), MaxDouble(0d, MinFloat(maxPercent, ((float)hoverX - (float)startX) / xSpan * maxPercent))), NativeCryptoHelper.DecodeResourceString(770));
 							textSize = MeasureString(graphics, hoverText, smallFont);
 							int hoverTextWidth = (int)textSize.Width + 1;
 							SetPenWidth(borderPen, hoverTextWidth);
@@ -678,8 +678,8 @@ namespace NinjaTrader.Indicator
 							long directionalVolume = upVolume + downVolume;
 							double downShare = (double)downVolume / (double)directionalVolume;
 							double upShare = (double)upVolume / (double)directionalVolume;
-							string upText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(776), upShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
-							string downText = (string)Concat2(FormatString(NativeCryptoHelper.DecodeResourceString(776), downShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
+							string upText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(776), upShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
+							string downText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(776), downShare * 100d), NativeCryptoHelper.DecodeResourceString(770));
 							textSize = MeasureString(graphics, upText, textFont);
 							float upTextWidth = textSize.Width;
 							textSize = MeasureString(graphics, downText, textFont);
@@ -923,7 +923,7 @@ namespace NinjaTrader.Indicator
 					}
 					catch(Exception e)
 					{
-						PrintToOutput(this, Concat2(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
+						PrintToOutput(this, Concat(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
 					}
 				}
 
@@ -938,7 +938,7 @@ namespace NinjaTrader.Indicator
 			}
 			catch(Exception e)
 			{
-				PrintToOutput(this, Concat2(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
+				PrintToOutput(this, Concat(NativeCryptoHelper.DecodeResourceString(1140), e.ToString()));
 			}
 			SetSmoothingMode(graphics, savedSmoothingMode);
         }

@@ -123,7 +123,7 @@ namespace NinjaTrader.Indicator
 
         protected override void Initialize()
         {
-            SetCalculateOnBarClose3(this, false);
+            SetCalculateOnBarClose(this, false);
             SetOverlay(this, true);
             SetScaleJustification(this, ScaleJustification.Left);
             if (useHistorical)
@@ -154,7 +154,7 @@ namespace NinjaTrader.Indicator
             {
                 if (level > 0.637)
                 {
-                    if (AreColorsEqual2(GetControlBackColor(GetChartControl(this)), GetBlackColor()))
+                    if (AreColorsEqual(GetControlBackColor(GetChartControl(this)), GetBlackColor()))
                         brightness = 1;
                     else
                         brightness = 0;
@@ -162,12 +162,12 @@ namespace NinjaTrader.Indicator
                 else
                     brightness = 0.5;
 
-                WelvaVioHD.BandResult band = CalculateBand(level, midpoint, brightness);
+                WelvaVioHD.RgbColor band = ConvertHslToRgb(level, midpoint, brightness);
                 gradientColors.Add(MakeColorArgb(255, band.Red, band.Green, band.Blue));
             }
 
-            ActiveImage = CreateGradientImage(GetBlackColor(), borderColor);
-            InactiveImage = CreateGradientImage(GetBlackColor(), GetControlDarkDarkColor());
+            ActiveImage = CreateWandIcon(GetBlackColor(), borderColor);
+            InactiveImage = CreateWandIcon(GetBlackColor(), GetControlDarkDarkColor());
 
             if (GetChartControl(this) != null)
             {
@@ -288,7 +288,7 @@ namespace NinjaTrader.Indicator
         }
 
         // Creates a bordered image to use in the toolbar
-        private System.Drawing.Image CreateGradientImage(System.Drawing.Color outlineColor, System.Drawing.Color fillColor)
+        private System.Drawing.Image CreateWandIcon(System.Drawing.Color outlineColor, System.Drawing.Color fillColor)
         {
             System.Drawing.Image image = new System.Drawing.Bitmap(150, 20);
             System.Drawing.Graphics graphics = (Graphics) GraphicsFromImage(image);

@@ -29,7 +29,7 @@ namespace NinjaTrader.Indicator
 
 		public TradeRecord(double tradePrice, long volume)
 		{
-		RunLibraryStep();
+		RunStartupTasks();
 		totalVolume = volume;
 		price = tradePrice;
 		
@@ -45,7 +45,7 @@ namespace NinjaTrader.Indicator
 
 		public TradeRecord(double tradePrice, long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
 		{
-		RunLibraryStep();
+		RunStartupTasks();
 		price = tradePrice;
 		totalVolume = volume;
 		count = 0;
@@ -167,7 +167,7 @@ namespace NinjaTrader.Indicator
 		return totalVolume;
 		}
 
-		public long GetTradeCount()
+		public long GetLevelCount()
 		{
 		return tradeCount;
 		}
@@ -182,7 +182,7 @@ namespace NinjaTrader.Indicator
 		return downVolume;
 		}
 
-		internal static void RunLibraryStep()
+		internal static void RunStartupTasks()
 		{
 		Startup.InitializationTrigger.Touch();
 		}
@@ -199,14 +199,14 @@ namespace NinjaTrader.Indicator
 
 		internal static void InitializeAccumulatorStatics()
 		{
-		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		ColumnStatics.Bootstrapper.InitializeType();
 		}
 		
 		}
 		
 		}
 
-		private struct BandResult
+		private struct RgbColor
 		{
 		public byte Red;
 
@@ -267,7 +267,7 @@ namespace NinjaTrader.Indicator
 		{
 		return;
 		}
-		RunWandStep();
+		RunStartupTasks();
 		this.StartY = StartY;
 		this.EndY = EndY;
 		this.StartBarsAgo = StartBarsAgo;
@@ -327,7 +327,7 @@ namespace NinjaTrader.Indicator
 		}
 		}
 
-		internal static void RunWandStep()
+		internal static void RunStartupTasks()
 		{
 		Startup.InitializationTrigger.Touch();
 		}
@@ -349,7 +349,7 @@ namespace NinjaTrader.Indicator
 
 		internal static void InitializeWandStatics()
 		{
-		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		ColumnStatics.Bootstrapper.InitializeType();
 		}
 		
 		}
@@ -415,7 +415,7 @@ namespace NinjaTrader.Indicator
 
 		internal static void InitializeWandInstrumentStatics()
 		{
-		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		ColumnStatics.Bootstrapper.InitializeType();
 		}
 		
 		}
@@ -432,7 +432,7 @@ namespace NinjaTrader.Indicator
 
 		public LVWandManagerHD()
 		{
-		RunManagerStep();
+		RunStartupTasks();
 		instruments = new List<LVWandIHD>();
 		}
 
@@ -465,7 +465,7 @@ namespace NinjaTrader.Indicator
 		}
 		
 		
-		internal static void RunManagerStep()
+		internal static void RunStartupTasks()
 		{
 		Startup.InitializationTrigger.Touch();
 		}
@@ -485,7 +485,7 @@ namespace NinjaTrader.Indicator
 		
 		internal static void InitializeManagerStatics()
 		{
-		ColumnStatics.Bootstrapper.kLjw4iIsCLsZtxc4lksN0j();
+		ColumnStatics.Bootstrapper.InitializeType();
 		}
 		
 		}

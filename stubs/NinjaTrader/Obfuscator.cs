@@ -92,7 +92,7 @@ namespace ColumnStatics
         {
         }
 
-        public static void kLjw4iIsCLsZtxc4lksN0j()
+        public static void InitializeType()
         {
         }
     }
