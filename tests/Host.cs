@@ -93,16 +93,16 @@ namespace WelvaVio.Tests
                 : opacity == WelvaVioOpacity.MEDIUM ? 6 : opacity == WelvaVioOpacity.HEAVY ? 8 : 10);
             int positiveAlpha = Alpha(wand, "positivePercent", "positiveAlpha"), negativeAlpha = Alpha(wand, "negativePercent", "negativeAlpha");
             int neutralAlpha = Alpha(wand, "neutralPercent", "neutralAlpha");
-            Set(wand, "brushBright", new SolidBrush(Color.FromArgb(positiveAlpha, Get<Color>(wand, "areaColor"))));
-            Set(wand, "brushDim", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "upColor"))));
-            Set(wand, "alternateBrush", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "downColor"))));
-            Set(wand, "brushShadow", new SolidBrush(Color.FromArgb(neutralAlpha, Get<Color>(wand, "textColor"))));
+            Set(wand, "areaBrush", new SolidBrush(Color.FromArgb(positiveAlpha, Get<Color>(wand, "areaColor"))));
+            Set(wand, "upBrush", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "upColor"))));
+            Set(wand, "downBrush", new SolidBrush(Color.FromArgb(negativeAlpha, Get<Color>(wand, "downColor"))));
+            Set(wand, "textBrush", new SolidBrush(Color.FromArgb(neutralAlpha, Get<Color>(wand, "textColor"))));
             Set(wand, "centerFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
             Set(wand, "nearFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
             Set(wand, "outlinePen", new Pen(Get<Color>(wand, "borderColor"), 1f));
             Set(wand, "highlightPen", new Pen(Get<Color>(wand, "highlightColor"), 3f));
-            Set(wand, "borderPen", new Pen(Get<Color>(wand, "pocColor"), 1f));
-            Set(wand, "gridPen", new Pen(Get<Color>(wand, "vahColor"), 1f));
+            Set(wand, "pocPen", new Pen(Get<Color>(wand, "pocColor"), 1f));
+            Set(wand, "valueAreaPen", new Pen(Get<Color>(wand, "vahColor"), 1f));
 
             WelvaVioColorMode color = Get<WelvaVioColorMode>(wand, "colorModeSetting");
             Set(wand, "defaultColorMode", color == WelvaVioColorMode.COLOR ? 0 : color == WelvaVioColorMode.ALTERNATE_COLOR ? 1 : color == WelvaVioColorMode.MULTI_COLORED ? 2 : 3);
@@ -117,7 +117,7 @@ namespace WelvaVio.Tests
             Set(wand, "defaultGrow", grow == WelvaVioHistExpToggle.STANDARD ? 0 : grow == WelvaVioHistExpToggle.LARGE ? 1 : grow == WelvaVioHistExpToggle.LARGER ? 2 : 3);
             Set(wand, "priceOffset", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
             Set(wand, "wands", null);
-            Set(wand, "volumeSeries", new DataSeries(wand, MaximumBarsLookBack.Infinite));
+            Set(wand, "barDirections", new DataSeries(wand, MaximumBarsLookBack.Infinite));
         }
 
         /// <summary>What WelvaVioHD's OnStartUp sets after its licence check, line by line, with its own helpers.</summary>
@@ -139,16 +139,16 @@ namespace WelvaVio.Tests
                 : opacity == WelvaVioOpacityHD.MEDIUM ? 6 : opacity == WelvaVioOpacityHD.HEAVY ? 8 : 10);
             int primaryAlpha = Alpha(wand, "primaryOpacityLevel", "primaryAlpha"), secondaryAlpha = Alpha(wand, "askOpacityLevel", "secondaryAlpha");
             int highlightAlpha = Alpha(wand, "bidOpacityLevel", "highlightAlpha");
-            Set(wand, "highlightBrush2", new SolidBrush(Color.FromArgb(primaryAlpha, Get<Color>(wand, "areaColor"))));
-            Set(wand, "fillBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "upColor"))));
-            Set(wand, "sizeBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "downColor"))));
-            Set(wand, "highlightBrush", new SolidBrush(Color.FromArgb(highlightAlpha, Get<Color>(wand, "textColor"))));
+            Set(wand, "areaBrush", new SolidBrush(Color.FromArgb(primaryAlpha, Get<Color>(wand, "areaColor"))));
+            Set(wand, "upBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "upColor"))));
+            Set(wand, "downBrush", new SolidBrush(Color.FromArgb(secondaryAlpha, Get<Color>(wand, "downColor"))));
+            Set(wand, "textBrush", new SolidBrush(Color.FromArgb(highlightAlpha, Get<Color>(wand, "textColor"))));
             Set(wand, "centerTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Center });
             Set(wand, "nearTextFormat", new StringFormat(StringFormatFlags.NoClip) { Alignment = StringAlignment.Near });
-            Set(wand, "borderPen", new Pen(Get<Color>(wand, "borderColor"), 1f));
-            Set(wand, "thickPen", new Pen(Get<Color>(wand, "highlightColor"), 3f));
-            Set(wand, "accentPen", new Pen(Get<Color>(wand, "pocColor"), 1f));
-            Set(wand, "gridPen", new Pen(Get<Color>(wand, "vahColor"), 1f));
+            Set(wand, "outlinePen", new Pen(Get<Color>(wand, "borderColor"), 1f));
+            Set(wand, "highlightPen", new Pen(Get<Color>(wand, "highlightColor"), 3f));
+            Set(wand, "pocPen", new Pen(Get<Color>(wand, "pocColor"), 1f));
+            Set(wand, "valueAreaPen", new Pen(Get<Color>(wand, "vahColor"), 1f));
 
             WelvaVioColorModeHD color = Get<WelvaVioColorModeHD>(wand, "colorMode");
             Set(wand, "colorModeDefault", color == WelvaVioColorModeHD.COLOR ? 0 : color == WelvaVioColorModeHD.ALTERNATE_COLOR ? 1 : color == WelvaVioColorModeHD.MULTI_COLORED ? 2

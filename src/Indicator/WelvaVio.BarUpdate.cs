@@ -134,26 +134,25 @@ namespace NinjaTrader.Indicator
                 if (FirstTickOfBar)
                 {
                     volumeBars.Add(new BucketAccessors());
-                    minVolume = 0;
+                    barVolumeSoFar = 0;
                 }
-                volumeSeries.Set(Closes[0][0] > Opens[0][0] ? 1d : Closes[0][0] < Opens[0][0] ? -1d : 0d);
+                barDirections.Set(Closes[0][0] > Opens[0][0] ? 1d : Closes[0][0] < Opens[0][0] ? -1d : 0d);
             }
 
             if (!Historical)
             {
-                // a live tick adds its own volume at its own price (minVolume: the bar's volume so far;
-                // averageVolume, averageRange: the last two tick prices, as the HD twin keeps them)
+                // a live tick adds its own volume at its own price
                 if (BarsInProgress != 0 || CurrentBar < 1)
                     return;
-                averageVolume = averageRange;
-                averageRange = Close[0];
-                if (averageRange > averageVolume)
+                previousTickPrice = lastTickPrice;
+                lastTickPrice = Close[0];
+                if (lastTickPrice > previousTickPrice)
                     tickDirection = WelvaVioTickDirection.UP;
-                else if (averageRange < averageVolume)
+                else if (lastTickPrice < previousTickPrice)
                     tickDirection = WelvaVioTickDirection.DOWN;
-                long volume = (long)Volume[0] - minVolume;
+                long volume = (long)Volume[0] - barVolumeSoFar;
                 volumeBars[CurrentBar - 1].AddTick(BinMidpoint(Close[0], priceOffset), volume, tickDirection, weightSdUpDown ? volume : 1L);
-                minVolume = (long)Volume[0];
+                barVolumeSoFar = (long)Volume[0];
                 return;
             }
 

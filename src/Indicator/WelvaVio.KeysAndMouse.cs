@@ -44,24 +44,24 @@ namespace NinjaTrader.Indicator
             }
 
             // Now dispose of all GDI+ Objects created
-            if (this.brushBright != null)
+            if (this.areaBrush != null)
             {
-                this.brushBright.Dispose();
+                this.areaBrush.Dispose();
             }
 
-            if (this.brushDim != null)
+            if (this.upBrush != null)
             {
-                this.brushDim.Dispose();
+                this.upBrush.Dispose();
             }
 
-            if (this.alternateBrush != null)
+            if (this.downBrush != null)
             {
-                this.alternateBrush.Dispose();
+                this.downBrush.Dispose();
             }
 
-            if (this.brushShadow != null)
+            if (this.textBrush != null)
             {
-                this.brushShadow.Dispose();
+                this.textBrush.Dispose();
             }
 
             if (this.outlinePen != null)
@@ -74,14 +74,14 @@ namespace NinjaTrader.Indicator
                 this.highlightPen.Dispose();
             }
 
-            if (this.borderPen != null)
+            if (this.pocPen != null)
             {
-                this.borderPen.Dispose();
+                this.pocPen.Dispose();
             }
 
-            if (this.gridPen != null)
+            if (this.valueAreaPen != null)
             {
-                this.gridPen.Dispose();
+                this.valueAreaPen.Dispose();
             }
 
             // KeyDown event unsubscribe

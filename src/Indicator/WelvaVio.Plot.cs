@@ -261,9 +261,9 @@ namespace NinjaTrader.Indicator
 								int barsAgo = ((int[])GetCurrentBars(this))[0] - barOffset;
 								barVolume += (long)GetSeriesValue(GetVolume(this), barsAgo);
 								long barWeight = weightSdUpDown ? (long)GetSeriesValue(((object[])GetVolumes(this))[0], barsAgo) : 1L;
-								if(GetDataSeriesValue(volumeSeries, barsAgo) > 0)
+								if(GetDataSeriesValue(barDirections, barsAgo) > 0)
 									upVolume += barWeight;
-								else if(GetDataSeriesValue(volumeSeries, barsAgo) < 0)
+								else if(GetDataSeriesValue(barDirections, barsAgo) < 0)
 									downVolume += barWeight;
 							}
 
@@ -329,7 +329,7 @@ namespace NinjaTrader.Indicator
 							}
 
 							// value area
-							if(alternatePercent != 1)
+							if(valueAreaMethod != 1)
 							{
 								double accumulated = rowVolumes[pocRow];
 								int upperRow = pocRow + 1;
@@ -437,12 +437,12 @@ namespace NinjaTrader.Indicator
 								int alpha = MaxOf(0, MinOf(255, (int)(255f * wands[ghostCt].OpacityModeInUse / 10f)));
 								if(alpha == 0)
 									alpha = InterpolateChannel(rowVolumes[row], totalVolume, volumeScale);
-								SetBrushColor(brushBright, ColorFromArgbAlpha(alpha, barColor));
+								SetBrushColor(areaBrush, ColorFromArgbAlpha(alpha, barColor));
 								if(ColorsEqual(barColor, GetTransparentColor()))
-									SetBrushColor(brushBright, ColorFromArgbAlpha(25, gradientColors[0]));
+									SetBrushColor(areaBrush, ColorFromArgbAlpha(25, gradientColors[0]));
 								int maxBarWidth = xSpan + addToPixels;
 								int barLength = MinOf(maxBarWidth, (int)(volumeScale * maxBarWidth * ((float)rowVolumes[row] / (float)totalVolume)));
-								FillRectangle(graphics, brushBright, startX, GetYByValue(GetChartControl(this), this, barPrice + priceOffset / 2d), barLength, AbsInt(GetYByValue(GetChartControl(this), this, barPrice + priceOffset / 2d) - GetYByValue(GetChartControl(this), this, barPrice - priceOffset / 2d)));
+								FillRectangle(graphics, areaBrush, startX, GetYByValue(GetChartControl(this), this, barPrice + priceOffset / 2d), barLength, AbsInt(GetYByValue(GetChartControl(this), this, barPrice + priceOffset / 2d) - GetYByValue(GetChartControl(this), this, barPrice - priceOffset / 2d)));
 								row++;
 								if(row >= priceLevels + 2)
 									break;
@@ -541,56 +541,56 @@ namespace NinjaTrader.Indicator
 
 						if(!wands[ghostCt].HideAll && wands[ghostCt].InformationInUse == 1)
 						{
-							DrawTextInRectangle(graphics, spanText, textFont, brushShadow, new RectangleF(wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Top - (stackedControls ? spanTextHeight + GetFontHeight(textFont) + 8 : spanTextHeight + 3) - 3, spanTextWidth, spanTextHeight), nearFormat);
+							DrawTextInRectangle(graphics, spanText, textFont, textBrush, new RectangleF(wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Top - (stackedControls ? spanTextHeight + GetFontHeight(textFont) + 8 : spanTextHeight + 3) - 3, spanTextWidth, spanTextHeight), nearFormat);
 
 							string topPriceText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), endPrice);
 							textSize = MeasureString(graphics, topPriceText, textFont);
 							int topPriceWidth = (int)textSize.Width + 1;
-							DrawTextInRectangle(graphics, topPriceText, textFont, brushShadow, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Top - GetFontHeight(textFont) / 2 - 1, topPriceWidth, GetFontHeight(textFont)), centerFormat);
+							DrawTextInRectangle(graphics, topPriceText, textFont, textBrush, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Top - GetFontHeight(textFont) / 2 - 1, topPriceWidth, GetFontHeight(textFont)), centerFormat);
 
 							string bottomPriceText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), startPrice);
 							textSize = MeasureString(graphics, bottomPriceText, textFont);
 							int bottomPriceWidth = (int)textSize.Width + 1;
-							DrawTextInRectangle(graphics, bottomPriceText, textFont, brushShadow, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Bottom - GetFontHeight(textFont) / 2 - 1, bottomPriceWidth, GetFontHeight(textFont)), centerFormat);
+							DrawTextInRectangle(graphics, bottomPriceText, textFont, textBrush, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Bottom - GetFontHeight(textFont) / 2 - 1, bottomPriceWidth, GetFontHeight(textFont)), centerFormat);
 						}
 
 						// point of control and value area lines
 						if(totalVolume != 0 && wands[ghostCt].ExpandRightInUse <= 1)
 						{
-							SetPenWidth(borderPen, pocWidth);
-							SetPenDashStyle(borderPen, pocDashStyle);
-							SetPenColor(borderPen, pocColor);
+							SetPenWidth(pocPen, pocWidth);
+							SetPenDashStyle(pocPen, pocDashStyle);
+							SetPenColor(pocPen, pocColor);
 							if(pocPrice == areaHigh || pocPrice == areaLow)
 							{
-								SetPenWidth(borderPen, pocWidth + 4f);
-								SetPenColor(borderPen, ColorFromArgbAlpha(155, pocColor));
+								SetPenWidth(pocPen, pocWidth + 4f);
+								SetPenColor(pocPen, ColorFromArgbAlpha(155, pocColor));
 							}
-							DrawLine(graphics, borderPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, pocPrice), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, pocPrice));
+							DrawLine(graphics, pocPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, pocPrice), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, pocPrice));
 							string pocText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), pocPrice);
 							textSize = MeasureString(graphics, pocText, textFont);
 							int pocTextWidth = (int)textSize.Width + 1;
-							SetPenColor(borderPen, pocTextColor);
-							DrawTextInRectangle(graphics, pocText, textFont, GetPenBrush(borderPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - pocTextWidth, GetYByValue(GetChartControl(this), this, pocPrice) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, pocTextWidth, GetFontHeight(textFont)), centerFormat);
+							SetPenColor(pocPen, pocTextColor);
+							DrawTextInRectangle(graphics, pocText, textFont, GetPenBrush(pocPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - pocTextWidth, GetYByValue(GetChartControl(this), this, pocPrice) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, pocTextWidth, GetFontHeight(textFont)), centerFormat);
 
-							SetPenColor(gridPen, vahColor);
-							SetPenWidth(gridPen, vahWidth);
-							SetPenDashStyle(gridPen, vahDashStyle);
-							DrawLine(graphics, gridPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaHigh), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaHigh));
+							SetPenColor(valueAreaPen, vahColor);
+							SetPenWidth(valueAreaPen, vahWidth);
+							SetPenDashStyle(valueAreaPen, vahDashStyle);
+							DrawLine(graphics, valueAreaPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaHigh), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaHigh));
 							string highText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaHigh);
 							textSize = MeasureString(graphics, highText, textFont);
 							int highTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, vahTextColor);
-							DrawTextInRectangle(graphics, highText, textFont, GetPenBrush(gridPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - highTextWidth, GetYByValue(GetChartControl(this), this, areaHigh) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, highTextWidth, GetFontHeight(textFont)), centerFormat);
+							SetPenColor(valueAreaPen, vahTextColor);
+							DrawTextInRectangle(graphics, highText, textFont, GetPenBrush(valueAreaPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - highTextWidth, GetYByValue(GetChartControl(this), this, areaHigh) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, highTextWidth, GetFontHeight(textFont)), centerFormat);
 
-							SetPenColor(gridPen, valColor);
-							SetPenWidth(gridPen, valWidth);
-							SetPenDashStyle(gridPen, valDashStyle);
-							DrawLine(graphics, gridPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
+							SetPenColor(valueAreaPen, valColor);
+							SetPenWidth(valueAreaPen, valWidth);
+							SetPenDashStyle(valueAreaPen, valDashStyle);
+							DrawLine(graphics, valueAreaPen, wands[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
 							string lowText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaLow);
 							textSize = MeasureString(graphics, lowText, textFont);
 							int lowTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, valTextColor);
-							DrawTextInRectangle(graphics, lowText, textFont, GetPenBrush(gridPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - lowTextWidth, GetYByValue(GetChartControl(this), this, areaLow) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, lowTextWidth, GetFontHeight(textFont)), centerFormat);
+							SetPenColor(valueAreaPen, valTextColor);
+							DrawTextInRectangle(graphics, lowText, textFont, GetPenBrush(valueAreaPen), new RectangleF(wands[ghostCt].ExpandRightInUse == 0 ? wands[ghostCt].HistRectangle.Right + 5 : bounds.Right - lowTextWidth, GetYByValue(GetChartControl(this), this, areaLow) - (wands[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, lowTextWidth, GetFontHeight(textFont)), centerFormat);
 						}
 
 						// percent scale under the wand
@@ -610,7 +610,7 @@ namespace NinjaTrader.Indicator
 									continue;
 								if(RectangleContains(activeRect, wands[ghostCt].RemoveRect) && wands[ghostCt].WithinWand && hoverX >= percentX - percentTextWidth / 2 - 5 && hoverX <= percentX + percentTextWidth / 2 + 5)
 									continue;
-								DrawTextInRectangle(graphics, percentText, labelFont, brushShadow, new RectangleF(percentX - percentTextWidth / 2, wands[ghostCt].HistRectangle.Bottom + 1, percentTextWidth, GetFontHeight(labelFont)), centerFormat);
+								DrawTextInRectangle(graphics, percentText, labelFont, textBrush, new RectangleF(percentX - percentTextWidth / 2, wands[ghostCt].HistRectangle.Bottom + 1, percentTextWidth, GetFontHeight(labelFont)), centerFormat);
 								lastLabelRight = percentX + percentTextWidth / 2 + 5;
 							}
 						}
@@ -644,15 +644,15 @@ namespace NinjaTrader.Indicator
 							int downWidth = (int)(wands[ghostCt].HistRectangle.Width * downShare);
 							if(totalVolume != 0)
 							{
-								FillRectangle(graphics, alternateBrush, wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Bottom + 15, downWidth, GetFontHeight(textFont));
-								FillRectangle(graphics, brushDim, wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wands[ghostCt].HistRectangle.Width - downWidth, GetFontHeight(textFont));
+								FillRectangle(graphics, downBrush, wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Bottom + 15, downWidth, GetFontHeight(textFont));
+								FillRectangle(graphics, upBrush, wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wands[ghostCt].HistRectangle.Width - downWidth, GetFontHeight(textFont));
 							}
 							DrawRectangle(graphics, outlinePen, wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Bottom + 15, wands[ghostCt].HistRectangle.Width, GetFontHeight(textFont) * 2);
 							DrawLine(graphics, outlinePen, wands[ghostCt].HistRectangle.Left, wands[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wands[ghostCt].HistRectangle.Right, wands[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont));
 							if(totalVolume != 0)
 							{
-								DrawTextInRectangle(graphics, downText, textFont, alternateBrush, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Bottom + 15, shareTextWidth, GetFontHeight(textFont)), centerFormat);
-								DrawTextInRectangle(graphics, upText, textFont, brushDim, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), shareTextWidth, GetFontHeight(textFont)), centerFormat);
+								DrawTextInRectangle(graphics, downText, textFont, downBrush, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Bottom + 15, shareTextWidth, GetFontHeight(textFont)), centerFormat);
+								DrawTextInRectangle(graphics, upText, textFont, upBrush, new RectangleF(wands[ghostCt].HistRectangle.Right + 5, wands[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), shareTextWidth, GetFontHeight(textFont)), centerFormat);
 							}
 						}
 
@@ -880,11 +880,11 @@ namespace NinjaTrader.Indicator
 
 				if(drawOverTickLimit && !censorCpuWarning)
 				{
-					SetBrushColor(brushShadow, GetMessageColor());
+					SetBrushColor(textBrush, GetMessageColor());
 					String strMsg = NativeCryptoHelper.DecodeResourceString(990);
 					SizeF messageSize = MeasureString(graphics, strMsg, GetChartFont(GetChartControl(this)));
-					DrawTextAt(graphics, strMsg, GetChartFont(GetChartControl(this)), brushShadow, bounds.Right - messageSize.Width - 10f, bounds.Bottom - 20);
-					SetBrushColor(brushShadow, ColorFromArgbAlpha(neutralAlpha, textColor));
+					DrawTextAt(graphics, strMsg, GetChartFont(GetChartControl(this)), textBrush, bounds.Right - messageSize.Width - 10f, bounds.Bottom - 20);
+					SetBrushColor(textBrush, ColorFromArgbAlpha(neutralAlpha, textColor));
 				}
 			}
 			catch(Exception e)

@@ -29,26 +29,26 @@ namespace NinjaTrader.Indicator
         private List<LVWand> wands;
         private Color baseColor;
         private bool isEnabled;
-        private SolidBrush brushBright;
-        private SolidBrush brushDim;
-        private SolidBrush alternateBrush;
-        private SolidBrush brushShadow;
+        private SolidBrush areaBrush;
+        private SolidBrush upBrush;
+        private SolidBrush downBrush;
+        private SolidBrush textBrush;
         private int positiveAlpha;
         private int negativeAlpha;
         private int neutralAlpha;
         private Pen outlinePen;
         private Pen highlightPen;
-        private Pen borderPen;
-        private Pen gridPen;
+        private Pen pocPen;
+        private Pen valueAreaPen;
         private bool isLabelVisible;
         private WelvaVioDataSourceType dataSourceType;
         private List<BucketAccessors> volumeBars;
         private List<DateTime> barTimes;
         private long totalVolume;
         private long peakVolume;
-        private long minVolume;
-        private double averageVolume;
-        private double averageRange;
+        private long barVolumeSoFar;
+        private double previousTickPrice;
+        private double lastTickPrice;
         private WelvaVioTickDirection tickDirection;
         private bool isTickUp;
         private DateTime lastUpdate;
@@ -83,7 +83,7 @@ namespace NinjaTrader.Indicator
         private int defaultInformation;
         private int defaultGrow;
         private double priceOffset;
-        private DataSeries volumeSeries;
+        private DataSeries barDirections;
         private bool useSecondarySd;
         private int ticksPerBin;
         private double pctOfVolumeInVa;
@@ -128,7 +128,7 @@ namespace NinjaTrader.Indicator
         private WelvaVioRemovePlacement removePlacement;
         private int negativePercent;
         private int neutralPercent;
-        private int alternatePercent;
+        private int valueAreaMethod;
         #endregion
 
         protected override void Initialize()
@@ -233,10 +233,10 @@ namespace NinjaTrader.Indicator
             positiveAlpha = Math.Max(0, Math.Min(255, (int)(255f * positivePercent / 10f)));
             negativeAlpha = Math.Max(0, Math.Min(255, (int)(255f * negativePercent / 10f)));
             neutralAlpha = Math.Max(0, Math.Min(255, (int)(255f * neutralPercent / 10f)));
-            brushBright = new System.Drawing.SolidBrush(Color.FromArgb(positiveAlpha, areaColor));
-            brushDim = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, upColor));
-            alternateBrush = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, downColor));
-            brushShadow = new System.Drawing.SolidBrush(Color.FromArgb(neutralAlpha, textColor));
+            areaBrush = new System.Drawing.SolidBrush(Color.FromArgb(positiveAlpha, areaColor));
+            upBrush = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, upColor));
+            downBrush = new System.Drawing.SolidBrush(Color.FromArgb(negativeAlpha, downColor));
+            textBrush = new System.Drawing.SolidBrush(Color.FromArgb(neutralAlpha, textColor));
             centerFormat = new StringFormat(StringFormatFlags.NoClip);
             centerFormat.Alignment = StringAlignment.Center;
             nearFormat = new StringFormat(StringFormatFlags.NoClip);
@@ -244,8 +244,8 @@ namespace NinjaTrader.Indicator
 
             outlinePen = new System.Drawing.Pen(borderColor, 1f);
             highlightPen = new System.Drawing.Pen(highlightColor, 3f);
-            borderPen = new System.Drawing.Pen(pocColor, 1f);
-            gridPen = new System.Drawing.Pen(vahColor, 1f);
+            pocPen = new System.Drawing.Pen(pocColor, 1f);
+            valueAreaPen = new System.Drawing.Pen(vahColor, 1f);
 
             if (colorModeSetting == WelvaVioColorMode.COLOR)
                 defaultColorMode = 0;
@@ -292,7 +292,7 @@ namespace NinjaTrader.Indicator
 
             priceOffset = this.Instrument.MasterInstrument.Round2TickSize(ticksPerBin * this.TickSize);
             wands = null;
-            volumeSeries = new DataSeries(this, MaximumBarsLookBack.Infinite);
+            barDirections = new DataSeries(this, MaximumBarsLookBack.Infinite);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

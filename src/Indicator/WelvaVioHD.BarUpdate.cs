@@ -177,22 +177,22 @@ namespace NinjaTrader.Indicator
 			{
 				totalVolume = 0;
 				downVolume = 0;
-				sellVolume = 0;
+				barVolumeSoFar = 0;
 			}
 
 			if (useHistorical)
 			{
 				if (BarsInProgress == 1)
 				{
-					priceStep = valueAreaRatio;
-					valueAreaRatio = Closes[BarsInProgress][0];
+					previousTickPrice = lastTickPrice;
+					lastTickPrice = Closes[BarsInProgress][0];
 
-					if (valueAreaRatio > priceStep || (valueAreaRatio == priceStep && tickDirection == WelvaVioTickDirectionHD.UP))
+					if (lastTickPrice > previousTickPrice || (lastTickPrice == previousTickPrice && tickDirection == WelvaVioTickDirectionHD.UP))
 					{
 						totalVolume += (long)Volumes[BarsInProgress][0];
 						tickDirection = WelvaVioTickDirectionHD.UP;
 					}
-					else if (valueAreaRatio < priceStep || (valueAreaRatio == priceStep && tickDirection == WelvaVioTickDirectionHD.DOWN))
+					else if (lastTickPrice < previousTickPrice || (lastTickPrice == previousTickPrice && tickDirection == WelvaVioTickDirectionHD.DOWN))
 					{
 						downVolume += (long)Volumes[BarsInProgress][0];
 						tickDirection = WelvaVioTickDirectionHD.DOWN;
@@ -201,17 +201,17 @@ namespace NinjaTrader.Indicator
 			}
 			else if (!Historical)
 			{
-				priceStep = valueAreaRatio;
-				valueAreaRatio = Close[0];
+				previousTickPrice = lastTickPrice;
+				lastTickPrice = Close[0];
 
-				if (valueAreaRatio > priceStep || (valueAreaRatio == priceStep && tickDirection == WelvaVioTickDirectionHD.UP))
+				if (lastTickPrice > previousTickPrice || (lastTickPrice == previousTickPrice && tickDirection == WelvaVioTickDirectionHD.UP))
 				{
-					totalVolume += (long)(Volume[0] - sellVolume);
+					totalVolume += (long)(Volume[0] - barVolumeSoFar);
 					tickDirection = WelvaVioTickDirectionHD.UP;
 				}
-				else if (valueAreaRatio < priceStep || (valueAreaRatio == priceStep && tickDirection == WelvaVioTickDirectionHD.DOWN))
+				else if (lastTickPrice < previousTickPrice || (lastTickPrice == previousTickPrice && tickDirection == WelvaVioTickDirectionHD.DOWN))
 				{
-					downVolume += (long)(Volume[0] - sellVolume);
+					downVolume += (long)(Volume[0] - barVolumeSoFar);
 					tickDirection = WelvaVioTickDirectionHD.DOWN;
 				}
 			}
@@ -263,13 +263,13 @@ namespace NinjaTrader.Indicator
 					return;
 
 				if (dataSourceType == 0)
-					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), (long)(Volume[0] - sellVolume), tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
+					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), (long)(Volume[0] - barVolumeSoFar), tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
 				else
-					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - sellVolume) : 1L);
+					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
 			}
 
 			if (BarsInProgress == 0)
-				sellVolume = (long)Volume[0];
+				barVolumeSoFar = (long)Volume[0];
 		}
 	}
 }

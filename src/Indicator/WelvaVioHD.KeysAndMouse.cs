@@ -45,14 +45,14 @@ namespace NinjaTrader.Indicator
 				toolSeparator = null;
 			}
 
-			if (highlightBrush2 != null) highlightBrush2.Dispose();
-			if (fillBrush != null) fillBrush.Dispose();
-			if (sizeBrush != null) sizeBrush.Dispose();
-			if (highlightBrush != null) highlightBrush.Dispose();
-			if (borderPen != null) borderPen.Dispose();
-			if (thickPen != null) thickPen.Dispose();
-			if (accentPen != null) accentPen.Dispose();
-			if (gridPen != null) gridPen.Dispose();
+			if (areaBrush != null) areaBrush.Dispose();
+			if (upBrush != null) upBrush.Dispose();
+			if (downBrush != null) downBrush.Dispose();
+			if (textBrush != null) textBrush.Dispose();
+			if (outlinePen != null) outlinePen.Dispose();
+			if (highlightPen != null) highlightPen.Dispose();
+			if (pocPen != null) pocPen.Dispose();
+			if (valueAreaPen != null) valueAreaPen.Dispose();
 
 			if (ChartControl == null)
 				return;

@@ -91,11 +91,11 @@ namespace NinjaTrader.Indicator
 			panelRect = bounds;
 			try
 			{
-				SetPenColor(borderPen, borderColor);
+				SetPenColor(outlinePen, borderColor);
 				if(drawStep == 0)
 				{
-					DrawLine(graphics, borderPen, mouseX - 4, mouseY - 2, mouseX + 10, mouseY - 2);
-					DrawLine(graphics, borderPen, mouseX - 4, mouseY - 2, mouseX - 4, mouseY + 10);
+					DrawLine(graphics, outlinePen, mouseX - 4, mouseY - 2, mouseX + 10, mouseY - 2);
+					DrawLine(graphics, outlinePen, mouseX - 4, mouseY - 2, mouseX - 4, mouseY + 10);
 				}
 				else if(drawStep == 1)
 				{
@@ -103,7 +103,7 @@ namespace NinjaTrader.Indicator
 					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), cellSize)));
 					int clickX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(lastMouseX));
 					int cursorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(mouseX));
-					DrawRectangle(graphics, borderPen, Minimum(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), Minimum(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
+					DrawRectangle(graphics, outlinePen, Minimum(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), Minimum(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
 				}
 
 				bool drawOverTickLimit = false;
@@ -363,7 +363,7 @@ namespace NinjaTrader.Indicator
 							}
 
 							// value area
-							if(highlightOpacityLevel != 1)
+							if(valueAreaMethod != 1)
 							{
 								double accumulated = rowVolumes[pocRow];
 								int upperRow = pocRow + 1;
@@ -473,9 +473,9 @@ namespace NinjaTrader.Indicator
 								int alpha = opacity;
 								if(alpha == 0)
 									alpha = GetBarIntensity(rowVolumes[row], totalVolume, volumeScale);
-								SetBrushColor(highlightBrush2, MakeColorWithAlpha(alpha, barColor));
+								SetBrushColor(areaBrush, MakeColorWithAlpha(alpha, barColor));
 								if(AreColorsEqual(barColor, GetTransparentColor()))
-									SetBrushColor(highlightBrush2, MakeColorWithAlpha(25, gradientColors[0]));
+									SetBrushColor(areaBrush, MakeColorWithAlpha(25, gradientColors[0]));
 								int maxBarWidth = xSpan + addToPixels;
 								int barLength = Minimum(maxBarWidth, (int)(volumeScale * maxBarWidth * ((float)rowVolumes[row] / (float)totalVolume)));
 								int rowTop = GetYByValue(GetChartControl(this), this, barPrice + cellSize / 2d);
@@ -483,14 +483,14 @@ namespace NinjaTrader.Indicator
 								if(wandBars[ghostCt].ColorModeInUse == 4 || (wandBars[ghostCt].ColorModeInUse == 5 && barPrice >= areaLow && barPrice <= areaHigh))
 									FillBuyersSellers(graphics, axis, rowTop, rowHeight, barLength, rowBuyers[row], rowSellers[row], opacity);
 								else
-									FillRectangle(graphics, highlightBrush2, startX, rowTop, barLength, rowHeight);
+									FillRectangle(graphics, areaBrush, startX, rowTop, barLength, rowHeight);
 								row++;
 								if(row >= priceLevels + 2)
 									break;
 								barPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barPrice + cellSize);
 							}
 							if(wandBars[ghostCt].ColorModeInUse >= 4 && bidAskDisplayMode != WelvaVioBSDisplayModeHD.HORIZONTAL)
-								DrawLine(graphics, borderPen, axis, startY, axis, endY);
+								DrawLine(graphics, outlinePen, axis, startY, axis, endY);
 						}
 
 						wandBars[ghostCt].HistRectangle = new Rectangle(
@@ -511,17 +511,17 @@ namespace NinjaTrader.Indicator
 						{
 							if(wandBars[ghostCt].Dragging)
 							{
-								SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
-								FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].MoveRects[activeHandleIndex]);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].MoveRects[activeHandleIndex]);
-								SetPenColor(thickPen, highlightColor);
+								SetPenColor(highlightPen, MakeColorWithAlpha(155, highlightColor));
+								FillRect(graphics, GetPenBrush(highlightPen), wandBars[ghostCt].MoveRects[activeHandleIndex]);
+								DrawRect(graphics, highlightPen, wandBars[ghostCt].MoveRects[activeHandleIndex]);
+								SetPenColor(highlightPen, highlightColor);
 							}
 							if(wandBars[ghostCt].Sizing)
 							{
-								SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
-								FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].SizeRects[activeHandleIndex]);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].SizeRects[activeHandleIndex]);
-								SetPenColor(thickPen, highlightColor);
+								SetPenColor(highlightPen, MakeColorWithAlpha(155, highlightColor));
+								FillRect(graphics, GetPenBrush(highlightPen), wandBars[ghostCt].SizeRects[activeHandleIndex]);
+								DrawRect(graphics, highlightPen, wandBars[ghostCt].SizeRects[activeHandleIndex]);
+								SetPenColor(highlightPen, highlightColor);
 							}
 						}
 						else
@@ -530,17 +530,17 @@ namespace NinjaTrader.Indicator
 							{
 								if(IntersectsWith(activeRect, wandBars[ghostCt].MoveRects[handle]))
 								{
-									SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
-									FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].MoveRects[handle]);
-									DrawRect(graphics, thickPen, wandBars[ghostCt].MoveRects[handle]);
-									SetPenColor(thickPen, highlightColor);
+									SetPenColor(highlightPen, MakeColorWithAlpha(155, highlightColor));
+									FillRect(graphics, GetPenBrush(highlightPen), wandBars[ghostCt].MoveRects[handle]);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].MoveRects[handle]);
+									SetPenColor(highlightPen, highlightColor);
 								}
 								if(IntersectsWith(activeRect, wandBars[ghostCt].SizeRects[handle]))
 								{
-									SetPenColor(thickPen, MakeColorWithAlpha(155, highlightColor));
-									FillRect(graphics, GetPenBrush(thickPen), wandBars[ghostCt].SizeRects[handle]);
-									DrawRect(graphics, thickPen, wandBars[ghostCt].SizeRects[handle]);
-									SetPenColor(thickPen, highlightColor);
+									SetPenColor(highlightPen, MakeColorWithAlpha(155, highlightColor));
+									FillRect(graphics, GetPenBrush(highlightPen), wandBars[ghostCt].SizeRects[handle]);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].SizeRects[handle]);
+									SetPenColor(highlightPen, highlightColor);
 								}
 							}
 						}
@@ -584,56 +584,56 @@ namespace NinjaTrader.Indicator
 
 						if(!wandBars[ghostCt].HideAll && wandBars[ghostCt].InformationInUse == 1)
 						{
-							DrawTextInRectangle(graphics, spanText, textFont, highlightBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Top - (stackedControls ? spanTextHeight + GetFontHeight(textFont) + 8 : spanTextHeight + 3) - 3, spanTextWidth, spanTextHeight), nearTextFormat);
+							DrawTextInRectangle(graphics, spanText, textFont, textBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Top - (stackedControls ? spanTextHeight + GetFontHeight(textFont) + 8 : spanTextHeight + 3) - 3, spanTextWidth, spanTextHeight), nearTextFormat);
 
 							string topPriceText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), endPrice);
 							textSize = MeasureString(graphics, topPriceText, textFont);
 							int topPriceWidth = (int)textSize.Width + 1;
-							DrawTextInRectangle(graphics, topPriceText, textFont, highlightBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Top - GetFontHeight(textFont) / 2 - 1, topPriceWidth, GetFontHeight(textFont)), centerTextFormat);
+							DrawTextInRectangle(graphics, topPriceText, textFont, textBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Top - GetFontHeight(textFont) / 2 - 1, topPriceWidth, GetFontHeight(textFont)), centerTextFormat);
 
 							string bottomPriceText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), startPrice);
 							textSize = MeasureString(graphics, bottomPriceText, textFont);
 							int bottomPriceWidth = (int)textSize.Width + 1;
-							DrawTextInRectangle(graphics, bottomPriceText, textFont, highlightBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Bottom - GetFontHeight(textFont) / 2 - 1, bottomPriceWidth, GetFontHeight(textFont)), centerTextFormat);
+							DrawTextInRectangle(graphics, bottomPriceText, textFont, textBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Bottom - GetFontHeight(textFont) / 2 - 1, bottomPriceWidth, GetFontHeight(textFont)), centerTextFormat);
 						}
 
 						// point of control and value area lines
 						if(totalVolume != 0 && wandBars[ghostCt].ExpandRightInUse <= 1)
 						{
-							SetPenWidth(accentPen, pocWidth);
-							SetPenDashStyle(accentPen, pocDashStyle);
-							SetPenColor(accentPen, pocColor);
+							SetPenWidth(pocPen, pocWidth);
+							SetPenDashStyle(pocPen, pocDashStyle);
+							SetPenColor(pocPen, pocColor);
 							if(pocPrice == areaHigh || pocPrice == areaLow)
 							{
-								SetPenWidth(accentPen, pocWidth + 4f);
-								SetPenColor(accentPen, MakeColorWithAlpha(155, pocColor));
+								SetPenWidth(pocPen, pocWidth + 4f);
+								SetPenColor(pocPen, MakeColorWithAlpha(155, pocColor));
 							}
-							DrawLine(graphics, accentPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, pocPrice), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, pocPrice));
+							DrawLine(graphics, pocPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, pocPrice), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, pocPrice));
 							string pocText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), pocPrice);
 							textSize = MeasureString(graphics, pocText, textFont);
 							int pocTextWidth = (int)textSize.Width + 1;
-							SetPenColor(accentPen, pocTextColor);
-							DrawTextInRectangle(graphics, pocText, textFont, GetPenBrush(accentPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - pocTextWidth, GetYByValue(GetChartControl(this), this, pocPrice) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, pocTextWidth, GetFontHeight(textFont)), centerTextFormat);
+							SetPenColor(pocPen, pocTextColor);
+							DrawTextInRectangle(graphics, pocText, textFont, GetPenBrush(pocPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - pocTextWidth, GetYByValue(GetChartControl(this), this, pocPrice) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, pocTextWidth, GetFontHeight(textFont)), centerTextFormat);
 
-							SetPenColor(gridPen, vahColor);
-							SetPenWidth(gridPen, vahWidth);
-							SetPenDashStyle(gridPen, vahDashStyle);
-							DrawLine(graphics, gridPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaHigh), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaHigh));
+							SetPenColor(valueAreaPen, vahColor);
+							SetPenWidth(valueAreaPen, vahWidth);
+							SetPenDashStyle(valueAreaPen, vahDashStyle);
+							DrawLine(graphics, valueAreaPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaHigh), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaHigh));
 							string highText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaHigh);
 							textSize = MeasureString(graphics, highText, textFont);
 							int highTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, vahTextColor);
-							DrawTextInRectangle(graphics, highText, textFont, GetPenBrush(gridPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - highTextWidth, GetYByValue(GetChartControl(this), this, areaHigh) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, highTextWidth, GetFontHeight(textFont)), centerTextFormat);
+							SetPenColor(valueAreaPen, vahTextColor);
+							DrawTextInRectangle(graphics, highText, textFont, GetPenBrush(valueAreaPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - highTextWidth, GetYByValue(GetChartControl(this), this, areaHigh) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, highTextWidth, GetFontHeight(textFont)), centerTextFormat);
 
-							SetPenColor(gridPen, valColor);
-							SetPenWidth(gridPen, valWidth);
-							SetPenDashStyle(gridPen, valDashStyle);
-							DrawLine(graphics, gridPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
+							SetPenColor(valueAreaPen, valColor);
+							SetPenWidth(valueAreaPen, valWidth);
+							SetPenDashStyle(valueAreaPen, valDashStyle);
+							DrawLine(graphics, valueAreaPen, wandBars[ghostCt].HistRectangle.Left, GetYByValue(GetChartControl(this), this, areaLow), wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right : bounds.Right, GetYByValue(GetChartControl(this), this, areaLow));
 							string lowText = (string)FormatInstrumentPrice(GetMasterInstrument(GetInstrument(this)), areaLow);
 							textSize = MeasureString(graphics, lowText, textFont);
 							int lowTextWidth = (int)textSize.Width + 1;
-							SetPenColor(gridPen, valTextColor);
-							DrawTextInRectangle(graphics, lowText, textFont, GetPenBrush(gridPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - lowTextWidth, GetYByValue(GetChartControl(this), this, areaLow) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, lowTextWidth, GetFontHeight(textFont)), centerTextFormat);
+							SetPenColor(valueAreaPen, valTextColor);
+							DrawTextInRectangle(graphics, lowText, textFont, GetPenBrush(valueAreaPen), new RectangleF(wandBars[ghostCt].ExpandRightInUse == 0 ? wandBars[ghostCt].HistRectangle.Right + 5 : bounds.Right - lowTextWidth, GetYByValue(GetChartControl(this), this, areaLow) - (wandBars[ghostCt].ExpandRightInUse == 0 ? GetFontHeight(textFont) / 2 : GetFontHeight(textFont)) - 1, lowTextWidth, GetFontHeight(textFont)), centerTextFormat);
 						}
 
 						// percent scale under the wand
@@ -653,7 +653,7 @@ namespace NinjaTrader.Indicator
 									continue;
 								if(RectangleContains(activeRect, wandBars[ghostCt].RemoveRect) && wandBars[ghostCt].WithinWand && hoverX >= percentX - percentTextWidth / 2 - 5 && hoverX <= percentX + percentTextWidth / 2 + 5)
 									continue;
-								DrawTextInRectangle(graphics, percentText, smallFont, highlightBrush, new RectangleF(percentX - percentTextWidth / 2, wandBars[ghostCt].HistRectangle.Bottom + 1, percentTextWidth, GetFontHeight(smallFont)), centerTextFormat);
+								DrawTextInRectangle(graphics, percentText, smallFont, textBrush, new RectangleF(percentX - percentTextWidth / 2, wandBars[ghostCt].HistRectangle.Bottom + 1, percentTextWidth, GetFontHeight(smallFont)), centerTextFormat);
 								lastLabelRight = percentX + percentTextWidth / 2 + 5;
 							}
 						}
@@ -661,15 +661,15 @@ namespace NinjaTrader.Indicator
 						// percent at the mouse position
 						if(!wandBars[ghostCt].HideAll && wandBars[ghostCt].TraceAllowedInUse == 1 && wandBars[ghostCt].WithinWand && totalVolume != 0 && RectangleContains(activeRect, wandBars[ghostCt].RemoveRect))
 						{
-							SetPenColor(borderPen, MakeColorWithAlpha(125, borderColor));
+							SetPenColor(outlinePen, MakeColorWithAlpha(125, borderColor));
 							string hoverText = (string)Concat(FormatString(NativeCryptoHelper.DecodeResourceString(750), MaxDouble(0d, MinFloat(maxPercent, ((float)hoverX - (float)startX) / xSpan * maxPercent))), NativeCryptoHelper.DecodeResourceString(770));
 							textSize = MeasureString(graphics, hoverText, smallFont);
 							int hoverTextWidth = (int)textSize.Width + 1;
-							SetPenWidth(borderPen, hoverTextWidth);
-							DrawLine(graphics, borderPen, hoverX, wandBars[ghostCt].HistRectangle.Bottom, hoverX, wandBars[ghostCt].HistRectangle.Bottom + 15);
-							SetPenColor(borderPen, borderColor);
-							SetPenWidth(borderPen, 1f);
-							DrawTextInRectangle(graphics, hoverText, smallFont, GetPenBrush(borderPen), new RectangleF(hoverX - hoverTextWidth / 2, wandBars[ghostCt].HistRectangle.Bottom + 1, hoverTextWidth, GetFontHeight(smallFont)), centerTextFormat);
+							SetPenWidth(outlinePen, hoverTextWidth);
+							DrawLine(graphics, outlinePen, hoverX, wandBars[ghostCt].HistRectangle.Bottom, hoverX, wandBars[ghostCt].HistRectangle.Bottom + 15);
+							SetPenColor(outlinePen, borderColor);
+							SetPenWidth(outlinePen, 1f);
+							DrawTextInRectangle(graphics, hoverText, smallFont, GetPenBrush(outlinePen), new RectangleF(hoverX - hoverTextWidth / 2, wandBars[ghostCt].HistRectangle.Bottom + 1, hoverTextWidth, GetFontHeight(smallFont)), centerTextFormat);
 						}
 
 						// up and down volume share
@@ -687,19 +687,19 @@ namespace NinjaTrader.Indicator
 							int downWidth = (int)(wandBars[ghostCt].HistRectangle.Width * downShare);
 							if(totalVolume != 0)
 							{
-								FillRectangle(graphics, sizeBrush, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15, downWidth, GetFontHeight(textFont));
-								FillRectangle(graphics, fillBrush, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wandBars[ghostCt].HistRectangle.Width - downWidth, GetFontHeight(textFont));
+								FillRectangle(graphics, downBrush, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15, downWidth, GetFontHeight(textFont));
+								FillRectangle(graphics, upBrush, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wandBars[ghostCt].HistRectangle.Width - downWidth, GetFontHeight(textFont));
 							}
-							DrawRectangle(graphics, borderPen, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15, wandBars[ghostCt].HistRectangle.Width, GetFontHeight(textFont) * 2);
-							DrawLine(graphics, borderPen, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wandBars[ghostCt].HistRectangle.Right, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont));
+							DrawRectangle(graphics, outlinePen, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15, wandBars[ghostCt].HistRectangle.Width, GetFontHeight(textFont) * 2);
+							DrawLine(graphics, outlinePen, wandBars[ghostCt].HistRectangle.Left, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), wandBars[ghostCt].HistRectangle.Right, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont));
 							if(totalVolume != 0)
 							{
-								DrawTextInRectangle(graphics, downText, textFont, sizeBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Bottom + 15, shareTextWidth, GetFontHeight(textFont)), centerTextFormat);
-								DrawTextInRectangle(graphics, upText, textFont, fillBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), shareTextWidth, GetFontHeight(textFont)), centerTextFormat);
+								DrawTextInRectangle(graphics, downText, textFont, downBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Bottom + 15, shareTextWidth, GetFontHeight(textFont)), centerTextFormat);
+								DrawTextInRectangle(graphics, upText, textFont, upBrush, new RectangleF(wandBars[ghostCt].HistRectangle.Right + 5, wandBars[ghostCt].HistRectangle.Bottom + 15 + GetFontHeight(textFont), shareTextWidth, GetFontHeight(textFont)), centerTextFormat);
 							}
 						}
 
-						DrawRect(graphics, borderPen, wandBars[ghostCt].HistRectangle);
+						DrawRect(graphics, outlinePen, wandBars[ghostCt].HistRectangle);
 
 						if(!wandBars[ghostCt].HideAll && displayControls && !IsInHitTest(this))
 						{
@@ -728,14 +728,14 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].ExpandRightRect = new Rectangle(Maximum(controlsLeft - controlsOffset + (colorWidth + expandDownWidth + tracerWidth + informationWidth + opacityWidth), wandBars[ghostCt].HistRectangle.Right - expandRightWidth), wandBars[ghostCt].HistRectangle.Top - (8 + GetFontHeight(smallFont)), expandRightWidth, GetFontHeight(smallFont));
 							if(IntersectsWith(activeRect, wandBars[ghostCt].ExpandRightRect) || wandBars[ghostCt].ExpandRightInUse < 2)
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(85, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].ExpandRightRect);
-								SetPenColor(borderPen, borderColor);
+								SetPenColor(outlinePen, MakeColorWithAlpha(85, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].ExpandRightRect);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wandBars[ghostCt].ExpandRightRect))
-									DrawRect(graphics, thickPen, wandBars[ghostCt].ExpandRightRect);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].ExpandRightRect);
 							}
-							DrawTextInRectangle(graphics, expandRightText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].ExpandRightRect), centerTextFormat);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].ExpandRightRect);
+							DrawTextInRectangle(graphics, expandRightText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].ExpandRightRect), centerTextFormat);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].ExpandRightRect);
 
 							// ******************************
 							// toggle Color
@@ -765,13 +765,13 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].ColorModeRect = new Rectangle(Maximum(controlsLeft - controlsOffset + (expandDownWidth + tracerWidth + informationWidth + opacityWidth), wandBars[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth), wandBars[ghostCt].HistRectangle.Top - (8 + GetFontHeight(smallFont)), colorWidth, GetFontHeight(smallFont));
 							if(IntersectsWith(activeRect, wandBars[ghostCt].ColorModeRect))
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(85, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].ColorModeRect);
-								SetPenColor(borderPen, borderColor);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].ColorModeRect);
+								SetPenColor(outlinePen, MakeColorWithAlpha(85, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].ColorModeRect);
+								SetPenColor(outlinePen, borderColor);
+								DrawRect(graphics, highlightPen, wandBars[ghostCt].ColorModeRect);
 							}
-							DrawTextInRectangle(graphics, colorText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].ColorModeRect), centerTextFormat);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].ColorModeRect);
+							DrawTextInRectangle(graphics, colorText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].ColorModeRect), centerTextFormat);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].ColorModeRect);
 
 							// ******************************
 							// toggle Opacity
@@ -801,13 +801,13 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].OpacityModeRect = new Rectangle(Maximum(controlsLeft - controlsOffset + (expandDownWidth + tracerWidth + informationWidth), wandBars[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth), wandBars[ghostCt].HistRectangle.Top - (8 + GetFontHeight(smallFont)), opacityWidth, GetFontHeight(smallFont));
 							if(IntersectsWith(activeRect, wandBars[ghostCt].OpacityModeRect))
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(85, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].OpacityModeRect);
-								SetPenColor(borderPen, borderColor);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].OpacityModeRect);
+								SetPenColor(outlinePen, MakeColorWithAlpha(85, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].OpacityModeRect);
+								SetPenColor(outlinePen, borderColor);
+								DrawRect(graphics, highlightPen, wandBars[ghostCt].OpacityModeRect);
 							}
-							DrawTextInRectangle(graphics, opacityText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].OpacityModeRect), centerTextFormat);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].OpacityModeRect);
+							DrawTextInRectangle(graphics, opacityText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].OpacityModeRect), centerTextFormat);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].OpacityModeRect);
 
 							// ******************************
 							// toggle expand down
@@ -820,14 +820,14 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].ExpandDownRect = new Rectangle(Maximum(controlsLeft - controlsOffset + (tracerWidth + informationWidth), wandBars[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth - expandDownWidth), wandBars[ghostCt].HistRectangle.Top - (8 + GetFontHeight(smallFont)), expandDownWidth, GetFontHeight(smallFont));
 							if(IntersectsWith(activeRect, wandBars[ghostCt].ExpandDownRect) || wandBars[ghostCt].ExpandDownInUse == 0)
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(85, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].ExpandDownRect);
-								SetPenColor(borderPen, borderColor);
+								SetPenColor(outlinePen, MakeColorWithAlpha(85, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].ExpandDownRect);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wandBars[ghostCt].ExpandDownRect))
-									DrawRect(graphics, thickPen, wandBars[ghostCt].ExpandDownRect);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].ExpandDownRect);
 							}
-							DrawTextInRectangle(graphics, expandDownText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].ExpandDownRect), centerTextFormat);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].ExpandDownRect);
+							DrawTextInRectangle(graphics, expandDownText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].ExpandDownRect), centerTextFormat);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].ExpandDownRect);
 
 							// ******************************
 							// toggle Trace Allowed
@@ -840,14 +840,14 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].TracerAllowedRect = new Rectangle(Maximum(controlsLeft - controlsOffset + informationWidth, wandBars[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth - expandDownWidth - tracerWidth), wandBars[ghostCt].HistRectangle.Top - (8 + GetFontHeight(smallFont)), tracerWidth, GetFontHeight(smallFont));
 							if(IntersectsWith(activeRect, wandBars[ghostCt].TracerAllowedRect) || wandBars[ghostCt].TraceAllowedInUse == 1)
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(85, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].TracerAllowedRect);
-								SetPenColor(borderPen, borderColor);
+								SetPenColor(outlinePen, MakeColorWithAlpha(85, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].TracerAllowedRect);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wandBars[ghostCt].TracerAllowedRect))
-									DrawRect(graphics, thickPen, wandBars[ghostCt].TracerAllowedRect);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].TracerAllowedRect);
 							}
-							DrawTextInRectangle(graphics, tracerText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].TracerAllowedRect), centerTextFormat);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].TracerAllowedRect);
+							DrawTextInRectangle(graphics, tracerText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].TracerAllowedRect), centerTextFormat);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].TracerAllowedRect);
 
 							// ******************************
 							// toggle extra lines
@@ -860,14 +860,14 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].InformationToggleRect = new Rectangle(Maximum(controlsLeft - controlsOffset, wandBars[ghostCt].HistRectangle.Right - expandRightWidth - colorWidth - opacityWidth - expandDownWidth - tracerWidth - informationWidth), wandBars[ghostCt].HistRectangle.Top - (8 + GetFontHeight(smallFont)), informationWidth, GetFontHeight(smallFont));
 							if(IntersectsWith(activeRect, wandBars[ghostCt].InformationToggleRect) || wandBars[ghostCt].InformationInUse == 1)
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(85, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].InformationToggleRect);
-								SetPenColor(borderPen, borderColor);
+								SetPenColor(outlinePen, MakeColorWithAlpha(85, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].InformationToggleRect);
+								SetPenColor(outlinePen, borderColor);
 								if(IntersectsWith(activeRect, wandBars[ghostCt].InformationToggleRect))
-									DrawRect(graphics, thickPen, wandBars[ghostCt].InformationToggleRect);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].InformationToggleRect);
 							}
-							DrawTextInRectangle(graphics, informationText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].InformationToggleRect), centerTextFormat);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].InformationToggleRect);
+							DrawTextInRectangle(graphics, informationText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].InformationToggleRect), centerTextFormat);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].InformationToggleRect);
 
 							wandBars[ghostCt].ControlsRect = new Rectangle(wandBars[ghostCt].InformationToggleRect.X - 5, wandBars[ghostCt].InformationToggleRect.Y - 5, wandBars[ghostCt].ExpandRightRect.X + wandBars[ghostCt].ExpandRightRect.Width - wandBars[ghostCt].InformationToggleRect.X + 5, wandBars[ghostCt].ExpandRightRect.Width + 5);
 						}
@@ -878,14 +878,14 @@ namespace NinjaTrader.Indicator
 							wandBars[ghostCt].RemoveRect = new Rectangle((int)removePlacement == 0 ? wandBars[ghostCt].HistRectangle.Right - 18 : wandBars[ghostCt].HistRectangle.Left + 3, wandBars[ghostCt].HistRectangle.Top + 3, 15, 15);
 							if(IntersectsWith(activeRect, wandBars[ghostCt].RemoveRect))
 							{
-								SetPenColor(borderPen, MakeColorWithAlpha(150, borderColor));
-								FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].RemoveRect);
-								SetPenColor(borderPen, borderColor);
-								DrawRect(graphics, thickPen, wandBars[ghostCt].RemoveRect);
+								SetPenColor(outlinePen, MakeColorWithAlpha(150, borderColor));
+								FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].RemoveRect);
+								SetPenColor(outlinePen, borderColor);
+								DrawRect(graphics, highlightPen, wandBars[ghostCt].RemoveRect);
 							}
-							DrawLine(graphics, borderPen, wandBars[ghostCt].RemoveRect.Left, wandBars[ghostCt].RemoveRect.Top, wandBars[ghostCt].RemoveRect.Right, wandBars[ghostCt].RemoveRect.Bottom);
-							DrawLine(graphics, borderPen, wandBars[ghostCt].RemoveRect.Right, wandBars[ghostCt].RemoveRect.Top, wandBars[ghostCt].RemoveRect.Left, wandBars[ghostCt].RemoveRect.Bottom);
-							DrawRect(graphics, borderPen, wandBars[ghostCt].RemoveRect);
+							DrawLine(graphics, outlinePen, wandBars[ghostCt].RemoveRect.Left, wandBars[ghostCt].RemoveRect.Top, wandBars[ghostCt].RemoveRect.Right, wandBars[ghostCt].RemoveRect.Bottom);
+							DrawLine(graphics, outlinePen, wandBars[ghostCt].RemoveRect.Right, wandBars[ghostCt].RemoveRect.Top, wandBars[ghostCt].RemoveRect.Left, wandBars[ghostCt].RemoveRect.Bottom);
+							DrawRect(graphics, outlinePen, wandBars[ghostCt].RemoveRect);
 
 							if(displayControls && !IsInHitTest(this))
 							{
@@ -911,13 +911,13 @@ namespace NinjaTrader.Indicator
 								}
 								if(IntersectsWith(activeRect, wandBars[ghostCt].GrowRect))
 								{
-									SetPenColor(borderPen, MakeColorWithAlpha(150, borderColor));
-									FillRect(graphics, GetPenBrush(borderPen), wandBars[ghostCt].GrowRect);
-									SetPenColor(borderPen, borderColor);
-									DrawRect(graphics, thickPen, wandBars[ghostCt].GrowRect);
+									SetPenColor(outlinePen, MakeColorWithAlpha(150, borderColor));
+									FillRect(graphics, GetPenBrush(outlinePen), wandBars[ghostCt].GrowRect);
+									SetPenColor(outlinePen, borderColor);
+									DrawRect(graphics, highlightPen, wandBars[ghostCt].GrowRect);
 								}
-								DrawTextInRectangle(graphics, growText, smallFont, GetPenBrush(borderPen), RectangleToRectangleF(wandBars[ghostCt].GrowRect), centerTextFormat);
-								DrawRect(graphics, borderPen, wandBars[ghostCt].GrowRect);
+								DrawTextInRectangle(graphics, growText, smallFont, GetPenBrush(outlinePen), RectangleToRectangleF(wandBars[ghostCt].GrowRect), centerTextFormat);
+								DrawRect(graphics, outlinePen, wandBars[ghostCt].GrowRect);
 							}
 						}
 					}
@@ -929,11 +929,11 @@ namespace NinjaTrader.Indicator
 
 				if(drawOverTickLimit && !censorCpuWarning)
 				{
-					SetBrushColor(highlightBrush, GetMessageColor());
+					SetBrushColor(textBrush, GetMessageColor());
 					String strMsg = NativeCryptoHelper.DecodeResourceString(990);
 					SizeF messageSize = MeasureString(graphics, strMsg, GetChartFont(GetChartControl(this)));
-					DrawTextAt(graphics, strMsg, GetChartFont(GetChartControl(this)), highlightBrush, bounds.Right - messageSize.Width - 10f, bounds.Bottom - 20);
-					SetBrushColor(highlightBrush, MakeColorWithAlpha(highlightAlpha, textColor));
+					DrawTextAt(graphics, strMsg, GetChartFont(GetChartControl(this)), textBrush, bounds.Right - messageSize.Width - 10f, bounds.Bottom - 20);
+					SetBrushColor(textBrush, MakeColorWithAlpha(highlightAlpha, textColor));
 				}
 			}
 			catch(Exception e)
@@ -968,10 +968,10 @@ namespace NinjaTrader.Indicator
                 sellX = buyersRight ? axis - sellLength : axis;
             }
 
-            SetBrushColor(highlightBrush2, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(buyers, buyers + sellers, 1f), upColor));
-            FillRectangle(graphics, highlightBrush2, buyX, top, buyLength, height);
-            SetBrushColor(highlightBrush2, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(sellers, buyers + sellers, 1f), downColor));
-            FillRectangle(graphics, highlightBrush2, sellX, top, sellLength, height);
+            SetBrushColor(areaBrush, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(buyers, buyers + sellers, 1f), upColor));
+            FillRectangle(graphics, areaBrush, buyX, top, buyLength, height);
+            SetBrushColor(areaBrush, MakeColorWithAlpha(opacity != 0 ? opacity : GetBarIntensity(sellers, buyers + sellers, 1f), downColor));
+            FillRectangle(graphics, areaBrush, sellX, top, sellLength, height);
         }
     }
 }

@@ -21,26 +21,26 @@ namespace NinjaTrader.Indicator
         private List<LVWandHD> wandBars;
         private Color accentColor;
         private bool isFirstRun;
-        private SolidBrush highlightBrush2;
-        private SolidBrush fillBrush;
-        private SolidBrush sizeBrush;
-        private SolidBrush highlightBrush;
+        private SolidBrush areaBrush;
+        private SolidBrush upBrush;
+        private SolidBrush downBrush;
+        private SolidBrush textBrush;
         private int primaryAlpha;
         private int secondaryAlpha;
         private int highlightAlpha;
-        private Pen borderPen;
-        private Pen thickPen;
-        private Pen accentPen;
-        private Pen gridPen;
+        private Pen outlinePen;
+        private Pen highlightPen;
+        private Pen pocPen;
+        private Pen valueAreaPen;
         private bool useHistorical;
         private WelvaVioDataSourceTypeHD dataSourceType;
         private List<WelvaVioHD.AccumulatorHost> samples;
         private List<DateTime> barTimes;
         private long totalVolume;
         private long downVolume;
-        private long sellVolume;
-        private double priceStep;
-        private double valueAreaRatio;
+        private long barVolumeSoFar;
+        private double previousTickPrice;
+        private double lastTickPrice;
         private WelvaVioTickDirectionHD tickDirection;
         private bool useTickDirection;
         private DateTime lastBarTime;
@@ -118,7 +118,7 @@ namespace NinjaTrader.Indicator
         private WelvaVioRemovePlacementHD removePlacement;
         private int askOpacityLevel;
         private int bidOpacityLevel;
-        private int highlightOpacityLevel;
+        private int valueAreaMethod;
         private int hoverX;
 
         protected override void Initialize()
@@ -217,19 +217,19 @@ namespace NinjaTrader.Indicator
             secondaryAlpha = Maximum(0, Minimum(255, (int) (255f*askOpacityLevel/10f)));
             highlightAlpha = Maximum(0, Minimum(255, (int) (255f*bidOpacityLevel/10f)));
 
-            this.highlightBrush2 = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.primaryAlpha, this.areaColor));
-            this.fillBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.upColor));
-            this.sizeBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.downColor));
-            this.highlightBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.highlightAlpha, this.textColor));
+            this.areaBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.primaryAlpha, this.areaColor));
+            this.upBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.upColor));
+            this.downBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.secondaryAlpha, this.downColor));
+            this.textBrush = new System.Drawing.SolidBrush(MakeColorWithAlpha(this.highlightAlpha, this.textColor));
             this.centerTextFormat = new System.Drawing.StringFormat(System.Drawing.StringFormatFlags.NoClip);
             SetAlignment(centerTextFormat, StringAlignment.Center);
             this.nearTextFormat = new System.Drawing.StringFormat(StringFormatFlags.NoClip);
             SetAlignment(nearTextFormat, StringAlignment.Near);
 
-            this.borderPen = new System.Drawing.Pen(borderColor, 1);
-            this.thickPen = new System.Drawing.Pen(highlightColor, 3);
-            this.accentPen = new System.Drawing.Pen(pocColor, 1);
-            this.gridPen = new System.Drawing.Pen(vahColor, 1);
+            this.outlinePen = new System.Drawing.Pen(borderColor, 1);
+            this.highlightPen = new System.Drawing.Pen(highlightColor, 3);
+            this.pocPen = new System.Drawing.Pen(pocColor, 1);
+            this.valueAreaPen = new System.Drawing.Pen(vahColor, 1);
 
             if (colorMode == WelvaVioColorModeHD.COLOR)
                 colorModeDefault = 0;
