@@ -40,7 +40,7 @@ namespace NinjaTrader.Indicator
 						&& volumeWandHdInstances[idx].RatioDisplay == ratioDisplay
 						&& volumeWandHdInstances[idx].RemovePlacement == removePlacement
 						&& volumeWandHdInstances[idx].TextColor == textColor
-						&& (object)volumeWandHdInstances[idx].TextFont == (object)textFont
+						&& volumeWandHdInstances[idx].TextFont == textFont
 						&& volumeWandHdInstances[idx].TicksPerBin == ticksPerBin
 						&& volumeWandHdInstances[idx].TracerDisplay == tracerDisplay
 						&& volumeWandHdInstances[idx].UpColor == upColor
@@ -180,7 +180,7 @@ namespace NinjaTrader.Indicator
 							&& volumeWandHdInstances[idx].RatioDisplay == ratioDisplay
 							&& volumeWandHdInstances[idx].RemovePlacement == removePlacement
 							&& volumeWandHdInstances[idx].TextColor == textColor
-							&& (object)volumeWandHdInstances[idx].TextFont == (object)textFont
+							&& volumeWandHdInstances[idx].TextFont == textFont
 							&& volumeWandHdInstances[idx].TicksPerBin == ticksPerBin
 							&& volumeWandHdInstances[idx].TracerDisplay == tracerDisplay
 							&& volumeWandHdInstances[idx].UpColor == upColor

@@ -91,8 +91,7 @@ namespace NinjaTrader.Indicator
 
 			private void AddEntry(double price, long volume, WelvaVioTickDirection direction, long directionVolume)
 			{
-				TickEntry entry = new TickEntry(price, volume, direction, directionVolume);
-				this.entries.Add(entry);
+				this.entries.Add(new TickEntry(price, volume, direction, directionVolume));
 			}
 
 			public int IndexOfPrice(double price)
@@ -155,12 +154,11 @@ namespace NinjaTrader.Indicator
 
 			private void SortEntries()
 			{
-				List<TickEntry> list = this.entries;
 				if (priceComparison == null)
 				{
 					priceComparison = new Comparison<TickEntry>(ComparePrices);
 				}
-				list.Sort(priceComparison);
+				this.entries.Sort(priceComparison);
 			}
 
 			public long GetVolumeAtPrice(double price)

@@ -476,10 +476,10 @@ using global::NinjaTrader.Gui.Chart;
 
         private int InterpolateChannel(float value, float max, float percent)
         {
-          int range = (int) (235-50); 
+          int range = 235-50; 
           if (max == 0)
             return 0;
-          return  (int) (50 + Math.Min(range,(int)(percent*range*(value/max))));  
+          return  50 + Math.Min(range,(int)(percent*range*(value/max)));  
         }
         #endregion
     }

@@ -183,7 +183,6 @@ namespace NinjaTrader.Indicator
 						max_volume = MaxDouble(max_volume, MinDouble(endPrice, GetSeriesValue(((object[])GetHighs(this))[0], ii)));
 					}
 
-					int ySpan = AbsInt(endY - startY);
 					int priceLevels = MaxOf(1, (int)(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), AbsDouble(max_volume - min_volume)) / priceOffset));
 
 					if(priceLevels >= 500)
@@ -826,7 +825,7 @@ namespace NinjaTrader.Indicator
 						if(wands[ghostCt].WithinWand)
 						{
 							// remove button
-							wands[ghostCt].RemoveRect = new Rectangle((int)removePlacement == 0 ? wands[ghostCt].HistRectangle.Right - 18 : wands[ghostCt].HistRectangle.Left + 3, wands[ghostCt].HistRectangle.Top + 3, 15, 15);
+							wands[ghostCt].RemoveRect = new Rectangle(removePlacement == WelvaVioRemovePlacement.UPPER_RIGHT ? wands[ghostCt].HistRectangle.Right - 18 : wands[ghostCt].HistRectangle.Left + 3, wands[ghostCt].HistRectangle.Top + 3, 15, 15);
 							if(IntersectsWith(activeRect, wands[ghostCt].RemoveRect))
 							{
 								SetPenColor(outlinePen, ColorFromArgbAlpha(150, borderColor));

@@ -91,8 +91,7 @@ namespace NinjaTrader.Indicator
 
             private void AddTrade(double value, long volume, WelvaVioTickDirectionHD direction, long directionalVolume)
             {
-                TradeRecord item = new TradeRecord(value, volume, direction, directionalVolume);
-                levels.Add(item);
+                levels.Add(new TradeRecord(value, volume, direction, directionalVolume));
             }
 
             public int IndexOfPrice(double value)

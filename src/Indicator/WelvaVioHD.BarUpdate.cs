@@ -231,7 +231,7 @@ namespace NinjaTrader.Indicator
 					if (!Historical)
 						sampleIndex--;
 
-					if (dataSourceType == 0)
+					if (dataSourceType == WelvaVioDataSourceTypeHD.VOLUME)
 						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], cellSize), (long)Volumes[BarsInProgress][0], tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 					else
 						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
@@ -262,7 +262,7 @@ namespace NinjaTrader.Indicator
 				if (CurrentBar < 1)
 					return;
 
-				if (dataSourceType == 0)
+				if (dataSourceType == WelvaVioDataSourceTypeHD.VOLUME)
 					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), (long)(Volume[0] - barVolumeSoFar), tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
 				else
 					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);

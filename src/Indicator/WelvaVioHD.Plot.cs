@@ -223,7 +223,6 @@ namespace NinjaTrader.Indicator
 						max_volume = MaxDouble(max_volume, MinDouble(endPrice, GetSeriesValue(((object[])GetHighs(this))[0], ii)));
 					}
 
-					int ySpan = AbsInt(endY - startY);
 					int priceLevels = Maximum(1, (int)(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), AbsDouble(max_volume - min_volume)) / cellSize));
 
 					if(priceLevels >= 500)
@@ -875,7 +874,7 @@ namespace NinjaTrader.Indicator
 						if(wandBars[ghostCt].WithinWand)
 						{
 							// remove button
-							wandBars[ghostCt].RemoveRect = new Rectangle((int)removePlacement == 0 ? wandBars[ghostCt].HistRectangle.Right - 18 : wandBars[ghostCt].HistRectangle.Left + 3, wandBars[ghostCt].HistRectangle.Top + 3, 15, 15);
+							wandBars[ghostCt].RemoveRect = new Rectangle(removePlacement == WelvaVioRemovePlacementHD.UPPER_RIGHT ? wandBars[ghostCt].HistRectangle.Right - 18 : wandBars[ghostCt].HistRectangle.Left + 3, wandBars[ghostCt].HistRectangle.Top + 3, 15, 15);
 							if(IntersectsWith(activeRect, wandBars[ghostCt].RemoveRect))
 							{
 								SetPenColor(outlinePen, MakeColorWithAlpha(150, borderColor));

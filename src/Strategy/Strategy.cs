@@ -89,7 +89,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.ADX ADX(int period)
         {
-            return (NinjaTrader.Indicator.ADX)this.indicator.ADX(Input, period);
+            return this.indicator.ADX(Input, period);
         }
 
         /// <summary>
@@ -100,7 +100,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.ADX)this.indicator.ADX(input, period);
+            return this.indicator.ADX(input, period);
         }
         #endregion
 
@@ -111,7 +111,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.JurikDMX JurikDMX(int smoothing)
         {
-            return (NinjaTrader.Indicator.JurikDMX)this.indicator.JurikDMX(Input, smoothing);
+            return this.indicator.JurikDMX(Input, smoothing);
         }
 
         /// <summary>
@@ -122,7 +122,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.JurikDMX)this.indicator.JurikDMX(input, smoothing);
+            return this.indicator.JurikDMX(input, smoothing);
         }
         #endregion
 
@@ -133,7 +133,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.JurikJMA JurikJMA(double phase, double smoothing)
         {
-            return (NinjaTrader.Indicator.JurikJMA)this.indicator.JurikJMA(Input, phase, smoothing);
+            return this.indicator.JurikJMA(Input, phase, smoothing);
         }
 
         /// <summary>
@@ -144,7 +144,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.JurikJMA)this.indicator.JurikJMA(input, phase, smoothing);
+            return this.indicator.JurikJMA(input, phase, smoothing);
         }
         #endregion
 
@@ -155,7 +155,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.JurikRSX JurikRSX(double smooth)
         {
-            return (NinjaTrader.Indicator.JurikRSX)this.indicator.JurikRSX(Input, smooth);
+            return this.indicator.JurikRSX(Input, smooth);
         }
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.JurikRSX)this.indicator.JurikRSX(input, smooth);
+            return this.indicator.JurikRSX(input, smooth);
         }
         #endregion
 
@@ -177,7 +177,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.JurikVEL JurikVEL(int depth)
         {
-            return (NinjaTrader.Indicator.JurikVEL)this.indicator.JurikVEL(Input, depth);
+            return this.indicator.JurikVEL(Input, depth);
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.JurikVEL)this.indicator.JurikVEL(input, depth);
+            return this.indicator.JurikVEL(input, depth);
         }
         #endregion
 
@@ -199,7 +199,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.WoodiesCCI WoodiesCCI(int chopIndicatorWidth, int neutralBars, int period, int periodEma, int periodLinReg, int periodTurbo, int sideWinderLimit0, int sideWinderLimit1, int sideWinderWidth)
         {
-            return (NinjaTrader.Indicator.WoodiesCCI)this.indicator.WoodiesCCI(Input, chopIndicatorWidth, neutralBars, period, periodEma, periodLinReg, periodTurbo, sideWinderLimit0, sideWinderLimit1, sideWinderWidth);
+            return this.indicator.WoodiesCCI(Input, chopIndicatorWidth, neutralBars, period, periodEma, periodLinReg, periodTurbo, sideWinderLimit0, sideWinderLimit1, sideWinderWidth);
         }
 
         /// <summary>
@@ -210,7 +210,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.WoodiesCCI)this.indicator.WoodiesCCI(input, chopIndicatorWidth, neutralBars, period, periodEma, periodLinReg, periodTurbo, sideWinderLimit0, sideWinderLimit1, sideWinderWidth);
+            return this.indicator.WoodiesCCI(input, chopIndicatorWidth, neutralBars, period, periodEma, periodLinReg, periodTurbo, sideWinderLimit0, sideWinderLimit1, sideWinderWidth);
         }
         #endregion
 
@@ -221,7 +221,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.WoodiesPivots WoodiesPivots(NinjaTrader.Data.HLCCalculationMode priorDayHLC, int width)
         {
-            return (NinjaTrader.Indicator.WoodiesPivots)this.indicator.WoodiesPivots(Input, priorDayHLC, width);
+            return this.indicator.WoodiesPivots(Input, priorDayHLC, width);
         }
 
         /// <summary>
@@ -232,7 +232,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.WoodiesPivots)this.indicator.WoodiesPivots(input, priorDayHLC, width);
+            return this.indicator.WoodiesPivots(input, priorDayHLC, width);
         }
         #endregion
 
@@ -243,7 +243,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.WelvaVio WelvaVio(bool allowShiftKey, Color altAreaColor, Color areaColor, WelvaVioOpacity areaOpacity, bool autoHide, bool censorCPUWarning, WelvaVioColorMode colorMode, bool displayControls, Color downColor, WelvaVioHistExpToggle histExpandMode, WelvaVioDataSourceType iLV_HistogramDataSource, WelvaVioDisplayToggle infoDisplay, bool lV_UseSecondarySD, bool oneWandOnly, double pctOfVolumeInVA, Color pOCColor, DashStyle pOCDashStyle, Color pOCHistColor, Color pOCTextColor, int pOCWidth, WelvaVioDisplayToggle ratioDisplay, WelvaVioRemovePlacement removePlacement, Color textColor, Font textFont, int ticksPerBin, WelvaVioDisplayToggle tracerDisplay, Color upColor, WelvaVioVAExpToggle vAExpMode, Color vAHColor, DashStyle vAHDashStyle, Color vAHHistColor, Color vAHTextColor, int vAHWidth, Color vALColor, DashStyle vALDashStyle, Color vALHistColor, Color vALTextColor, int vALWidth, Color wandHighlightColor, bool wandLockHeight, bool wandLockWidth, Color wandMainColor, bool weightSDUpDown)
         {
-            return (NinjaTrader.Indicator.WelvaVio)this.indicator.WelvaVio(Input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, infoDisplay, lV_UseSecondarySD, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
+            return this.indicator.WelvaVio(Input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, infoDisplay, lV_UseSecondarySD, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
         }
 
         /// <summary>
@@ -254,7 +254,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.WelvaVio)this.indicator.WelvaVio(input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, infoDisplay, lV_UseSecondarySD, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
+            return this.indicator.WelvaVio(input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, infoDisplay, lV_UseSecondarySD, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
         }
         #endregion
 
@@ -265,7 +265,7 @@ namespace NinjaTrader.Strategy
         [NinjaTrader.Gui.Design.WizardCondition("Indicator")]
         public NinjaTrader.Indicator.WelvaVioHD WelvaVioHD(bool allowShiftKey, Color altAreaColor, Color areaColor, WelvaVioOpacityHD areaOpacity, bool autoHide, WelvaVioBSDisplayModeHD buyerSellerDisplayMode, bool censorCPUWarning, WelvaVioColorModeHD colorMode, bool displayControls, Color downColor, WelvaVioHistExpToggleHD histExpandMode, WelvaVioDataSourceTypeHD iLV_HistogramDataSource, bool iLV_UseHistorical, WelvaVioDisplayToggleHD infoDisplay, bool oneWandOnly, double pctOfVolumeInVA, Color pOCColor, DashStyle pOCDashStyle, Color pOCHistColor, Color pOCTextColor, int pOCWidth, WelvaVioDisplayToggleHD ratioDisplay, WelvaVioRemovePlacementHD removePlacement, Color textColor, Font textFont, int ticksPerBin, WelvaVioDisplayToggleHD tracerDisplay, Color upColor, WelvaVioVAExpToggleHD vAExpMode, Color vAHColor, DashStyle vAHDashStyle, Color vAHHistColor, Color vAHTextColor, int vAHWidth, Color vALColor, DashStyle vALDashStyle, Color vALHistColor, Color vALTextColor, int vALWidth, Color wandHighlightColor, bool wandLockHeight, bool wandLockWidth, Color wandMainColor, bool weightSDUpDown)
         {
-            return (NinjaTrader.Indicator.WelvaVioHD)this.indicator.WelvaVioHD(Input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, buyerSellerDisplayMode, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, iLV_UseHistorical, infoDisplay, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
+            return this.indicator.WelvaVioHD(Input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, buyerSellerDisplayMode, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, iLV_UseHistorical, infoDisplay, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace NinjaTrader.Strategy
             if (InInitialize && input == null)
                 throw new ArgumentException("You only can access an indicator with the default input/bar series from within the 'Initialize()' method");
 
-            return (NinjaTrader.Indicator.WelvaVioHD)this.indicator.WelvaVioHD(input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, buyerSellerDisplayMode, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, iLV_UseHistorical, infoDisplay, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
+            return this.indicator.WelvaVioHD(input, allowShiftKey, altAreaColor, areaColor, areaOpacity, autoHide, buyerSellerDisplayMode, censorCPUWarning, colorMode, displayControls, downColor, histExpandMode, iLV_HistogramDataSource, iLV_UseHistorical, infoDisplay, oneWandOnly, pctOfVolumeInVA, pOCColor, pOCDashStyle, pOCHistColor, pOCTextColor, pOCWidth, ratioDisplay, removePlacement, textColor, textFont, ticksPerBin, tracerDisplay, upColor, vAExpMode, vAHColor, vAHDashStyle, vAHHistColor, vAHTextColor, vAHWidth, vALColor, vALDashStyle, vALHistColor, vALTextColor, vALWidth, wandHighlightColor, wandLockHeight, wandLockWidth, wandMainColor, weightSDUpDown);
         }
         #endregion
     }
