@@ -115,7 +115,7 @@ namespace WelvaVio.Tests
                 Set(wand, "hideAll", true);
             WelvaVioHistExpToggle grow = Get<WelvaVioHistExpToggle>(wand, "histExpandModeValue");
             Set(wand, "defaultGrow", grow == WelvaVioHistExpToggle.STANDARD ? 0 : grow == WelvaVioHistExpToggle.LARGE ? 1 : grow == WelvaVioHistExpToggle.LARGER ? 2 : 3);
-            Set(wand, "priceOffset", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
+            Set(wand, "binSize", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
             Set(wand, "wands", null);
             Set(wand, "barDirections", new DataSeries(wand, MaximumBarsLookBack.Infinite));
         }
@@ -162,7 +162,7 @@ namespace WelvaVio.Tests
                 Set(wand, "hideAllFlag", true);
             WelvaVioHistExpToggleHD grow = Get<WelvaVioHistExpToggleHD>(wand, "histExpandMode");
             Set(wand, "growDefault", grow == WelvaVioHistExpToggleHD.STANDARD ? 0 : grow == WelvaVioHistExpToggleHD.LARGE ? 1 : grow == WelvaVioHistExpToggleHD.LARGER ? 2 : 3);
-            Set(wand, "cellSize", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
+            Set(wand, "binSize", wand.Instrument.MasterInstrument.Round2TickSize(Get<int>(wand, "ticksPerBin") * wand.TickSize));
             Set(wand, "wandBars", null);
         }
 

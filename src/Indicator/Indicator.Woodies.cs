@@ -37,10 +37,10 @@ namespace NinjaTrader.Indicator
 			defaultCci.SideWinderWidth = sideWinderWidth;
 			sideWinderWidth = defaultCci.SideWinderWidth;
 
-			if (cciHistory != null)
-				for (int idx = 0; idx < cciHistory.Length; idx++)
-					if (cciHistory[idx].ChopIndicatorWidth == chopIndicatorWidth && cciHistory[idx].NeutralBars == neutralBars && cciHistory[idx].Period == period && cciHistory[idx].PeriodEma == periodEma && cciHistory[idx].PeriodLinReg == periodLinReg && cciHistory[idx].PeriodTurbo == periodTurbo && cciHistory[idx].SideWinderLimit0 == sideWinderLimit0 && cciHistory[idx].SideWinderLimit1 == sideWinderLimit1 && cciHistory[idx].SideWinderWidth == sideWinderWidth && cciHistory[idx].EqualsInput(input))
-						return cciHistory[idx];
+			if (woodiesCciInstances != null)
+				for (int idx = 0; idx < woodiesCciInstances.Length; idx++)
+					if (woodiesCciInstances[idx].ChopIndicatorWidth == chopIndicatorWidth && woodiesCciInstances[idx].NeutralBars == neutralBars && woodiesCciInstances[idx].Period == period && woodiesCciInstances[idx].PeriodEma == periodEma && woodiesCciInstances[idx].PeriodLinReg == periodLinReg && woodiesCciInstances[idx].PeriodTurbo == periodTurbo && woodiesCciInstances[idx].SideWinderLimit0 == sideWinderLimit0 && woodiesCciInstances[idx].SideWinderLimit1 == sideWinderLimit1 && woodiesCciInstances[idx].SideWinderWidth == sideWinderWidth && woodiesCciInstances[idx].EqualsInput(input))
+						return woodiesCciInstances[idx];
 
 			WoodiesCCI indicator = new WoodiesCCI();
 			indicator.BarsRequired = BarsRequired;
@@ -57,11 +57,11 @@ namespace NinjaTrader.Indicator
 			indicator.SideWinderWidth = sideWinderWidth;
 			indicator.SetUp();
 
-			WoodiesCCI[] tmp = new WoodiesCCI[cciHistory == null ? 1 : cciHistory.Length + 1];
-			if (cciHistory != null)
-				cciHistory.CopyTo(tmp, 0);
+			WoodiesCCI[] tmp = new WoodiesCCI[woodiesCciInstances == null ? 1 : woodiesCciInstances.Length + 1];
+			if (woodiesCciInstances != null)
+				woodiesCciInstances.CopyTo(tmp, 0);
 			tmp[tmp.Length - 1] = indicator;
-			cciHistory = tmp;
+			woodiesCciInstances = tmp;
 			Indicators.Add(indicator);
 			return indicator;
 		}
@@ -80,10 +80,10 @@ namespace NinjaTrader.Indicator
 			defaultPivots.Width = width;
 			width = defaultPivots.Width;
 
-			if (pivotHistory != null)
-				for (int idx = 0; idx < pivotHistory.Length; idx++)
-					if (pivotHistory[idx].PriorDayHLC == priorDayHLC && pivotHistory[idx].Width == width && pivotHistory[idx].EqualsInput(input))
-						return pivotHistory[idx];
+			if (woodiesPivotsInstances != null)
+				for (int idx = 0; idx < woodiesPivotsInstances.Length; idx++)
+					if (woodiesPivotsInstances[idx].PriorDayHLC == priorDayHLC && woodiesPivotsInstances[idx].Width == width && woodiesPivotsInstances[idx].EqualsInput(input))
+						return woodiesPivotsInstances[idx];
 
 			WoodiesPivots indicator = new WoodiesPivots();
 			indicator.BarsRequired = BarsRequired;
@@ -93,11 +93,11 @@ namespace NinjaTrader.Indicator
 			indicator.Width = width;
 			indicator.SetUp();
 
-			WoodiesPivots[] tmp = new WoodiesPivots[pivotHistory == null ? 1 : pivotHistory.Length + 1];
-			if (pivotHistory != null)
-				pivotHistory.CopyTo(tmp, 0);
+			WoodiesPivots[] tmp = new WoodiesPivots[woodiesPivotsInstances == null ? 1 : woodiesPivotsInstances.Length + 1];
+			if (woodiesPivotsInstances != null)
+				woodiesPivotsInstances.CopyTo(tmp, 0);
 			tmp[tmp.Length - 1] = indicator;
-			pivotHistory = tmp;
+			woodiesPivotsInstances = tmp;
 			Indicators.Add(indicator);
 			return indicator;
 		}

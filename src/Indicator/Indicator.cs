@@ -24,9 +24,9 @@ namespace NinjaTrader.Indicator
 
 		private JurikVEL[] jurikVelInstances = null;
 
-		private WoodiesCCI[] cciHistory = null;
+		private WoodiesCCI[] woodiesCciInstances = null;
 
-		private WoodiesPivots[] pivotHistory = null;
+		private WoodiesPivots[] woodiesPivotsInstances = null;
 
         private static JurikDMX jurikDmxIndicator = new JurikDMX();
 

@@ -151,7 +151,7 @@ namespace NinjaTrader.Indicator
                 else if (lastTickPrice < previousTickPrice)
                     tickDirection = WelvaVioTickDirection.DOWN;
                 long volume = (long)Volume[0] - barVolumeSoFar;
-                volumeBars[CurrentBar - 1].AddTick(BinMidpoint(Close[0], priceOffset), volume, tickDirection, weightSdUpDown ? volume : 1L);
+                volumeBars[CurrentBar - 1].AddTick(BinMidpoint(Close[0], binSize), volume, tickDirection, weightSdUpDown ? volume : 1L);
                 barVolumeSoFar = (long)Volume[0];
                 return;
             }
@@ -176,18 +176,18 @@ namespace NinjaTrader.Indicator
 
             if (dataSourceType == WelvaVioDataSourceType.VOC)
             {
-                bar.AddTick(BinMidpoint(close, priceOffset), volume, direction, weightSdUpDown ? volume : 1L);
+                bar.AddTick(BinMidpoint(close, binSize), volume, direction, weightSdUpDown ? volume : 1L);
                 return;
             }
 
-            double low = BinMidpoint(Lows[BarsInProgress][0], priceOffset);
-            double high = BinMidpoint(Highs[BarsInProgress][0], priceOffset);
+            double low = BinMidpoint(Lows[BarsInProgress][0], binSize);
+            double high = BinMidpoint(Highs[BarsInProgress][0], binSize);
             int bins = 0;
-            for (double price = low; price <= high; price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + priceOffset))
+            for (double price = low; price <= high; price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + binSize))
                 bins++;
 
             int bin = 0;
-            for (double price = low; price <= high; price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + priceOffset), bin++)
+            for (double price = low; price <= high; price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + binSize), bin++)
             {
                 long binVolume;
                 if (dataSourceType == WelvaVioDataSourceType.TPO)

@@ -109,10 +109,10 @@ namespace NinjaTrader.Indicator
 			{ return; }
 
 			// Second click: build the wand from both points
-			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), priceOffset) + priceOffset / 2d),
-								  Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(Event.Y), priceOffset) + priceOffset / 2d));
-			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), priceOffset) - priceOffset / 2d),
-									 Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(Event.Y), priceOffset) - priceOffset / 2d));
+			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), binSize) + binSize / 2d),
+								  Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(Event.Y), binSize) + binSize / 2d));
+			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), binSize) - binSize / 2d),
+									 Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(Event.Y), binSize) - binSize / 2d));
 			int startBar = Math.Max(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(Event.X) + 1);
 			int endBar = Math.Min(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(Event.X) + 1);
 

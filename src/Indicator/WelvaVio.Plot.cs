@@ -59,8 +59,8 @@ namespace NinjaTrader.Indicator
 				}
 				else if(drawStep == 1)
 				{
-					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(lastMouseY), priceOffset)));
-					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), priceOffset)));
+					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(lastMouseY), binSize)));
+					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), binSize)));
 					int clickX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(lastMouseX));
 					int cursorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(mouseX));
 					DrawRectangle(graphics, outlinePen, MinOf(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), MinOf(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
@@ -69,8 +69,8 @@ namespace NinjaTrader.Indicator
 				bool drawOverTickLimit = false;
 				for(int ghostCt = 0; ghostCt < GetWandCount(wands); ++ghostCt)
 				{
-					double endPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wands[ghostCt].StartY, wands[ghostCt].EndY)), priceOffset);
-					double startPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wands[ghostCt].StartY, wands[ghostCt].EndY)), priceOffset);
+					double endPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wands[ghostCt].StartY, wands[ghostCt].EndY)), binSize);
+					double startPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wands[ghostCt].StartY, wands[ghostCt].EndY)), binSize);
 
 					int startBars = MaxOf(0, MinOf(((int[])GetCurrentBars(this))[0] - wands[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wands[ghostCt].EndBarsAgo));
 					int endBars = MinOf(((int[])GetCurrentBars(this))[0], MaxOf(((int[])GetCurrentBars(this))[0] - wands[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wands[ghostCt].EndBarsAgo));
@@ -183,7 +183,7 @@ namespace NinjaTrader.Indicator
 						max_volume = MaxDouble(max_volume, MinDouble(endPrice, GetSeriesValue(((object[])GetHighs(this))[0], ii)));
 					}
 
-					int priceLevels = MaxOf(1, (int)(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), AbsDouble(max_volume - min_volume)) / priceOffset));
+					int priceLevels = MaxOf(1, (int)(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), AbsDouble(max_volume - min_volume)) / binSize));
 
 					if(priceLevels >= 500)
 					{
@@ -219,8 +219,8 @@ namespace NinjaTrader.Indicator
 							double[] rowPrices = new double[priceLevels + 2];
 
 							// volume per price row
-							double price = BinMidpoint(min_volume, priceOffset);
-							while(price <= BinMidpoint(max_volume, priceOffset))
+							double price = BinMidpoint(min_volume, binSize);
+							while(price <= BinMidpoint(max_volume, binSize))
 							{
 								rowVolumes[row] = 0;
 								rowPrices[row] = price;
@@ -249,7 +249,7 @@ namespace NinjaTrader.Indicator
 								row++;
 								if(row >= priceLevels + 2)
 									break;
-								price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + priceOffset);
+								price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + binSize);
 							}
 
 							// volume per bar
@@ -277,8 +277,8 @@ namespace NinjaTrader.Indicator
 							int previousRow = 0;
 							float volumeScale = (float)totalVolume / (float)maxRowVolume;
 							row = 0;
-							double rowPrice = BinMidpoint(min_volume, priceOffset);
-							while(rowPrice <= BinMidpoint(max_volume, priceOffset))
+							double rowPrice = BinMidpoint(min_volume, binSize);
+							while(rowPrice <= BinMidpoint(max_volume, binSize))
 							{
 								if(row >= firstRow && row <= lastRow)
 								{
@@ -301,7 +301,7 @@ namespace NinjaTrader.Indicator
 								row++;
 								if(row >= priceLevels + 2)
 									break;
-								rowPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), rowPrice + priceOffset);
+								rowPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), rowPrice + binSize);
 							}
 							if(pocCount > 1)
 							{
@@ -401,14 +401,14 @@ namespace NinjaTrader.Indicator
 											areaVolume += rowVolumes[areaRow];
 										rangeVolume += rowVolumes[areaRow];
 									}
-									step = priceOffset;
+									step = binSize;
 								}
 							}
 
 							// histogram bars
 							row = 0;
-							double barPrice = BinMidpoint(min_volume, priceOffset);
-							while(barPrice <= BinMidpoint(max_volume, priceOffset))
+							double barPrice = BinMidpoint(min_volume, binSize);
+							while(barPrice <= BinMidpoint(max_volume, binSize))
 							{
 								Color barColor = GetTransparentColor();
 								if(wands[ghostCt].ColorModeInUse == 0)
@@ -441,17 +441,17 @@ namespace NinjaTrader.Indicator
 									SetBrushColor(areaBrush, ColorFromArgbAlpha(25, gradientColors[0]));
 								int maxBarWidth = xSpan + addToPixels;
 								int barLength = MinOf(maxBarWidth, (int)(volumeScale * maxBarWidth * ((float)rowVolumes[row] / (float)totalVolume)));
-								FillRectangle(graphics, areaBrush, startX, GetYByValue(GetChartControl(this), this, barPrice + priceOffset / 2d), barLength, AbsInt(GetYByValue(GetChartControl(this), this, barPrice + priceOffset / 2d) - GetYByValue(GetChartControl(this), this, barPrice - priceOffset / 2d)));
+								FillRectangle(graphics, areaBrush, startX, GetYByValue(GetChartControl(this), this, barPrice + binSize / 2d), barLength, AbsInt(GetYByValue(GetChartControl(this), this, barPrice + binSize / 2d) - GetYByValue(GetChartControl(this), this, barPrice - binSize / 2d)));
 								row++;
 								if(row >= priceLevels + 2)
 									break;
-								barPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barPrice + priceOffset);
+								barPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barPrice + binSize);
 							}
 						}
 
 						wands[ghostCt].HistRectangle = new Rectangle(
-							startX - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), GetYByValue(GetChartControl(this), this, endPrice + priceOffset / 2d),
-							AbsInt(startX - endX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(GetYByValue(GetChartControl(this), this, endPrice + priceOffset / 2d) - GetYByValue(GetChartControl(this), this, startPrice - priceOffset / 2d)));
+							startX - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), GetYByValue(GetChartControl(this), this, endPrice + binSize / 2d),
+							AbsInt(startX - endX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(GetYByValue(GetChartControl(this), this, endPrice + binSize / 2d) - GetYByValue(GetChartControl(this), this, startPrice - binSize / 2d)));
 
 						// move handles along the edges, size handles in the corners
 						wands[ghostCt].MoveRects[0] = new Rectangle(wands[ghostCt].HistRectangle.Left - 4, wands[ghostCt].HistRectangle.Top + 8, 8, wands[ghostCt].HistRectangle.Height - 16);

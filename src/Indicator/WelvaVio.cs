@@ -82,7 +82,7 @@ namespace NinjaTrader.Indicator
         private int defaultTraceAllowed;
         private int defaultInformation;
         private int defaultGrow;
-        private double priceOffset;
+        private double binSize;
         private DataSeries barDirections;
         private bool useSecondarySd;
         private int ticksPerBin;
@@ -290,7 +290,7 @@ namespace NinjaTrader.Indicator
             else
                 defaultGrow = 3;
 
-            priceOffset = this.Instrument.MasterInstrument.Round2TickSize(ticksPerBin * this.TickSize);
+            binSize = this.Instrument.MasterInstrument.Round2TickSize(ticksPerBin * this.TickSize);
             wands = null;
             barDirections = new DataSeries(this, MaximumBarsLookBack.Infinite);
         }

@@ -232,9 +232,9 @@ namespace NinjaTrader.Indicator
 						sampleIndex--;
 
 					if (dataSourceType == WelvaVioDataSourceTypeHD.VOLUME)
-						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], cellSize), (long)Volumes[BarsInProgress][0], tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
+						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], binSize), (long)Volumes[BarsInProgress][0], tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 					else
-						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
+						AddToSample(samples[sampleIndex], BinMidpoint(Closes[BarsInProgress][0], binSize), 1L, tickDirection, weightSdUpDown ? (long)Volumes[BarsInProgress][0] : 1L);
 				}
 
 				if (BarsInProgress == 0)
@@ -263,9 +263,9 @@ namespace NinjaTrader.Indicator
 					return;
 
 				if (dataSourceType == WelvaVioDataSourceTypeHD.VOLUME)
-					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), (long)(Volume[0] - barVolumeSoFar), tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
+					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], binSize), (long)(Volume[0] - barVolumeSoFar), tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
 				else
-					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], cellSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
+					AddToSample(samples[CurrentBar - 1], BinMidpoint(Close[0], binSize), 1L, tickDirection, weightSdUpDown ? (long)(Volume[0] - barVolumeSoFar) : 1L);
 			}
 
 			if (BarsInProgress == 0)

@@ -183,10 +183,10 @@ namespace NinjaTrader.Indicator
 				return;
 
 			// second click: build the wand from both points
-			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), cellSize) + cellSize / 2d),
-				Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(s.Y), cellSize) + cellSize / 2d));
-			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), cellSize) - cellSize / 2d),
-				Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(s.Y), cellSize) - cellSize / 2d));
+			double top = Math.Max(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), binSize) + binSize / 2d),
+				Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(s.Y), binSize) + binSize / 2d));
+			double bottom = Math.Min(Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(lastMouseY), binSize) - binSize / 2d),
+				Instrument.MasterInstrument.Round2TickSize(BinMidpoint(GetPriceAtY(s.Y), binSize) - binSize / 2d));
 			int startBar = Math.Max(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(s.X) + 1);
 			int endBar = Math.Min(GetBarsAgoAtX(lastMouseX) + 1, GetBarsAgoAtX(s.X) + 1);
 

@@ -99,8 +99,8 @@ namespace NinjaTrader.Indicator
 				}
 				else if(drawStep == 1)
 				{
-					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(lastMouseY), cellSize)));
-					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), cellSize)));
+					int clickY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(lastMouseY), binSize)));
+					int cursorY = GetYByValue(GetChartControl(this), this, RoundToTickSize(GetMasterInstrument(GetInstrument(this)), BinMidpoint(GetPriceAtY(mouseY), binSize)));
 					int clickX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(lastMouseX));
 					int cursorX = GetXByBarIndex(GetChartControl(this), ((object[])GetBarsArray(this))[0], ((int[])GetCurrentBars(this))[0] - 1 - GetBarsAgoAtX(mouseX));
 					DrawRectangle(graphics, outlinePen, Minimum(clickX, cursorX) - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), Minimum(clickY, cursorY), AbsInt(clickX - cursorX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(clickY - cursorY));
@@ -109,8 +109,8 @@ namespace NinjaTrader.Indicator
 				bool drawOverTickLimit = false;
 				for(int ghostCt = 0; ghostCt < wandBars.Count; ++ghostCt)
 				{
-					double endPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), cellSize);
-					double startPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), cellSize);
+					double endPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MaxDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), binSize);
+					double startPrice = BinMidpoint(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), MinDouble(wandBars[ghostCt].StartY, wandBars[ghostCt].EndY)), binSize);
 
 					int startBars = Maximum(0, Minimum(((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].EndBarsAgo));
 					int endBars = Minimum(((int[])GetCurrentBars(this))[0], Maximum(((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].StartBarsAgo, ((int[])GetCurrentBars(this))[0] - wandBars[ghostCt].EndBarsAgo));
@@ -223,7 +223,7 @@ namespace NinjaTrader.Indicator
 						max_volume = MaxDouble(max_volume, MinDouble(endPrice, GetSeriesValue(((object[])GetHighs(this))[0], ii)));
 					}
 
-					int priceLevels = Maximum(1, (int)(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), AbsDouble(max_volume - min_volume)) / cellSize));
+					int priceLevels = Maximum(1, (int)(RoundToTickSize(GetMasterInstrument(GetInstrument(this)), AbsDouble(max_volume - min_volume)) / binSize));
 
 					if(priceLevels >= 500)
 					{
@@ -261,8 +261,8 @@ namespace NinjaTrader.Indicator
 							long[] rowSellers = new long[priceLevels + 2];
 
 							// volume per price row
-							double price = BinMidpoint(min_volume, cellSize);
-							while(price <= BinMidpoint(max_volume, cellSize))
+							double price = BinMidpoint(min_volume, binSize);
+							while(price <= BinMidpoint(max_volume, binSize))
 							{
 								rowVolumes[row] = 0;
 								rowPrices[row] = price;
@@ -293,7 +293,7 @@ namespace NinjaTrader.Indicator
 								row++;
 								if(row >= priceLevels + 2)
 									break;
-								price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + cellSize);
+								price = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), price + binSize);
 							}
 
 							// volume of the wand's bars
@@ -311,8 +311,8 @@ namespace NinjaTrader.Indicator
 							int previousRow = 0;
 							float volumeScale = (float)totalVolume / (float)maxRowVolume;
 							row = 0;
-							double rowPrice = BinMidpoint(min_volume, cellSize);
-							while(rowPrice <= BinMidpoint(max_volume, cellSize))
+							double rowPrice = BinMidpoint(min_volume, binSize);
+							while(rowPrice <= BinMidpoint(max_volume, binSize))
 							{
 								if(row >= firstRow && row <= lastRow)
 								{
@@ -335,7 +335,7 @@ namespace NinjaTrader.Indicator
 								row++;
 								if(row >= priceLevels + 2)
 									break;
-								rowPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), rowPrice + cellSize);
+								rowPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), rowPrice + binSize);
 							}
 							if(pocCount > 1)
 							{
@@ -435,15 +435,15 @@ namespace NinjaTrader.Indicator
 											areaVolume += rowVolumes[areaRow];
 										rangeVolume += rowVolumes[areaRow];
 									}
-									step = cellSize;
+									step = binSize;
 								}
 							}
 
 							// histogram bars; buyers and sellers meet at the wand's left edge or centre
 							int axis = bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_BRSL || bidAskDisplayMode == WelvaVioBSDisplayModeHD.VERTICAL_CENTER_WINR ? startX + xSpan / 2 : startX;
 							row = 0;
-							double barPrice = BinMidpoint(min_volume, cellSize);
-							while(barPrice <= BinMidpoint(max_volume, cellSize))
+							double barPrice = BinMidpoint(min_volume, binSize);
+							while(barPrice <= BinMidpoint(max_volume, binSize))
 							{
 								Color barColor = GetTransparentColor();
 								if(wandBars[ghostCt].ColorModeInUse == 0)
@@ -477,8 +477,8 @@ namespace NinjaTrader.Indicator
 									SetBrushColor(areaBrush, MakeColorWithAlpha(25, gradientColors[0]));
 								int maxBarWidth = xSpan + addToPixels;
 								int barLength = Minimum(maxBarWidth, (int)(volumeScale * maxBarWidth * ((float)rowVolumes[row] / (float)totalVolume)));
-								int rowTop = GetYByValue(GetChartControl(this), this, barPrice + cellSize / 2d);
-								int rowHeight = AbsInt(rowTop - GetYByValue(GetChartControl(this), this, barPrice - cellSize / 2d));
+								int rowTop = GetYByValue(GetChartControl(this), this, barPrice + binSize / 2d);
+								int rowHeight = AbsInt(rowTop - GetYByValue(GetChartControl(this), this, barPrice - binSize / 2d));
 								if(wandBars[ghostCt].ColorModeInUse == 4 || (wandBars[ghostCt].ColorModeInUse == 5 && barPrice >= areaLow && barPrice <= areaHigh))
 									FillBuyersSellers(graphics, axis, rowTop, rowHeight, barLength, rowBuyers[row], rowSellers[row], opacity);
 								else
@@ -486,15 +486,15 @@ namespace NinjaTrader.Indicator
 								row++;
 								if(row >= priceLevels + 2)
 									break;
-								barPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barPrice + cellSize);
+								barPrice = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), barPrice + binSize);
 							}
 							if(wandBars[ghostCt].ColorModeInUse >= 4 && bidAskDisplayMode != WelvaVioBSDisplayModeHD.HORIZONTAL)
 								DrawLine(graphics, outlinePen, axis, startY, axis, endY);
 						}
 
 						wandBars[ghostCt].HistRectangle = new Rectangle(
-							startX - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), GetYByValue(GetChartControl(this), this, endPrice + cellSize / 2d),
-							AbsInt(startX - endX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(GetYByValue(GetChartControl(this), this, endPrice + cellSize / 2d) - GetYByValue(GetChartControl(this), this, startPrice - cellSize / 2d)));
+							startX - (int)(1.8 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), GetYByValue(GetChartControl(this), this, endPrice + binSize / 2d),
+							AbsInt(startX - endX) + (int)(3.6 * GetBarWidth(GetChartStyle(GetBarsData(((object[])GetBarsArray(this))[0])))), AbsInt(GetYByValue(GetChartControl(this), this, endPrice + binSize / 2d) - GetYByValue(GetChartControl(this), this, startPrice - binSize / 2d)));
 
 						// move handles along the edges, size handles in the corners
 						wandBars[ghostCt].MoveRects[0] = new Rectangle(wandBars[ghostCt].HistRectangle.Left - 4, wandBars[ghostCt].HistRectangle.Top + 8, 8, wandBars[ghostCt].HistRectangle.Height - 16);

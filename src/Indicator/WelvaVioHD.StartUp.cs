@@ -73,7 +73,7 @@ namespace NinjaTrader.Indicator
         private int traceAllowedDefault;
         private int defaultInformation;
         private int growDefault;
-        private double cellSize;
+        private double binSize;
         private int ticksPerBin;
         private double pctOfVolumeInVa;
         private WelvaVioBSDisplayModeHD bidAskDisplayMode;
@@ -278,7 +278,7 @@ namespace NinjaTrader.Indicator
             else
                 growDefault = 3;
 
-            cellSize = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), ticksPerBin*GetTickSize(this));
+            binSize = RoundToTickSize(GetMasterInstrument(GetInstrument(this)), ticksPerBin*GetTickSize(this));
             wandBars = null;
         }
 
