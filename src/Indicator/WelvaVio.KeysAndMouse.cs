@@ -84,7 +84,7 @@ namespace NinjaTrader.Indicator
                 this.valueAreaPen.Dispose();
             }
 
-            // KeyDown event unsubscribe
+            // key and mouse events unsubscribe
             if (this.ChartControl != null)
             {
                 this.ChartControl.ChartPanel.KeyUp -= this.OnWandKeyUp;

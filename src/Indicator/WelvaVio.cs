@@ -173,18 +173,18 @@ namespace NinjaTrader.Indicator
                 return;
 
             gradientColors = new List<Color>();
-            double L = 0.5;
-            double S = 0.5;
-            double H = 1.0;
-            while (H >= 0.0)
+            double saturation = 0.5;
+            double lightness = 0.5;
+            double hue = 1.0;
+            while (hue >= 0.0)
             {
-                if (H > 0.637)
-                    S = (this.ChartControl.BackColor == Color.Black) ? 1.0 : 0.0;
+                if (hue > 0.637)
+                    lightness = (this.ChartControl.BackColor == Color.Black) ? 1.0 : 0.0;
                 else
-                    S = 0.5;
-                RgbColor rgb = ConvertHslToRgb(H, L, S);
+                    lightness = 0.5;
+                RgbColor rgb = ConvertHslToRgb(hue, saturation, lightness);
                 gradientColors.Add(ColorFromArgb(255, rgb.Red, rgb.Green, rgb.Blue));
-                H -= 0.01;
+                hue -= 0.01;
             }
 
             onIcon = CreateWandIcon(Color.Black, borderColor);

@@ -269,14 +269,14 @@ namespace NinjaTrader.Indicator
 		#endregion
 		#region workings
 		/// <summary>
-        /// Convert a pixel offset from the wand's right edge into the corresponding bar index
+        /// Convert an X coordinate into the bars-ago index of the bar under it
         /// </summary>
-		private int GetBarsAgoAtX(int offset)
+		private int GetBarsAgoAtX(int x)
         {
-            double chartRightX = panelRect.Right - GetBarMarginRight(GetChartControl(this)) - GetChartMargin(GetChartControl(this)) - GetBarSpace(GetChartControl(this)) - offset;
+            double offset = panelRect.Right - GetBarMarginRight(GetChartControl(this)) - GetChartMargin(GetChartControl(this)) - GetBarSpace(GetChartControl(this)) - x;
 
             // return computed bar position
-            return Math.Max(0, GetLastVisibleBar(this) + (int)RoundToNearest(chartRightX / GetBarSpace(GetChartControl(this))));
+            return Math.Max(0, GetLastVisibleBar(this) + (int)RoundToNearest(offset / GetBarSpace(GetChartControl(this))));
         }
 
         /// <summary>
@@ -369,18 +369,18 @@ namespace NinjaTrader.Indicator
         }
 
 		/// <summary>
-        /// Creates a shade intensity based on the buyer/seller ratio
+        /// Creates a shade intensity based on the value's share of the maximum
         /// </summary>
-        private int GetBarIntensity(float buyVol, float sellVol, float colorNum)
+        private int GetBarIntensity(float value, float max, float scale)
         {
             int minShade = 50;
             float maxShade = 235f;
 
-            if (sellVol == 0f)
+            if (max == 0f)
                 return 0;
 
-            // return shade value from buyer/seller ratio
-            return minShade + Math.Min((int)(maxShade - minShade), (int)(colorNum * (maxShade - minShade) * (buyVol / sellVol)));
+            // return shade value from the value's share of the maximum
+            return minShade + Math.Min((int)(maxShade - minShade), (int)(scale * (maxShade - minShade) * (value / max)));
         }
 		#endregion
     }

@@ -148,21 +148,21 @@ namespace NinjaTrader.Indicator
                 return;
 
             this.gradientColors = new List<Color>();
-            double midpoint = 0.5;
-            double brightness = 0.5;
-            for (double level = 1; level >= 0; level -= 0.01)
+            double saturation = 0.5;
+            double lightness = 0.5;
+            for (double hue = 1; hue >= 0; hue -= 0.01)
             {
-                if (level > 0.637)
+                if (hue > 0.637)
                 {
                     if (AreColorsEqual(GetControlBackColor(GetChartControl(this)), GetBlackColor()))
-                        brightness = 1;
+                        lightness = 1;
                     else
-                        brightness = 0;
+                        lightness = 0;
                 }
                 else
-                    brightness = 0.5;
+                    lightness = 0.5;
 
-                WelvaVioHD.RgbColor band = ConvertHslToRgb(level, midpoint, brightness);
+                WelvaVioHD.RgbColor band = ConvertHslToRgb(hue, saturation, lightness);
                 gradientColors.Add(MakeColorArgb(255, band.Red, band.Green, band.Blue));
             }
 
