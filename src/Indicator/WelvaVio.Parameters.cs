@@ -412,13 +412,13 @@ using global::NinjaTrader.Gui.Chart;
             return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), minPrice + (bottom - y) * (maxPrice - minPrice) / panelBounds.Height);
         }
 
-        private double BinMidpoint(double price, double binSize)
+        private double BinMidpoint(double price, double step)
         {
-            if (binSize == GetTickSize(this))
+            if (step == GetTickSize(this))
                 return price;
 
-            int bin = (int) (price / binSize);
-            double mid = bin * binSize + binSize / 2;
+            int bin = (int) (price / step);
+            double mid = bin * step + step / 2;
 
             return RoundToTickSize(GetMasterInstrument(GetInstrument(this)), mid + (ticksPerBin % 2 == 0 ? 0 : -GetTickSize(this) / 2));
         }

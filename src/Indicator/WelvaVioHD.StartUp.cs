@@ -293,11 +293,11 @@ namespace NinjaTrader.Indicator
             System.Drawing.Image image = new System.Drawing.Bitmap(150, 20);
             System.Drawing.Graphics graphics = (Graphics) GraphicsFromImage(image);
             System.Drawing.Brush outlineBrush = new System.Drawing.SolidBrush(outlineColor), fillColorBrush = new System.Drawing.SolidBrush(fillColor);
-            System.Drawing.Pen outlinePen = new System.Drawing.Pen(outlineBrush, 2);
+            System.Drawing.Pen imageBorderPen = new System.Drawing.Pen(outlineBrush, 2);
             SetSmoothingMode(graphics, System.Drawing.Drawing2D.SmoothingMode.AntiAlias);
-            DrawRectangle(graphics, outlinePen, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
+            DrawRectangle(graphics, imageBorderPen, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
             FillRectangle(graphics, fillColorBrush, 0, 0, GetImageWidth(image) - 6, GetImageHeight(image) - 4);
-            outlinePen.Dispose();
+            imageBorderPen.Dispose();
             outlineBrush.Dispose();
             fillColorBrush.Dispose();
             graphics.Dispose();
